@@ -26,8 +26,7 @@ namespace FinMon
             SqlConnection cnn = new SqlConnection(connectionString);
             try
             {
-                var stuff = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
-                App = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(stuff);
+                App = new Microsoft.Office.Interop.Excel.Application();
                 prw = App.Workbooks.Open(Application.StartupPath + "\\" + "Выгрузка_АиР_С.xls");
                 // Column offsets come from j: final settlement goes to column 12 or 13 and
                 // advances to column 15 or 16.

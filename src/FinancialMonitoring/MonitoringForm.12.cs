@@ -241,7 +241,7 @@ namespace FinancialMonitoring
         // checkBox1.Checked.ToString() yields "True" or "False", which SQL Server converts to bit.
         // Only an existing form row is updated, so locking a form that was never saved changes no
         // row, yet the label below still reports the new state.
-        SqlCommand blockcommand = new SqlCommand(@"update ShtrafiP_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + "and VidPom=" + vidpom + " and PodVidPom=" + podvidpom, mySqlConnection);
+        SqlCommand blockcommand = new SqlCommand(@"update Shtrafi_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + "and VidPom=" + vidpom + " and PodVidPom=" + podvidpom, mySqlConnection);
         blockcommand.Parameters.AddWithValue("@smo", comboBox1.Text);
         blockcommand.ExecuteNonQuery();
         if (checkBox1.Checked == true)

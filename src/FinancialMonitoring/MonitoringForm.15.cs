@@ -107,7 +107,7 @@ namespace FinancialMonitoring
                 // gives 'True' or 'False', which SQL Server converts to bit 1 or 0. If no form row
                 // matches, nothing is written, but the label and button below still follow the
                 // checkbox.
-                SqlCommand cmd = new SqlCommand("update VostUderjP_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + (Convert.ToInt32(comboBox4.Text)) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + (Convert.ToInt32(comboBox5.Text)) + "and VidPom=" + vidpom + " and PodVidPom=" + podvidpom, conn);
+                SqlCommand cmd = new SqlCommand("update VostUderj_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + (Convert.ToInt32(comboBox4.Text)) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + (Convert.ToInt32(comboBox5.Text)) + "and VidPom=" + vidpom + " and PodVidPom=" + podvidpom, conn);
                 cmd.Parameters.AddWithValue("@smo", comboBox1.Text);
                 cmd.ExecuteNonQuery();
 

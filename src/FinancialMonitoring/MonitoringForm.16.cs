@@ -9,20 +9,7 @@ namespace FinancialMonitoring
 
     public partial class MonitoringForm : Form
     {
-        private int saveCount;
-        private Button button1;
-        private ComboBox comboBox1;
-        private ComboBox comboBox2;
-        private ComboBox comboBox3;
-        private ComboBox comboBox5;
-        private ComboBox comboBox4;
-        private TreeView treeView1;
-        private CheckBox checkBox1;
-        private Label label7;
-        private bool suser;
-        private Dictionary<string, HealthInsurer> insurers;
         private DataGridView dataGridView10;
-        private DataGridView dataGridView27;
         private DeductionFourthTable ambulatoryTable;
         private DeductionFourthSubTable deductionFourthSubTable;
         private DeductionFourthDstTable deductionFourthDstTable;

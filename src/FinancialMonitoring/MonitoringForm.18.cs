@@ -11,7 +11,7 @@ namespace FinancialMonitoring
         #region fun10_2
         /// <summary>
         /// Maps the selected tree node to a VidPom and PodVidPom pair, then writes the lock
-        /// checkbox state to the matching policy-part header.
+        /// checkbox state to the matching VostShtraf header.
         /// </summary>
         private void zamok10_2()
         {
@@ -80,7 +80,7 @@ namespace FinancialMonitoring
                 // checkBox1.Checked is sent as the text True or False, which SQL Server converts
                 // to bit. If no header row matches, nothing is updated, but the labels below still
                 // switch.
-                SqlCommand lockCommand = new SqlCommand("update VostShtrafP_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) +
+                SqlCommand lockCommand = new SqlCommand("update VostShtraf_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) +
                     " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + "and VidPom=" + vp + " and PodVidPom=" + pvp, maincon1);
                 lockCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
                 lockCommand.ExecuteNonQuery();

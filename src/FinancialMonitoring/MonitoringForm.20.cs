@@ -11,21 +11,9 @@ namespace FinancialMonitoring
 {
     public partial class MonitoringForm : Form
     {
-        int saveCount; bool suser;
         Dictionary<string, HealthInsurer> insurers = new Dictionary<string, HealthInsurer>();
-        System.Windows.Forms.Button button1;
-        private System.Windows.Forms.ComboBox comboBox1;
-        private System.Windows.Forms.ComboBox comboBox2;
-        private System.Windows.Forms.ComboBox comboBox3;
-        private System.Windows.Forms.ComboBox comboBox5;
-        private System.Windows.Forms.ComboBox comboBox4;
-        private System.Windows.Forms.TreeView treeView1;
-        private System.Windows.Forms.CheckBox checkBox1;
-        private System.Windows.Forms.Label label7;
         private System.Windows.Forms.DataGridView dataGridView12;
 
-        private System.Windows.Forms.DataGridView dataGridView21;
-        private System.Windows.Forms.DataGridView dataGridView22;
         private System.Windows.Forms.DataGridView dataGridView23;
         private System.Windows.Forms.DataGridView dataGridView24;
         private System.Windows.Forms.DataGridView dataGridView25;
@@ -138,7 +126,7 @@ namespace FinancialMonitoring
                 string sql;
                 SqlCommand command;
                 connection.Open();
-                sql = "update UderjP_Form set zamok=@zamok" +
+                sql = "update Uderj_Form set zamok=@zamok" +
                             " where SMO=@smo" +
                                 " and dataV=@dataV" +
                                 " and godV=@godV" +
@@ -161,8 +149,7 @@ namespace FinancialMonitoring
                     label7.Text = "Форма разблокирована";
                     button1.Enabled = true;
                 }
-                // The lock colour is applied to dataGridView29 even though this method updates the
-                // UderjP_Form key chosen from the tree.
+                // The lock colour is applied to dataGridView29, the grid of the Uderj form it locks.
                 dataGridView29.ForeColor = checkBox1.Checked ? Color.Gray : Color.Black;
                 connection.Close();
             }
@@ -672,6 +659,12 @@ namespace FinancialMonitoring
             // pair used by the form tables is not needed here.
             AddPeriodFilter(command, vidpom, podvidpom);
             connection.Open();
+            // The lock of the form that save12 writes and zamok12 sets is shown as in the other loaders.
+            SqlCommand lockCommand = new SqlCommand("select zamok from DebitZadolj_Form where smo=@smo and dataV=@dataV and godV=@godV and dataZa=@dataZa and godZa=@godZa and VidPom=@vidpom and PodVidPom=@podvidpom", connection);
+            AddFormFilter(lockCommand, vidpom, podvidpom);
+            object zamok = lockCommand.ExecuteScalar();
+            checkBox1.CheckedChanged -= new System.EventHandler(checkBox1_CheckedChanged);
+            ShowLock(zamok, dataGridView12);
             SqlDataReader r = command.ExecuteReader();
             while (r.Read())
             {
@@ -685,8 +678,7 @@ namespace FinancialMonitoring
                 }
             }
             r.Close();
-            // Reattaches the handler that myselect29 and myselect30 detach before setting
-            // checkBox1.Checked.
+            // Reattaches the handler detached above while checkBox1.Checked was set.
             checkBox1.CheckedChanged += new System.EventHandler(checkBox1_CheckedChanged);
             dataGridView12.Invalidate();
             connection.Close();

@@ -313,10 +313,10 @@ namespace FinancialMonitoring
             //----------------------------------profCHG
             if (treeView1.SelectedNode.Name == "DebitZadolj_smp") { v = 3; p = 0; }
             //usl_kollCHG
-            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_vn_disp_ot") { v = 2; p = 9; }
-            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_ds_disp_ot") { v = 2; p = 12; }
-            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_dpo_disp_ot") { v = 2; p = 15; }
-            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_disp_ot") { v = 2; p = 16; }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_vn_disp_ot") { v = 1; p = 9; }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_ds_disp_ot") { v = 1; p = 12; }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_dpo_disp_ot") { v = 1; p = 15; }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_disp_ot") { v = 1; p = 16; }
             if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_vn_disp_dt") { v = 2; p = 9; }
             if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_ds_disp_dt") { v = 2; p = 12; }
             if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_dpo_disp_dt") { v = 2; p = 15; }

@@ -8,9 +8,6 @@ using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.SS.Util;
 using System.Windows.Forms.DataVisualization.Charting;
-using Fin_Monitoring;
-using FinancialMonitoring.GalneDor;
-using FinancialMonitoring.Reports;
 
 
 namespace FinancialMonitoring

@@ -168,7 +168,7 @@ namespace FinancialMonitoring
                 // bit. The label, button and grid colour change only after the update succeeds. If
                 // it throws, the message is shown and the screen is left as it was.
                 SqlCommand cmdInsertBalans = new SqlCommand(
-                     "update OkonchRaschP_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV="
+                     "update OkonchRasch_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV="
                       + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text)
                       + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + "", conNorthwind);
                 cmdInsertBalans.Parameters.AddWithValue("@smo", comboBox1.Text);

@@ -767,8 +767,7 @@ namespace FinancialMonitoring
                 SqlConnection myConnection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
                 myConnection.Open();
                 SqlCommand myCommand = new SqlCommand("update ViplatiStimH_Form set zamok='" + checkBox1.Checked.ToString() + "' where SMO=@smo and dataV=" +
-                     (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) +
-                     " and godZa=" + Convert.ToInt32(comboBox5.Text), myConnection);
+                     (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text), myConnection);
                 myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
                 myCommand.ExecuteNonQuery();
 
@@ -797,7 +796,7 @@ namespace FinancialMonitoring
         #endregion
 
 
-        private void Graf12_4()
+        private void Graf12_2()
         {
             PrepareGrid(dataGridView2, reportTable12Two);
         }

@@ -36,6 +36,9 @@ namespace FinancialMonitoring
             // list text, leaves them disabled.
             if (comboBox1.Text == "ТФ ОМС Курганской области") { comboBox2.Enabled = true; comboBox4.Enabled = true; }
             else { comboBox2.Enabled = false; comboBox4.Enabled = false; }
+            // SelectedData, the loaders and the save, lock and refresh switches read treeView1, so
+            // the node of the same Name is selected there.
+            treeView1.SelectedNode = treeView1.Nodes.Find(treeView3.SelectedNode.Name, true)[0];
             // This runs before the selection check below, so it runs even when that check fails.
             SelectedData();
 

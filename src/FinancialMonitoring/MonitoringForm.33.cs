@@ -27,8 +27,8 @@ namespace FinancialMonitoring
         {
             // Empty text is tested first so the || short-circuits before Convert.ToInt32. That
             // call throws FormatException on "" and on any text that is not an integer. For
-            // example, 2014 or no year shows treeView1 and hides treeView3, while 2015 hides
-            // treeView1.
+            // example, 2014 or no year shows treeView1 and hides treeView3, while 2015 does the
+            // reverse.
             if(comboBox5.Text=="" || Convert.ToInt32(comboBox5.Text) < 2015)
             {
                 treeView1.Visible = true;
@@ -36,10 +36,11 @@ namespace FinancialMonitoring
             }
             else
             {
-                // From 2015 on, only treeView1 is hidden here and treeView3 keeps whatever
-                // visibility it had. Hiding a TreeView does not clear its SelectedNode, so the
-                // treeView1 switch below still runs loaders for a node the user can no longer see.
+                // From 2015 on, treeView3 takes treeView1's place. Hiding a TreeView does not clear
+                // its SelectedNode, so the treeView1 switch below still runs loaders for the node
+                // that a treeView3 double-click selected there.
                 treeView1.Visible = false;
+                treeView3.Visible = true;
             }
 
             // All three label/text pairs are hidden first, so each case below shows only the pairs

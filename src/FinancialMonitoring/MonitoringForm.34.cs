@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
+using ReportExportForm = FinMon.Fin3;
 using System.Windows.Forms.DataVisualization.Charting;
 
 using NPOI.HPSF;

@@ -9,22 +9,7 @@ namespace FinancialMonitoring
 {
     public partial class MonitoringForm : Form
     {
-        /// <summary>
-        /// When set, a locked form's grid stays editable; see myselect6_3.
-        /// </summary>
-        private bool suser;
-        private Dictionary<string, HealthInsurer> insurers;
 
-        private Button button1;
-        private ComboBox comboBox1;
-        private ComboBox comboBox2;
-        private ComboBox comboBox3;
-        private ComboBox comboBox5;
-        private ComboBox comboBox4;
-        private TreeView treeView1;
-        private CheckBox checkBox1;
-        private Label label7;
-        private DataGridView dataGridView6;
         private InputTable inputGrid;
         private ResultTable resultGrid;
 

@@ -21,7 +21,6 @@ namespace FinancialMonitoring
         /// When true, grids of locked forms are left editable.
         /// </summary>
         bool suser;
-        Dictionary<string, HealthInsurer> insurers;
         #region controls
         private Button button1;
         private ComboBox comboBox1;

@@ -501,4 +501,18 @@ connection);
             MessageBox.Show("Данные успешно сохранены!");
         }
     }
+
+    static class Program
+    {
+        /// <summary>
+        /// The program starts at the login form; the main window opens from it.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Form1());
+        }
+    }
 }
