@@ -779,6 +779,7 @@ namespace FinancialMonitoring
             // always read-only after loading.
             dataGridView9.ReadOnly = true;
 
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
     }
 }

@@ -725,6 +725,7 @@ namespace FinancialMonitoring
             // the lock state or suser.
             dataGridView10.ReadOnly = true;
 
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
 

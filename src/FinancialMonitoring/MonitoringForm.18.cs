@@ -561,6 +561,7 @@ namespace FinancialMonitoring
             // locked or not, and for suser as well.
             dataGridView11.ReadOnly = true;
             dataGridView11.Invalidate();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
         #endregion
 

@@ -280,6 +280,7 @@ namespace FinancialMonitoring
             // Set last, so the grid ends read-only whichever lock branch ran above. Its cells hold
             // derived values.
             dataGridView29.ReadOnly = true; dataGridView29.Invalidate();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
         //выбор видлечения и подсчет графиков
@@ -366,6 +367,7 @@ namespace FinancialMonitoring
             }
             // As in myselect11_2, the grid ends read-only after the derived values are written.
             dataGridView29.ReadOnly = true; dataGridView29.Invalidate();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
         //сохранение введенных данных в базу

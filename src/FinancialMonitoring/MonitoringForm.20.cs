@@ -243,6 +243,7 @@ namespace FinancialMonitoring
             // cells are computed from other grids.
             dataGridView29.ReadOnly = true;
             dataGridView29.Invalidate();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
         private void save29()
@@ -452,6 +453,7 @@ namespace FinancialMonitoring
             // Always read-only at the end, because the values are derived.
             dataGridView30.ReadOnly = true;
             dataGridView30.Invalidate();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
         private void save30()

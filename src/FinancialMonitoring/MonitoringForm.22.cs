@@ -276,6 +276,7 @@ namespace FinancialMonitoring
             dataGridView33.Invalidate();
             conn.Close();
             #endregion payment_registry_1
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
         private void save13()

@@ -457,6 +457,7 @@ namespace FinancialMonitoring
             }
 
             catch (Exception exp) { MessageBox.Show(exp.Message); }
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
     }
 }

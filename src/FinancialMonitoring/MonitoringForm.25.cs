@@ -460,6 +460,7 @@ namespace FinancialMonitoring
             dataGridView32.Invalidate();
             conNorthwind.Close();
 
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
         private void save31()
         {

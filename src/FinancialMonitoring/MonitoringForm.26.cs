@@ -354,6 +354,7 @@ namespace FinancialMonitoring
 
             dataGridView32.Invalidate();
             Sq.Close();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
         /// <summary>

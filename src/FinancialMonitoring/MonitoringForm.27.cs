@@ -452,6 +452,7 @@ namespace FinancialMonitoring
             this.dataGridView16.Invalidate();
 
 
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
         /// <summary>
         /// Same steps as save14, against the VosstanSMOvTF tables. It stores the summed values

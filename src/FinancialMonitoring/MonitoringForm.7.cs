@@ -421,6 +421,7 @@ namespace FinancialMonitoring
             // The total grid always ends read-only, whatever the lock branch above set, since its
             // cells are sums of the two sub-grids.
             dataGridView7.ReadOnly = true;
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
         /// <summary>
         /// Writes deductionTable under the Uderjaniya_Form that matches the current insurer,

@@ -758,6 +758,7 @@ namespace FinancialMonitoring
             // The sums are recomputed on every load and never edited directly, so the grid is
             // read-only regardless of the lock state.
             dataGridView8.ReadOnly = true;
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
 

@@ -68,8 +68,8 @@ namespace FinancialMonitoring.Tests
         }
 
         /// <summary>Ticks the treeView4 nodes and list items of these texts for January to March of
-        /// the year, presses the export button and returns the last workbook written (each time Excel would
-        /// be shown, the stand-in writes one).</summary>
+        /// the year, presses the export button and returns the last workbook written (the stand-in
+        /// writes one each time Excel would be shown).</summary>
         HSSFWorkbook Export(int year, string template, params string[] ticks)
         {
             string[] written = app.Ui(() =>

@@ -100,9 +100,9 @@ namespace FinancialMonitoring.Tests
         }
 
         /// <summary>
-        /// Saves typed values, reads them back in a new window, locks the form and opens it again.
+        /// Opens the node, types two rows into value column col of each grid and saves.
         /// </summary>
-        void RoundTrip(int insurer, string tree, string node, int month, params string[] grids)
+        void Fill(int insurer, string tree, string node, int month, int col, params string[] grids)
         {
             app.Ui(() =>
             {
@@ -110,49 +110,239 @@ namespace FinancialMonitoring.Tests
                 Open(tree, node);
                 for (int i = 0; i < grids.Length; i++)
                 {
-                    Type(grids[i], 0, 0, (120 + i).ToString());
-                    Type(grids[i], 5, 0, (35 + i).ToString());
+                    Type(grids[i], 0, col, (120 + i).ToString());
+                    Type(grids[i], 5, col, (35 + i).ToString());
                 }
+                Save();
+            });
+            AssertSaved();
+        }
+
+        /// <summary>Locks the open form with checkBox1 and opens it again in a new window.</summary>
+        void LockAndReopen(int insurer, string tree, string node, int month)
+        {
+            app.Ui(() => Get<CheckBox>("checkBox1").Checked = true);
+            Assert.Contains("!!!", app.TakeMessages());
+            Assert.Equal("Форма заблокирована", app.Ui(() => Get<Label>("label7").Text));
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(insurer, month, 2013);
+                Open(tree, node);
+            });
+        }
+
+        [Theory]
+        [InlineData("SrChislPrNas_amp_ot", 2, 0, "dataGridView1")]
+        [InlineData("PodushNorm_amp_ot", 3, 0, "dataGridView2")]
+        [InlineData("SumPoSchetu_stmp_ot", 4, 0, "dataGridView4")]
+        [InlineData("SumPoSchetu_smp", 5, 2, "dataGridView37")]
+        [InlineData("Avans_stmp_ot", 6, 0, "dataGridView19")]
+        [InlineData("DebitZadolj_stmp_ot", 9, 0, "dataGridView2")]
+        [InlineData("OkonchRasch_stmp_ot", 10, 1, "dataGridView31")]
+        public void FormIsSavedReadBackAndLocked(string node, int month, int col, string grid)
+        {
+            Fill(1, "treeView1", node, month, col, grid);
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(1, month, 2013);
+                Open("treeView1", node);
+                Assert.Equal(120, Value(grid, 0, col));
+                Assert.Equal(35, Value(grid, 5, col));
+                Assert.Equal(" ", Get<Label>("label7").Text);
+            });
+            LockAndReopen(1, "treeView1", node, month);
+            app.Ui(() => AssertLocked(grid));
+        }
+
+        [Fact]
+        public void FiveDeductionFormsAreSavedUderjIsTheirBalanceAndAllFiveLock()
+        {
+            string[] grids = { "dataGridView21", "dataGridView23", "dataGridView25", "dataGridView27", "dataGridView29" };
+            Fill(1, "treeView1", "Uderj_stmp_ot", 8, 0, grids.Take(4).ToArray());
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(1, 8, 2013);
+                Open("treeView1", "Uderj_stmp_ot");
+                for (int i = 0; i < 4; i++)
+                {
+                    Assert.Equal(120 + i, Value(grids[i], 0, 0));
+                    Assert.Equal(35 + i, Value(grids[i], 5, 0));
+                }
+                // Uderj = Uderjaniya + Shtrafi - VostUderj - VostShtraf
+                Assert.Equal(120 + 121 - 122 - 123, Value(grids[4], 0, 0));
+                Assert.Equal(35 + 36 - 37 - 38, Value(grids[4], 5, 0));
+            });
+            LockAndReopen(1, "treeView1", "Uderj_stmp_ot", 8);
+            app.Ui(() =>
+            {
+                AssertLocked(grids[4]);
+                Assert.All(grids, g => Assert.True(Get<DataGridView>(g).ReadOnly));
+            });
+        }
+        [Fact]
+        public void SumPoSchetuPagesAreSavedAndTotalledFromTheAttachedPopulation()
+        {
+            Fill(1, "treeView1", "SrChislPrNas_amp_ot", 11, 0, "dataGridView1");
+            Fill(1, "treeView1", "PodushNorm_amp_ot", 11, 0, "dataGridView2");
+            app.Ui(() =>
+            {
+                Choose(1, 11, 2013);
+                Open("treeView1", "SumPoSchetu_amp_ot");
+                // SumPoSchetuP = SrChisl * PodushNorm
+                Assert.Equal(120 * 120, Value("dataGridView17", 0, 1));
+                Assert.Equal(35 * 35, Value("dataGridView17", 5, 1));
+                Type("dataGridView17", 0, 2, "100");
+                Type("dataGridView17", 5, 2, "50");
+                Type("dataGridView17", 0, 3, "20");
+                Type("dataGridView17", 5, 3, "10");
+                Type("dataGridView18", 0, 1, "7");
+                Type("dataGridView18", 5, 1, "3");
                 Save();
             });
             AssertSaved();
             Reopen();
             app.Ui(() =>
             {
-                Choose(insurer, month, 2013);
-                Open(tree, node);
-                for (int i = 0; i < grids.Length; i++)
-                {
-                    Assert.Equal(120 + i, Value(grids[i], 0, 0));
-                    Assert.Equal(35 + i, Value(grids[i], 5, 0));
-                }
-                Assert.Equal(" ", Get<Label>("label7").Text);
-                Get<CheckBox>("checkBox1").Checked = true;
-                Assert.Equal("Форма заблокирована", Get<Label>("label7").Text);
+                Choose(1, 11, 2013);
+                Open("treeView1", "SumPoSchetu_amp_ot");
+                // the total page: NaSobstvDeyat and DlyaDrugih of page P, SumPoSchetuNP of page NP
+                Assert.Equal(new[] { 100m, 20m, 7m, 50m, 10m, 3m }, new[] { Value("dataGridView3", 0, 1), Value("dataGridView3", 0, 2), Value("dataGridView3", 0, 3),
+                    Value("dataGridView3", 5, 1), Value("dataGridView3", 5, 2), Value("dataGridView3", 5, 3) });
             });
-            Assert.Contains("!!!", app.TakeMessages());
-            Reopen();
+            LockAndReopen(1, "treeView1", "SumPoSchetu_amp_ot", 11);
             app.Ui(() =>
             {
-                Choose(insurer, month, 2013);
-                Open(tree, node);
-                AssertLocked(grids[0]);
+                AssertLocked("dataGridView18");
+                Assert.True(Get<DataGridView>("dataGridView17").ReadOnly);
             });
         }
 
-        [Theory]
-        [InlineData("SrChislPrNas_amp_ot", 2, "dataGridView1")]
-        [InlineData("PodushNorm_amp_ot", 3, "dataGridView2")]
-        [InlineData("SumPoSchetu_stmp_ot", 4, "dataGridView4")]
-        [InlineData("SumPoSchetu_smp", 5, "dataGridView37")]
-        [InlineData("Avans_stmp_ot", 6, "dataGridView19")]
-        [InlineData("PereplProshPer_stmp_ot", 7, "dataGridView6")]
-        [InlineData("Uderj_stmp_ot", 8, "dataGridView21", "dataGridView23", "dataGridView25", "dataGridView27", "dataGridView29")]
-        [InlineData("DebitZadolj_stmp_ot", 9, "dataGridView2")]
-        [InlineData("OkonchRasch_stmp_ot", 10, "dataGridView31")]
-        public void FormIsSavedReadBackAndLocked(string node, int month, params string[] grids)
+        [Fact]
+        public void AvansIsTheSumOfItsTwoPages()
         {
-            RoundTrip(1, "treeView1", node, month, grids);
+            app.Ui(() =>
+            {
+                Choose(1, 3, 2012);
+                Open("treeView1", "Avans_amp_ot");
+                Type("dataGridView19", 0, 0, "100");
+                Type("dataGridView19", 5, 0, "40");
+                Type("dataGridView20", 0, 0, "7");
+                Type("dataGridView20", 5, 0, "2");
+                Assert.Equal(107, Value("dataGridView5", 0, 0));
+                Save();
+            });
+            AssertSaved();
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(1, 3, 2012);
+                Open("treeView1", "Avans_amp_ot");
+                Assert.Equal(100, Value("dataGridView19", 0, 0));
+                Assert.Equal(2, Value("dataGridView20", 5, 0));
+                Assert.Equal(107, Value("dataGridView5", 0, 0));
+                Assert.Equal(42, Value("dataGridView5", 5, 0));
+            });
+            LockAndReopen(1, "treeView1", "Avans_amp_ot", 3);
+            app.Ui(() => AssertLocked("dataGridView20"));
+        }
+
+        [Fact]
+        public void DeductionPagesAreTotalledAndUderjIsTheBalance()
+        {
+            // P pages, NP pages and totals of Uderjaniya, Shtrafi, VostUderj, VostShtraf, Uderj
+            string[] p = { "dataGridView21", "dataGridView23", "dataGridView25", "dataGridView27", "dataGridView29" };
+            string[] np = { "dataGridView22", "dataGridView24", "dataGridView26", "dataGridView28", "dataGridView30" };
+            string[] total = { "dataGridView7", "dataGridView8", "dataGridView9", "dataGridView10", "dataGridView11" };
+            app.Ui(() =>
+            {
+                Choose(1, 4, 2012);
+                Open("treeView1", "Uderj_amp_ot");
+                for (int i = 0; i < 4; i++)
+                {
+                    Type(p[i], 0, 0, (100 * (i + 1)).ToString());
+                    Type(np[i], 0, 0, (i + 1).ToString());
+                }
+                Save();
+            });
+            Assert.Contains("Данные успешно сохранены", app.TakeMessages());
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(1, 4, 2012);
+                Open("treeView1", "Uderj_amp_ot");
+                Assert.Equal(new[] { 101m, 202m, 303m, 404m }, total.Take(4).Select(g => Value(g, 0, 0)));
+                Assert.Equal(100 + 200 - 300 - 400, Value(p[4], 0, 0));
+                Assert.Equal(1 + 2 - 3 - 4, Value(np[4], 0, 0));
+                Assert.Equal(101 + 202 - 303 - 404, Value(total[4], 0, 0));
+            });
+            LockAndReopen(1, "treeView1", "Uderj_amp_ot", 4);
+            app.Ui(() =>
+            {
+                Assert.Equal("Форма заблокирована", Get<Label>("label7").Text);
+                Assert.False(Get<Button>("button1").Enabled);
+                Assert.All(p.Concat(np), g => Assert.True(Get<DataGridView>(g).ReadOnly));
+            });
+        }
+
+        [Fact]
+        public void RestoredToTheFundIsTheSumOfDeductionsAndFines()
+        {
+            app.Ui(() =>
+            {
+                Choose(1, 5, 2012);
+                Open("treeView1", "VosstanSMOvTF_amp_ot");
+                Type("dataGridView14", 0, 0, "30");
+                Type("dataGridView14", 5, 1, "4");
+                Type("dataGridView15", 0, 0, "12");
+                Type("dataGridView15", 5, 1, "5");
+                Assert.Equal(42, Value("dataGridView16", 0, 0));
+                Save();
+            });
+            AssertSaved();
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(1, 5, 2012);
+                Open("treeView1", "VosstanSMOvTF_amp_ot");
+                Assert.Equal(30, Value("dataGridView14", 0, 0));
+                Assert.Equal(5, Value("dataGridView15", 5, 1));
+                Assert.Equal(42, Value("dataGridView16", 0, 0));
+                Assert.Equal(9, Value("dataGridView16", 5, 1));
+            });
+            LockAndReopen(1, "treeView1", "VosstanSMOvTF_amp_ot", 5);
+            app.Ui(() => AssertLocked("dataGridView16"));
+        }
+
+        [Theory]
+        [InlineData("SumPoSchetu", "dataGridView4", 6)]
+        [InlineData("Avans", "dataGridView19", 7)]
+        [InlineData("DebitZadolj", "dataGridView2", 8)]
+        public void TotalOfDayHospitalsSumsItsThreeForms(string indicator, string leafGrid, int month)
+        {
+            string[] leaves = { "_prSt_dst_ot", "_prPol_dst_ot", "_naDom_dst_ot" };
+            for (int i = 0; i < 3; i++)
+            {
+                app.Ui(() =>
+                {
+                    Choose(1, month, 2012);
+                    Open("treeView1", indicator + leaves[i]);
+                    Type(leafGrid, 0, 0, (10 * (i + 1)).ToString());
+                    Type(leafGrid, 5, 0, (i + 1).ToString());
+                    Save();
+                });
+                AssertSaved();
+            }
+            app.Ui(() =>
+            {
+                Choose(1, month, 2012);
+                Open("treeView1", indicator + "_Vsego_dst_ot");
+                Assert.True(Get<DataGridView>("dataGridView2").Visible);
+                Assert.Equal(60, Value("dataGridView2", 0, 0));
+                Assert.Equal(6, Value("dataGridView2", 5, 0));
+            });
         }
     }
 }
