@@ -439,7 +439,7 @@ namespace FinancialMonitoring
                 dr3.Close();
 
 
-            SqlCommand myCommand2 = new SqlCommand(@"select pos, NData,DlyaDrugih  
+            SqlCommand myCommand2 = new SqlCommand(@"select pos, NData,NaSobstvDeyat,DlyaDrugih  
                                 from SumPoSchetuP_Form join SumPoSchetuP_FinD on SumPoSchetuP_Form.Id=SumPoSchetuP_FinD.FormId  
                                 where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + f1 + " and PodVidPom=" + f2 + "order by pos", myConnection2);
             myCommand2.Parameters.AddWithValue("@p1", comboBox2.SelectedIndex + 1);
@@ -453,9 +453,11 @@ namespace FinancialMonitoring
             {
                 Int32 i = dr2.GetInt32(0) + sumPoSchetuPTable.nHeaderRows;
                
-                // Only NData (column 1) and DlyaDrugih (column 4) come from the stored form.
+                // NData (column 1), NaSobstvDeyat (column 3) and DlyaDrugih (column 4) come from the
+                // stored form.
                 // Column 2 keeps the value computed above.
                 sumPoSchetuPTable.mycells[i, 1].Value = dr2["NData"];
+                sumPoSchetuPTable.mycells[i, 3].Value = dr2["NaSobstvDeyat"];
                 sumPoSchetuPTable.mycells[i, 4].Value = dr2["DlyaDrugih"];                
             }
             dr2.Close();

@@ -326,8 +326,8 @@ namespace FinancialMonitoring
             if (treeView1.SelectedNode.Name == "OkonchRasch_amp_ot") { VidPom = 1; PodVidPom = 1; }
 
             reportTable31.Clear();
-            dataGridView32.Columns[1].ReadOnly = false; //столбец
-            dataGridView32.Columns[2].ReadOnly = false; //столбец
+            dataGridView31.Columns[1].ReadOnly = false; //столбец
+            dataGridView31.Columns[2].ReadOnly = false; //столбец
             SqlConnection conNorthwind =
                 new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
             SqlCommand cmdSelect = new SqlCommand(
@@ -418,15 +418,15 @@ namespace FinancialMonitoring
                 {
                     label7.Text = "Форма заблокирована";
                     // A locked form stays editable only when suser is true.
-                    dataGridView32.ReadOnly = !suser;
-                    dataGridView32.ForeColor = Color.Gray;
+                    dataGridView31.ReadOnly = !suser;
+                    dataGridView31.ForeColor = Color.Gray;
                     checkBox1.Checked = true;
                 }
                 else
                 {
                     checkBox1.Checked = false;
-                    dataGridView32.ReadOnly = false;
-                    dataGridView32.ForeColor = Color.Black;
+                    dataGridView31.ReadOnly = false;
+                    dataGridView31.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
                 // Column 2 is filled with the NData values saved for this exact
@@ -457,7 +457,7 @@ namespace FinancialMonitoring
                 }
                 myReader.Close();
             }
-            dataGridView32.Invalidate();
+            dataGridView31.Invalidate();
             conNorthwind.Close();
 
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;

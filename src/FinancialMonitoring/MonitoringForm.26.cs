@@ -707,10 +707,9 @@ namespace FinancialMonitoring
             SqlConnection Sq;
             SqlCommand Scomm;
             Sq = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
-            // The lock flag is filtered by kind and subkind, so each one is locked and shown
-            // separately.
+            // The header is found by insurer and both periods, as save14 and zamok14 find it.
             Scomm = new SqlCommand(@"select zamok from UderjVostSMOvTF_Form where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) +
-                    " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and VidPom=" + vidpom + " and PodVidPom=" + pvp + "", Sq);
+                    " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + "", Sq);
             Scomm.Parameters.AddWithValue("@smo", comboBox1.Text);
             Sq.Open();
             object zam14 = Scomm.ExecuteScalar();

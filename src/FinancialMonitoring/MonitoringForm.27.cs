@@ -187,8 +187,7 @@ namespace FinancialMonitoring
             SqlConnection myConnection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
 
             SqlCommand myCommand = new SqlCommand("select zamok from ShtrafVostSMOvTF_Form where SMO=@smo and dataV=" +
-                        (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + 
-                        " and VidPom="+VidPom+ " and PodVidPom="+PodVidPom, myConnection);
+                        (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text), myConnection);
             myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection.Open();
             object o = myCommand.ExecuteScalar();
@@ -403,8 +402,7 @@ namespace FinancialMonitoring
             SqlConnection myConnection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
 
             SqlCommand myCommand = new SqlCommand("select zamok from VosstanSMOvTF_Form where SMO=@smo and dataV=" +
-                        (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) +
-                        " and VidPom=" + VidPom + " and PodVidPom=" + PodVidPom, myConnection);
+                        (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text), myConnection);
             myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection.Open();
             object o = myCommand.ExecuteScalar();
@@ -631,6 +629,7 @@ namespace FinancialMonitoring
                     int i = myReader.GetInt32(0) + deductionVshTable.nHeaderRows;
 
 
+                    deductionVshTable.mycells[i, 1].Value = myReader[1];
                     deductionVshTable.mycells[i, 2].Value = myReader[2];
                     deductionVshTable.mycells[i, 3].Value = myReader[3];
                     deductionVshTable.mycells[i, 4].Value = myReader[4];

@@ -288,8 +288,8 @@ namespace FinancialMonitoring
                 }
                 rdr18.Close();
 
-                // Columns 3 and 4 are filled from this form's own detail rows, using the same row
-                // offset as column 2.
+                // Columns 1, 3 and 4 are filled from this form's own detail rows, using the same
+                // row offset as column 2.
                 SqlCommand sql = new SqlCommand(
                                 "select pos, SumPoSchetu, SrMesChislPrNas, PodushNormSkor, NData   \r\n" +
                                 "                                from SumPoSchetu_Form join SumPoSchetu_FinD on SumPoSchetu_Form.Id=SumPoSchetu_FinD.FormId  \r\n" +
@@ -305,6 +305,7 @@ namespace FinancialMonitoring
                     int row = rdr18.GetInt32(0) + primaryGrid2.nHeaderRows;
                     for (int col = 1; col < rdr18.FieldCount; col++)
                     {
+                        table63.mycells[row, 1].Value = rdr18["SumPoSchetu"];
                         table63.mycells[row, 3].Value = rdr18["PodushNormSkor"];
                         table63.mycells[row, 4].Value = rdr18["NData"];
                     }

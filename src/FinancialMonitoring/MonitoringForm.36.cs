@@ -206,8 +206,9 @@ namespace FinancialMonitoring
             command.Parameters.AddWithValue("@p5", formId);
             for (int row = debitTable.nHeaderRows; row < debitTable.nTotalRows; row++)
             {
-                object p = debitTable.mycells[row, debitTable.nHeaderColumns].Value;
-                object np = debitTable.mycells[row, debitTable.nHeaderColumns + 1].Value;
+                // myselect12's last pass leaves debitP and debitNP in the second and third columns.
+                object p = debitTable.mycells[row, debitTable.nHeaderColumns + 1].Value;
+                object np = debitTable.mycells[row, debitTable.nHeaderColumns + 2].Value;
                 p = p == null || p is DBNull ? 0m : Convert.ToDecimal(p);
                 np = np == null || np is DBNull ? 0m : Convert.ToDecimal(np);
                 command.Parameters[0].Value = row - debitTable.nHeaderRows;
