@@ -72,10 +72,23 @@ namespace FinancialMonitoring.Tests
         /// writes one each time Excel would be shown).</summary>
         HSSFWorkbook Export(int year, string template, params string[] ticks)
         {
-            string[] written = app.Ui(() =>
+            string[] written = Press(year.ToString(), year, ticks);
+            foreach (string m in app.TakeMessages()) throw new Exception(m);
+            try
+            {
+                Assert.StartsWith(template + " ", Path.GetFileName(written.Last()));
+                using (FileStream fs = File.OpenRead(written.Last())) return new HSSFWorkbook(fs);
+            }
+            finally { foreach (string f in written) File.Delete(f); }
+        }
+
+        /// <summary>Ticks, presses the export button and returns the paths the stand-in printed.</summary>
+        string[] Press(string startYear, int year, params string[] ticks)
+        {
+            return app.Ui(() =>
             {
                 AppFixture.Get<ComboBox>(screen, "comboBox1").SelectedIndex = 0;
-                AppFixture.Get<TextBox>(screen, "textBox1").Text = year.ToString();
+                AppFixture.Get<TextBox>(screen, "textBox1").Text = startYear;
                 AppFixture.Get<ComboBox>(screen, "comboBox2").SelectedIndex = 2;
                 AppFixture.Get<TextBox>(screen, "textBox2").Text = year.ToString();
                 TreeView tree = AppFixture.Get<TreeView>(screen, "treeView4");
@@ -94,13 +107,6 @@ namespace FinancialMonitoring.Tests
                 finally { Console.SetOut(console); }
                 return output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             });
-            foreach (string m in app.TakeMessages()) throw new Exception(m);
-            try
-            {
-                Assert.StartsWith(template + " ", Path.GetFileName(written.Last()));
-                using (FileStream fs = File.OpenRead(written.Last())) return new HSSFWorkbook(fs);
-            }
-            finally { foreach (string f in written) File.Delete(f); }
         }
 
         static ICell Cell(ISheet sheet, int row, int column)
@@ -123,6 +129,13 @@ namespace FinancialMonitoring.Tests
             Assert.Equal(100, Cell(s, 11, 9).NumericCellValue);
             Assert.Equal(12, Cell(s, 12, 9).NumericCellValue);
             Assert.Equal(30, Cell(s, 11, 10).NumericCellValue);
+        }
+
+        [Fact]
+        public void BadYearShowsTheErrorBoxAndShowsNoWorkbook()
+        {
+            Assert.Empty(Press("20x1", 2031, A, "Скорая медицинская помощь"));
+            Assert.Equal(new[] { "Input string was not in a correct format." }, app.TakeMessages());
         }
 
         [Fact]
