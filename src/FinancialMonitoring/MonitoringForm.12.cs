@@ -755,6 +755,7 @@ namespace FinancialMonitoring
                 }
             }
             mySqlConnection.Close();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
 
             if (treeView1.SelectedNode.Name == "Uderj_amp_ot")
             {
@@ -779,7 +780,6 @@ namespace FinancialMonitoring
             // always read-only after loading.
             dataGridView9.ReadOnly = true;
 
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
     }
 }

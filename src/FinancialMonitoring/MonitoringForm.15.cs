@@ -688,6 +688,7 @@ namespace FinancialMonitoring
                 }
             }
             conn.Close();
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
 
             ambulatoryTable.Clear();
 
@@ -725,7 +726,6 @@ namespace FinancialMonitoring
             // the lock state or suser.
             dataGridView10.ReadOnly = true;
 
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
 

@@ -344,9 +344,9 @@ namespace FinancialMonitoring
             // dataGridView29.
             for (int i = 1; i < profpReportTable.nTotalRows; i++)
             {
-                // This is the reverse of myselect11_2. Other insurers get 21 minus 25, and the
-                // named insurer gets all four grids.
-                if (comboBox1.Text != "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                // As in myselect11_2, the named insurer gets 21 minus 25, and other insurers get
+                // all four grids.
+                if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                 {
                     for (int k = 1; k < profpReportTable.nTotalColumns; k++)
                     {

@@ -13,8 +13,8 @@ namespace FinancialMonitoring
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
         {
             MessageBox.Show("!!!");
-            // For the fund the lock follows treeView2, as saving does; only its vsh form has a lock.
-            if (comboBox1.SelectedIndex == 0) { if (treeView2.SelectedNode != null && treeView2.SelectedNode.Name == "vsh") zamok7_4(); return; }
+            // For the fund the lock follows treeView2, as saving does.
+            if (comboBox1.SelectedIndex == 0) { if (treeView2.SelectedNode != null) { if (treeView2.SelectedNode.Name == "vsh") zamok7_4(); else LockFund(); } return; }
             // This assumes a node is selected, since SelectedNode is null when none is. Dispatch
             // goes by the node's Name, not its displayed Text, so the case labels below must match
             // node names exactly: a C# string switch is ordinal and case-sensitive.

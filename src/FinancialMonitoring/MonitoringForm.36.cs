@@ -386,6 +386,33 @@ namespace FinancialMonitoring
             SaveFund(reportTable12Two);
         }
 
+        /// <summary>
+        /// Locks or unlocks the fund's form of the selected treeView2 node, found as LoadFund finds it.
+        /// </summary>
+        private void LockFund()
+        {
+            int vidPom, podVidPomIng;
+            string name = FundForm(out vidPom, out podVidPomIng);
+            if (name == null) return;
+            try
+            {
+                SqlConnection connection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
+                connection.Open();
+                SqlCommand command = new SqlCommand("update " + name + "_Form set zamok=@zamok where " + FundKey + "=@podvidpom", connection);
+                command.Parameters.AddWithValue("@zamok", checkBox1.Checked);
+                AddFormFilter(command, vidPom, podVidPomIng);
+                command.ExecuteNonQuery();
+                label7.Text = checkBox1.Checked ? "Форма заблокирована" : "Форма разблокирована";
+                button1.Enabled = !checkBox1.Checked;
+                (name == "Stac" ? dataGridView36 : dataGridView2).ForeColor = checkBox1.Checked ? Color.Gray : Color.Black;
+                connection.Close();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message);
+            }
+        }
+
         private void save14_4()
         {
             SaveFund(reserveDetailTable);
@@ -404,7 +431,6 @@ namespace FinancialMonitoring
             button2.Enabled = true;
             pictureBox1.Visible = false;
             comboBox2.Enabled = comboBox4.Enabled = comboBox1.Text == "ТФ ОМС Курганской области";
-            SelectedData();
             if (comboBox1.SelectedIndex != -1 && comboBox2.SelectedIndex != -1 && comboBox3.SelectedIndex != -1 && comboBox4.SelectedIndex != -1 && comboBox5.SelectedIndex != -1)
             {
                 string s = treeView2.SelectedNode.Name;

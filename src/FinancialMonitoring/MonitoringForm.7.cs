@@ -404,6 +404,7 @@ namespace FinancialMonitoring
                 }
                 myConnection.Close();
             }
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
             deductionTable.Clear();
             if (treeView1.SelectedNode.Name == "Uderj_amp_ot")
             {
@@ -421,7 +422,6 @@ namespace FinancialMonitoring
             // The total grid always ends read-only, whatever the lock branch above set, since its
             // cells are sums of the two sub-grids.
             dataGridView7.ReadOnly = true;
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
         /// <summary>
         /// Writes deductionTable under the Uderjaniya_Form that matches the current insurer,

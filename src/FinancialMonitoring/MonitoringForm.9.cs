@@ -724,6 +724,7 @@ namespace FinancialMonitoring
                 }
                 sqlConnection.Close();
             }
+            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
             deductionSecondTable.Clear();
 
             if (treeView1.SelectedNode.Name == "Uderj_amp_ot")
@@ -758,7 +759,6 @@ namespace FinancialMonitoring
             // The sums are recomputed on every load and never edited directly, so the grid is
             // read-only regardless of the lock state.
             dataGridView8.ReadOnly = true;
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
         }
 
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
@@ -119,9 +120,14 @@ namespace FinancialMonitoring
             e.Value = gridTables[(DataGridView)sender].mycells[e.RowIndex, e.ColumnIndex].Value;
         }
 
+        /// <summary>
+        /// A number is read with culture and style, as the grids' own handlers read it; other text
+        /// is kept as typed.
+        /// </summary>
         void GridCellValuePushed(object sender, DataGridViewCellValueEventArgs e)
         {
-            gridTables[(DataGridView)sender].mycells[e.RowIndex, e.ColumnIndex].Value = e.Value;
+            gridTables[(DataGridView)sender].mycells[e.RowIndex, e.ColumnIndex].Value =
+                decimal.TryParse(Convert.ToString(e.Value), style, culture, out decimal n) ? n : e.Value;
         }
     }
 }

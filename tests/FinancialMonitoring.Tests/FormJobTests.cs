@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using FinMon;
@@ -500,6 +501,9 @@ namespace FinancialMonitoring.Tests
                 Get<TextBox>("textBox1").Text = "A-12";
                 Save();
                 Open("treeView2", "stmp_ot");
+                // the hospital grid is the one shown where the care-type grid was
+                Panel panel = Get<Panel>("panel2");
+                Assert.Same(Get<DataGridView>("dataGridView36"), panel.GetChildAtPoint(new Point(panel.Width / 2, panel.Height / 2), GetChildAtPointSkip.Invisible));
                 Type("dataGridView36", 0, 0, "7");
                 Type("dataGridView36", 0, 1, "8");
                 Type("dataGridView36", 5, 1, "9");
@@ -587,6 +591,122 @@ namespace FinancialMonitoring.Tests
                 DataGridView grid = Overview(false);
                 Assert.Equal(new object[] { "да", "да", "" }, new[] { grid.Rows[1].Cells[1].Value, grid.Rows[1].Cells[2].Value, grid.Rows[1].Cells[13].Value });
             });
+        }
+    
+
+        [Fact]
+        public void FundFormKeepsTheChosenSubmissionMonthWhateverTreeView1Holds()
+        {
+            app.Ui(() =>
+            {
+                Get<TreeView>("treeView1").SelectedNode = Get<TreeView>("treeView1").Nodes.Find("SrChislPrNas_amp_ot", true)[0];
+                Choose(0, 3, 2014);
+                Open("treeView2", "amp_ot");
+                Assert.Equal("Март 2014", Get<ComboBox>("comboBox2").Text + " " + Get<ComboBox>("comboBox4").Text);
+                Type("dataGridView2", 0, 0, "44");
+                Save();
+            });
+            AssertSaved();
+            Assert.Equal(3, Convert.ToInt32(app.Sql("select dataV from Ambul_Form where godV=2014 and VidPom=1 and PodVidPomIng=1")));
+        }
+
+        [Fact]
+        public void FundCareTypeFormLocksAndUnlocks()
+        {
+            Fill(0, "treeView2", "dst_ot", 5, 2014, 0, "dataGridView2");
+            LockAndReopen(0, "treeView2", "dst_ot", 5, 2014);
+            app.Ui(() =>
+            {
+                AssertLocked("dataGridView2");
+                // row 3 of grid 39 is DnSt; c2 = the main tariff's form is locked
+                Assert.Equal("да", Overview(true).Rows[3].Cells[2].Value);
+                Open("treeView2", "dst_ot");
+                Get<CheckBox>("checkBox1").Checked = false;
+                Assert.Equal("Форма разблокирована", Get<Label>("label7").Text);
+                Assert.True(Get<Button>("button1").Enabled);
+            });
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(0, 5, 2014);
+                Open("treeView2", "dst_ot");
+                Assert.Equal(" ", Get<Label>("label7").Text);
+                Assert.False(Get<CheckBox>("checkBox1").Checked);
+            });
+        }
+
+        [Fact]
+        public void NumbersTypedWithADecimalCommaAreReadAsRussianTextStaysText()
+        {
+            app.Ui(() =>
+            {
+                Choose(0, 6, 2014);
+                Open("treeView2", "amp_ot");
+                Type("dataGridView2", 0, 0, "1500,75");
+                Save();
+                Choose(1, 6, 2014);
+                Open("treeView1", "PodushNorm_amp_ot");
+                Type("dataGridView2", 0, 0, "7,5");
+                Save();
+                Open("treeView1", "Avans_stmp_ot");
+                Type("dataGridView19", 0, 0, "0,5");
+                Type("dataGridView19", 0, 1, "№ 12,3");
+                Save();
+            });
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(0, 6, 2014);
+                Open("treeView2", "amp_ot");
+                Assert.Equal(1500.75m, Value("dataGridView2", 0, 0));
+                Choose(1, 6, 2014);
+                Open("treeView1", "PodushNorm_amp_ot");
+                Assert.Equal(7.5m, Value("dataGridView2", 0, 0));
+                Open("treeView1", "Avans_stmp_ot");
+                Assert.Equal(0.5m, Value("dataGridView19", 0, 0));
+                Assert.Equal("№ 12,3", Cell("dataGridView19", 0, 1).Value);
+            });
+        }
+
+        [Fact]
+        public void UderjTotalOfDayHospitalsFollowsEachInsurersRule()
+        {
+            const string rgs = "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"";
+            // per sub-type form: Uderjaniya 10, Shtrafi 2, VostUderj 3, VostShtraf 1
+            string[] tables = { "Uderjaniya", "Shtrafi", "VostUderj", "VostShtraf" };
+            decimal[] values = { 10, 2, 3, 1 };
+            foreach (string smo in new[] { Astramed, rgs })
+                for (int t = 0; t < 4; t++)
+                    for (int podVidPom = 4; podVidPom <= 6; podVidPom++)
+                    {
+                        // submission month 4 follows report month 3
+                        int id = Convert.ToInt32(app.Sql("INSERT INTO " + tables[t] + "_Form (data,dataV,godV,dataZa,godZa,smo,VidPom,PodVidPom,zamok) VALUES (CURRENT_TIMESTAMP,4,2019,3,2019,@p0,1,@p1,0); SELECT SCOPE_IDENTITY()", smo, podVidPom));
+                        app.Sql("INSERT INTO " + tables[t] + "_FinD (pos," + tables[t] + ",MEK,MEE,EKMP,FormId) VALUES (0,@p0,@p0,@p0,@p0,@p1)", values[t], id);
+                    }
+            app.Ui(() =>
+            {
+                Choose(1, 3, 2019);
+                Open("treeView1", "Uderj_Vsego_dst_ot");
+                Assert.Equal(30 + 6 - 9 - 3, Value("dataGridView29", 0, 0));
+                Choose(2, 3, 2019);
+                Open("treeView1", "Uderj_Vsego_dst_ot");
+                Assert.Equal(30 - 9, Value("dataGridView29", 0, 0));
+            });
+        }
+
+        [Fact]
+        public void AfterUderjTheLockBoxRunsOnceAndLoadersWriteNoLock()
+        {
+            app.Ui(() =>
+            {
+                Choose(1, 7, 2019);
+                Open("treeView1", "Uderj_amp_ot");
+            });
+            app.TakeMessages();
+            app.Ui(() => Get<CheckBox>("checkBox1").Checked = true);
+            Assert.Single(app.TakeMessages(), "!!!");
+            app.Ui(() => Open("treeView1", "SumPoSchetu_stmp_ot"));
+            Assert.DoesNotContain("!!!", app.TakeMessages());
         }
     }
 }
