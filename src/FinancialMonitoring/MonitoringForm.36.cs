@@ -226,17 +226,26 @@ namespace FinancialMonitoring
         /// </summary>
         private void zamok12()
         {
+            SetLock("DebitZadolj", FormKey, 1, 1, dataGridView12);
+        }
+
+        /// <summary>
+        /// Sets zamok of the form of the table name that key (FormKey or FundKey) finds to
+        /// checkBox1, and shows it on label7, button1 and the grid, as the other zamok methods do.
+        /// </summary>
+        private void SetLock(string name, string key, int vidPom, int podVidPom, DataGridView grid)
+        {
             try
             {
                 SqlConnection connection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
                 connection.Open();
-                SqlCommand command = new SqlCommand("update DebitZadolj_Form set zamok=@zamok where " + FormKey + "=@podvidpom", connection);
+                SqlCommand command = new SqlCommand("update " + name + "_Form set zamok=@zamok where " + key + "=@podvidpom", connection);
                 command.Parameters.AddWithValue("@zamok", checkBox1.Checked);
-                AddFormFilter(command, 1, 1);
+                AddFormFilter(command, vidPom, podVidPom);
                 command.ExecuteNonQuery();
                 label7.Text = checkBox1.Checked ? "Форма заблокирована" : "Форма разблокирована";
                 button1.Enabled = !checkBox1.Checked;
-                dataGridView12.ForeColor = checkBox1.Checked ? Color.Gray : Color.Black;
+                grid.ForeColor = checkBox1.Checked ? Color.Gray : Color.Black;
                 connection.Close();
             }
             catch (Exception e)
@@ -393,24 +402,7 @@ namespace FinancialMonitoring
         {
             int vidPom, podVidPomIng;
             string name = FundForm(out vidPom, out podVidPomIng);
-            if (name == null) return;
-            try
-            {
-                SqlConnection connection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
-                connection.Open();
-                SqlCommand command = new SqlCommand("update " + name + "_Form set zamok=@zamok where " + FundKey + "=@podvidpom", connection);
-                command.Parameters.AddWithValue("@zamok", checkBox1.Checked);
-                AddFormFilter(command, vidPom, podVidPomIng);
-                command.ExecuteNonQuery();
-                label7.Text = checkBox1.Checked ? "Форма заблокирована" : "Форма разблокирована";
-                button1.Enabled = !checkBox1.Checked;
-                (name == "Stac" ? dataGridView36 : dataGridView2).ForeColor = checkBox1.Checked ? Color.Gray : Color.Black;
-                connection.Close();
-            }
-            catch (Exception e)
-            {
-                MessageBox.Show(e.Message);
-            }
+            if (name != null) SetLock(name, FundKey, vidPom, podVidPomIng, name == "Stac" ? dataGridView36 : dataGridView2);
         }
 
         private void save14_4()
