@@ -13,7 +13,7 @@ namespace FinMon
         /// Fills the first sheet of the report template with final-settlement and advance totals
         /// per position, one block of rows per position range, for the month range picked on the
         /// form. Each query is sent to the server as built text, and each result row goes into the
-        /// sheet in the order the reader returns it. Any exception, whether from parsing the year
+        /// sheet at the row of its position. Any exception, whether from parsing the year
         /// boxes, opening the template, connecting or running a query, ends the fill and is shown
         /// to the user as a message box.
         /// </summary>
@@ -25,13 +25,15 @@ namespace FinMon
             // 12, 13, 5 and 5 positions, so the blocks can reach rows 17–40, 42–53, 55–67, 69–73
             // and 75–79. Changing a range or a start row can make one block spill into the next.
             int[] numArray = new int[] { 0x11, 0x2a, 0x37, 0x45, 0x4b };
+            int[] numArray2 = new int[] { 0, 25, 38, 52, 58 };
             // Connect Timeout=5 makes an unreachable server fail after about five seconds. The
             // exception is then caught below and shown to the user, rather than leaving the form
             // waiting.
             SqlConnection connection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
+            Microsoft.Office.Interop.Excel.Application application = null;
             try
             {
-                Microsoft.Office.Interop.Excel.Application application = new Microsoft.Office.Interop.Excel.Application();
+                application = new Microsoft.Office.Interop.Excel.Application();
                 // The template is loaded from the application's startup folder. If the file is
                 // absent, Open throws, and the catch block reports the error before any query
                 // runs.
@@ -93,12 +95,12 @@ namespace FinMon
                     string str19 = "SELECT pos,sum(Avans)\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=9)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     // The inner query groups by pos and amount, so identical amounts for one
                     // position are counted once before the outer sum. For example, amounts of 100,
-                    // 100 and 50 give 150, not 250. This query has no ORDER BY, and it adds
+                    // 100 and 50 give 150, not 250. This query orders by pos, and it adds
                     // PodVidPom 9 to the 7/8 set.
-                    string str20 = "select pos,sum(OkonchRasch)\r\n                            from(\r\n                            select pos,(OkonchRasch)\r\n                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)" + str + "\r\n                              group by pos,OkonchRasch)as qqq\r\n                            group by pos";
+                    string str20 = "select pos,sum(OkonchRasch)\r\n                            from(\r\n                            select pos,(OkonchRasch)\r\n                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)" + str + "\r\n                              group by pos,OkonchRasch)as qqq\r\n                            group by pos\r\n                            order by pos";
                     // This query collapses duplicate Avans amounts per position in the same way as
-                    // the query above. It covers only PodVidPom 7 and 8.
-                    string str21 = "SELECT pos,sum(Avans)\r\n                            from(\r\n                            select pos,Avans\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8)" + str + "\r\n                              group by pos,Avans)as qqq\r\n                            group by pos";
+                    // the query above. It covers PodVidPom 7, 8 and 9.
+                    string str21 = "SELECT pos,sum(Avans)\r\n                            from(\r\n                            select pos,Avans\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)" + str + "\r\n                              group by pos,Avans)as qqq\r\n                            group by pos\r\n                            order by pos";
                     string str22 = "select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end)\r\n                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=12)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     string str23 = "SELECT pos,sum(Avans)\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=12)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     string str24 = "select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end)\r\n                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=15)" + str + "\r\n                              group by pos\r\n                              order by pos";
@@ -111,8 +113,8 @@ namespace FinMon
                     string str31 = "SELECT pos,sum(Avans)\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=23)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     // This query uses the same duplicate-collapsing pattern over PodVidPom 20–23
                     // together.
-                    string str32 = "select pos,sum(OkonchRasch)\r\n                            from(\r\n                            select pos,(OkonchRasch)\r\n                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + str + "\r\n                              group by pos,OkonchRasch)as qqq\r\n                            group by pos";
-                    string str33 = "SELECT pos,sum(Avans)\r\n                            from(\r\n                            select pos,Avans\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + str + "\r\n                              group by pos,Avans)as qqq\r\n                            group by pos";
+                    string str32 = "select pos,sum(OkonchRasch)\r\n                            from(\r\n                            select pos,(OkonchRasch)\r\n                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + str + "\r\n                              group by pos,OkonchRasch)as qqq\r\n                            group by pos\r\n                            order by pos";
+                    string str33 = "SELECT pos,sum(Avans)\r\n                            from(\r\n                            select pos,Avans\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + str + "\r\n                              group by pos,Avans)as qqq\r\n                            group by pos\r\n                            order by pos";
                     string str34 = "select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end)\r\n                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=25)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     string str35 = "SELECT pos,sum(Avans)\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=25)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     // The queries from here on have no smo filter. They select by PodVidPomIng
@@ -120,8 +122,8 @@ namespace FinMon
                     string str36 = "select pos,sum(case when (Ambul>0)then (Ambul) else 0 end)\r\n                              FROM Ambul_Form join Ambul_FinD on Ambul_FinD.FormID=Ambul_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=1)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     // This returns two sums, but only column 1, the Stac total, is written to the
                     // sheet. The VisTehnPom total is written separately by the next query.
-                    string str38 = "select pos,sum(case when (Stac>0)then (Stac) else 0 end),sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)\r\n                              FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + str + "\r\n                              group by pos";
-                    string str39 = "select pos,sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)\r\n                              FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + str + "\r\n                              group by pos";
+                    string str38 = "select pos,sum(case when (Stac>0)then (Stac) else 0 end),sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)\r\n                              FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + str + "\r\n                              group by pos\r\n                              order by pos";
+                    string str39 = "select pos,sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)\r\n                              FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     string str41 = "select pos,sum(case when (DnSt>0)then (DnSt) else 0 end)\r\n                              FROM DnSt_Form join DnSt_FinD on DnSt_FinD.FormID=DnSt_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=3)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     string str43 = "select pos,sum(case when (Disp>0)then (Disp) else 0 end)\r\n                              FROM Disp_Form join Disp_FinD on Disp_FinD.FormID=Disp_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=4)" + str + "\r\n                              group by pos\r\n                              order by pos";
                     string str45 = "select pos,sum(case when (Disp>0)then (Disp) else 0 end)\r\n                              FROM Disp_Form join Disp_FinD on Disp_FinD.FormID=Disp_Form.ID\r\n                              where godV*12+dataV>=" + ((Convert.ToInt32(this.textBox1.Text) * 12) + (this.comboBox1.SelectedIndex + 1)) + " and godV*12+dataV<=" + ((Convert.ToInt32(this.textBox2.Text) * 12) + (this.comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=5)" + str + "\r\n                              group by pos\r\n                              order by pos";
@@ -156,15 +158,15 @@ namespace FinMon
                     connection.Open();
                     SqlCommand command = new SqlCommand(cmdText, connection);
                     SqlDataReader reader = command.ExecuteReader();
-                    // Rows are filled one after another as results arrive, not keyed by pos. If a
-                    // position has no data, every later value in the block moves up one row.
+                    // Each row is placed by its pos, counted from the start of the range, so a
+                    // position with no data leaves its own row empty.
                     int num2 = numArray[i];
                     // Column 16 (P) takes the final settlement for PodVidPom 1. The next query
                     // puts the matching advance in the column to its right.
                     int num3 = 0x10;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str3, connection);
@@ -173,7 +175,7 @@ namespace FinMon
                     num3 = 0x11;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str4, connection);
@@ -184,7 +186,7 @@ namespace FinMon
                     num3 = 0x15;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str5, connection);
@@ -193,7 +195,7 @@ namespace FinMon
                     num3 = 0x16;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str6, connection);
@@ -203,7 +205,7 @@ namespace FinMon
                     num3 = 0x1a;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str7, connection);
@@ -212,7 +214,7 @@ namespace FinMon
                     num3 = 0x1b;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str14, connection);
@@ -222,7 +224,7 @@ namespace FinMon
                     num3 = 0x1f;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str15, connection);
@@ -231,7 +233,7 @@ namespace FinMon
                     num3 = 0x20;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     // The choice of query must match the smo value set at the start of the method.
@@ -256,7 +258,7 @@ namespace FinMon
                     num3 = 0x2e;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     if (smo == "Филиал СМК \"АСТРАМЕД-МС\" (ОАО) в г.Курган' or smo='Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
@@ -276,7 +278,7 @@ namespace FinMon
                     num3 = 0x2f;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str22, connection);
@@ -286,7 +288,7 @@ namespace FinMon
                     num3 = 0x33;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str23, connection);
@@ -295,7 +297,7 @@ namespace FinMon
                     num3 = 0x34;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str24, connection);
@@ -305,7 +307,7 @@ namespace FinMon
                     num3 = 0x38;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str25, connection);
@@ -314,7 +316,7 @@ namespace FinMon
                     num3 = 0x39;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str26, connection);
@@ -324,7 +326,7 @@ namespace FinMon
                     num3 = 0x42;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str27, connection);
@@ -333,7 +335,7 @@ namespace FinMon
                     num3 = 0x43;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     // This uses the same branch rule as the selection above, applied to PodVidPom
@@ -355,7 +357,7 @@ namespace FinMon
                     num3 = 0x47;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     if (smo == "Филиал СМК \"АСТРАМЕД-МС\" (ОАО) в г.Курган' or smo='Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
@@ -375,7 +377,7 @@ namespace FinMon
                     num3 = 0x48;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str34, connection);
@@ -385,7 +387,7 @@ namespace FinMon
                     num3 = 0x4c;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str35, connection);
@@ -394,7 +396,7 @@ namespace FinMon
                     num3 = 0x4d;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str36, connection);
@@ -405,7 +407,7 @@ namespace FinMon
                     num3 = 15;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str38, connection);
@@ -414,7 +416,7 @@ namespace FinMon
                     num3 = 20;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str39, connection);
@@ -423,7 +425,7 @@ namespace FinMon
                     num3 = 0x19;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str41, connection);
@@ -432,7 +434,7 @@ namespace FinMon
                     num3 = 30;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str43, connection);
@@ -441,7 +443,7 @@ namespace FinMon
                     num3 = 0x2d;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str45, connection);
@@ -450,7 +452,7 @@ namespace FinMon
                     num3 = 50;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str46, connection);
@@ -459,7 +461,7 @@ namespace FinMon
                     num3 = 0x37;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str47, connection);
@@ -468,7 +470,7 @@ namespace FinMon
                     num3 = 0x41;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str49, connection);
@@ -477,7 +479,7 @@ namespace FinMon
                     num3 = 70;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str50, connection);
@@ -486,7 +488,7 @@ namespace FinMon
                     num3 = 0x4b;
                     while (reader.Read())
                     {
-                        worksheet.Cells[num2++, num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
                     }
                     reader.Close();
                     connection.Close();
@@ -499,8 +501,14 @@ namespace FinMon
             catch (Exception exception)
             {
                 // The message reports only the error text. Any cells written before the failure
-                // stay in the workbook.
+                // stay in the workbook if it is already shown; else it is closed with the hidden
+                // Excel instance.
                 MessageBox.Show(exception.Message, "Ошибка");
+                if (application != null && !application.Visible)
+                {
+                    application.DisplayAlerts = false;
+                    application.Quit();
+                }
             }
         }
     }

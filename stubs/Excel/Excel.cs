@@ -19,8 +19,10 @@ namespace Microsoft.Office.Interop.Excel
         /// "&lt;template name&gt; &lt;yyyyMMdd-HHmmss-fff&gt;.xls" in the temp folder.</summary>
         public bool Visible
         {
+            get { return visible; }
             set
             {
+                visible = value;
                 if (!value) return;
                 foreach (Workbook wb in Workbooks.Opened)
                 {
@@ -31,8 +33,19 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
+        bool visible;
+
         /// <summary>Hands Excel over to the user; nothing to do without a running Excel.</summary>
         public bool UserControl { get; set; }
+
+        /// <summary>No prompt can be shown without a running Excel.</summary>
+        public bool DisplayAlerts { get; set; }
+
+        /// <summary>Closes Excel: the opened workbooks are dropped unsaved.</summary>
+        public void Quit()
+        {
+            Workbooks.Opened.Clear();
+        }
     }
 
     public class Workbooks
