@@ -61,7 +61,8 @@ namespace FinMon
                                       + ((Convert.ToInt32(textBox1.Text) * 12) + ((comboBox1.SelectedIndex + 1))) + " and " + @"
                                     godV*12+dataV<="
                                       + ((Convert.ToInt32(textBox2.Text) * 12) + ((comboBox2.SelectedIndex + 1))) + " and (smo='" + smo + @"') and (VidPom=3) and (PodVidPom=0)" + pos + @"
-                              group by pos)as av on ok.pos=av.pos";
+                              group by pos)as av on ok.pos=av.pos
+                              order by ok.pos";
                                     // This query and the next have no insurer filter, so both
                                     // insurer passes write the same figures to columns 11 and 12.
                                     string select_ws = @"select pos,sum(case when (Skor>0)then (Skor) else 0 end)
