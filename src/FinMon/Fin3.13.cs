@@ -68,194 +68,209 @@ namespace FinMon
                     if (i == 3) { s1 = "and (pos>=52 and pos<=56)"; };
                     if (i == 4) { s1 = "and (pos>=58 and pos<=62)"; };
                     // The result is one value per position: positive final settlements plus
-                    // advances. The inner join keeps only positions present in both subqueries. If
-                    // either sum is NULL, ok+av is NULL too. The position is not selected, so the
-                    // caller writes field 0 and relies on the row order.
-                    string querymp0 = @"select ok+av
+                    // advances. The full join keeps positions present in either subquery, and a
+                    // missing sum counts as 0. The position is not selected, so the caller writes
+                    // field 0 and relies on the row order, which ORDER BY fixes by position.
+                    string querymp0 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+" and (smo='"+smo+"') and (VidPom=3) and (PodVidPom=0)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+" and (smo='"+smo+"') and (VidPom=3) and (PodVidPom=0)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp1 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp1 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=1)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=1)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp2 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp2 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=2)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=2)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp3 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp3 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=26)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=26)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
                     // Sub-types 4, 5 and 6 are summed into one template column.
-                    string querymp7 = @"select ok+av
+                    string querymp7 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=4 or PodVidPom=5 or PodVidPom=6)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=4 or PodVidPom=5 or PodVidPom=6)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp8 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp8 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=7 or PodVidPom=8)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=7 or PodVidPom=8)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp9 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp9 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=9)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=9)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
                     // This query sums sub-types 7, 8 and 9 together. It is only chosen by the
                     // first branch of the selection below.
-                    string querympp7 = @"select ok+av
+                    string querympp7 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp10 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp10 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=12)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=12)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp11 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp11 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=15)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=15)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp12 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp12 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=19)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=19)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp13 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp13 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp14 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp14 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=23)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=23)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
                     // This query sums sub-types 20 to 23 together. It is only chosen by the first
                     // branch of the selection below.
-                    string querymp15 = @"select ok+av
+                    string querymp15 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
-                    string querymp16 = @"select ok+av
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
+                    string querymp16 = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=25)"+s1+@"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="+(Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1))+@" and 
                                     godV*12+dataV<="+(Convert.ToInt32(textBox2.Text)*12+(comboBox2.SelectedIndex + 1))+@" and (smo='"+smo+"') and ("+VidPom+") and (PodVidPom=25)"+s1+@"
-                              group by pos)as av on ok.pos=av.pos";
+                              group by pos)as av on ok.pos=av.pos
+                              order by isnull(ok.pos,av.pos)";
                     // Unlike the settlement queries, this one selects pos first, so the amount is
                     // field 1 and not field 0. It has no insurer filter, and ORDER BY pos fixes
                     // the row order that the sequential writes rely on.
@@ -267,17 +282,19 @@ namespace FinMon
                               order by pos";
                     // This query returns pos, the inpatient sum and the high-tech sum. Only field
                     // 1, the inpatient sum, is written here; queryak20 fills the high-tech column.
-                    // There is no ORDER BY, so row order is left to the server.
+                    // ORDER BY pos fixes the row order.
                     string queryak19 = @"select pos,sum(case when (Stac>0)then (Stac) else 0 end),sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)
                               FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID
                               where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + @" and 
                                     godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + @"  and (" + VidPom + ") and (PodVidPomIng=2)"+s1+@"
-                              group by pos";
+                              group by pos
+                              order by pos";
                     string queryak20 = @"select pos,sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)
                               FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID
                               where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + @" and 
                                     godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + @"  and (" + VidPom + ") and (PodVidPomIng=2)"+s1+@"
-                              group by pos";
+                              group by pos
+                              order by pos";
                     string queryak22 = @"select pos,sum(case when (DnSt>0)then (DnSt) else 0 end)
                               FROM DnSt_Form join DnSt_FinD on DnSt_FinD.FormID=DnSt_Form.ID
                               where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + @" and 

@@ -113,6 +113,7 @@ namespace SqlServer
             string sql = masked.ToString();
             sql = Regex.Replace(sql, @"(?<![\w@])N(?=\u0001)", "");
             sql = Regex.Replace(sql, @"\bSCOPE_IDENTITY\s*\(\s*\)", "last_insert_rowid()", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bISNULL\s*\(", "ifnull(", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"(?<![\w@.])(\d+(?:\.\d+)?)(?=[A-Za-z_])", "$1 ");
             sql = Regex.Replace(sql, @"\bend\s*\+\s*case\b", "end || case", RegexOptions.IgnoreCase);
 
