@@ -28,7 +28,7 @@ namespace FinMon
             // Start rows of the five position groups on the sheet, indexed like the pos ranges
             // below. Rows inside a group follow one per returned record.
             int[] px = new int[] { 17, 42, 55, 69, 75};
-            Microsoft.Office.Interop.Excel.Application excel;
+            Microsoft.Office.Interop.Excel.Application excel = null;
             _Workbook wb;
             _Worksheet w;
             // The connection is created once and reused by both loops. It is opened and closed
@@ -226,13 +226,15 @@ namespace FinMon
                         string Stac1 = "select pos,sum(case when (Stac>0)then (Stac) else 0 end),sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)\r\n" +
 "                              FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + pos + "\r\n" +
-"                              group by pos";
+"                              group by pos\r\n" +
+"                              order by pos";
                         // Reads the same rows as Stac1 and writes the VisTehnPom sum separately,
                         // in column n+61.
                         string StacVmp = "select pos,sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)\r\n" +
 "                              FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + pos + "\r\n" +
-"                              group by pos";
+"                              group by pos\r\n" +
+"                              order by pos";
                         string StOb = "select pos,sum(case when (DnSt>0)then (DnSt) else 0 end)\r\n" +
 "                              FROM DnSt_Form join DnSt_FinD on DnSt_FinD.FormID=DnSt_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + "  and (" + VidPom + ") and (PodVidPomIng=3)" + pos + "\r\n" +
@@ -572,8 +574,13 @@ namespace FinMon
             catch (Exception ex)
             {
                 // Every failure, whether SQL, Excel or input conversion, ends the export with only
-                // its message. Rows already written stay in the workbook.
+                // its message. A workbook not yet shown is closed with the hidden Excel instance.
                 MessageBox.Show(ex.Message, "Ошибка");
+                if (excel != null && !excel.Visible)
+                {
+                    excel.DisplayAlerts = false;
+                    excel.Quit();
+                }
             }
         }
     }
