@@ -100,7 +100,7 @@ namespace FinMon
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=1)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by ok.pos";
                         // Each of these joined queries adds the final payment (ok) to the advance
                         // (av) per pos. Negative final payments count as 0 in the sum. Because it
                         // is an inner join, a pos that has only an advance or only a final payment
@@ -263,13 +263,13 @@ namespace FinMon
                                       "FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12+(comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12+(comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + podvidpom + "\r\n                              " +
-                                      "group by pos";
+                                      "group by pos\r\n                              order by pos";
                         //p.6.2.1 --дневной
                         string wer = "select pos,sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)\r\n                              " +
                                       "FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12+(comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12+(comboBox2.SelectedIndex + 1)) + "  and (" + VidPom + ") and (PodVidPomIng=2)" + podvidpom + "\r\n                              " +
-                                      "group by pos";
+                                      "group by pos\r\n                              order by pos";
 
                         //6.3 дн.стации
                         string we = "select pos,sum(case when (DnSt>0)then (DnSt) else 0 end)\r\n                              " +
