@@ -39,11 +39,13 @@ namespace FinMon {
                     string selectCommandText20 = @"select pos,sum(case when (Stac>0)then (Stac) else 0 end),sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)
                               FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID
                               where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + @" and godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo=@smo) and (" + VidPom + ") and (PodVidPomIng=2)" + s1 + @"
-                              group by pos";
+                              group by pos
+                              order by pos";
                     string selectCommandText21 = @"select pos,sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)
                               FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID
                               where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + @" and godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo=@smo) and (" + VidPom + ") and (PodVidPomIng=2)" + s1 + @"
-                              group by pos";
+                              group by pos
+                              order by pos";
                     string selectCommandText22 = @"select NDataVkP
                               FROM Stac_Form
                               where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + @" and godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo=@smo) and (" + VidPom + ") and (PodVidPomIng=2)";
@@ -110,7 +112,7 @@ namespace FinMon {
                     sc00 = 12;
                     gf00 = 9;
                     object val00 = cmdSelectCommand01.ExecuteScalar();
-                    ExcelWorkSheet.Cells[sc00++, gf00] = val00.ToString();
+                    ExcelWorkSheet.Cells[sc00++, gf00] = Convert.ToString(val00);
                     System.Data.SqlClient.SqlCommand cmdSelectCommand20 = new System.Data.SqlClient.SqlCommand(selectCommandText20, cnn);
                     cmdSelectCommand20.Parameters.AddWithValue("@smo", smo ?? "");
                     dr00 = cmdSelectCommand20.ExecuteReader();
@@ -136,7 +138,7 @@ namespace FinMon {
                     sc00 = 12;
                     gf00 = 11;
                     val00 = cmdSelectCommand22.ExecuteScalar();
-                    ExcelWorkSheet.Cells[sc00++, gf00] = val00.ToString();
+                    ExcelWorkSheet.Cells[sc00++, gf00] = Convert.ToString(val00);
                     System.Data.SqlClient.SqlCommand cmdSelectCommand30 = new System.Data.SqlClient.SqlCommand(selectCommandText30, cnn);
                     cmdSelectCommand30.Parameters.AddWithValue("@smo", smo ?? "");
                     dr00 = cmdSelectCommand30.ExecuteReader();
@@ -152,7 +154,7 @@ namespace FinMon {
                     sc00 = 12;
                     gf00 = 12;
                     val00 = cmdSelectCommand31.ExecuteScalar();
-                    ExcelWorkSheet.Cells[sc00++, gf00] = val00.ToString();
+                    ExcelWorkSheet.Cells[sc00++, gf00] = Convert.ToString(val00);
                     System.Data.SqlClient.SqlCommand cmdSelectCommand40 = new System.Data.SqlClient.SqlCommand(selectCommandText40, cnn);
                     cmdSelectCommand40.Parameters.AddWithValue("@smo", smo ?? "");
                     dr00 = cmdSelectCommand40.ExecuteReader();
@@ -168,7 +170,7 @@ namespace FinMon {
                     sc00 = 12;
                     gf00 = 15;
                     val00 = cmdSelectCommand41.ExecuteScalar();
-                    ExcelWorkSheet.Cells[sc00++, gf00] = val00.ToString();
+                    ExcelWorkSheet.Cells[sc00++, gf00] = Convert.ToString(val00);
                     System.Data.SqlClient.SqlCommand cmdSelectCommand42 = new System.Data.SqlClient.SqlCommand(selectCommandText42, cnn);
                     cmdSelectCommand42.Parameters.AddWithValue("@smo", smo ?? "");
                     dr00 = cmdSelectCommand42.ExecuteReader();
@@ -206,7 +208,7 @@ namespace FinMon {
                     sc00 = 12;
                     gf00 = 19;
                     val00 = cmdSelectCommand61.ExecuteScalar();
-                    ExcelWorkSheet.Cells[sc00++, gf00] = val00.ToString();
+                    ExcelWorkSheet.Cells[sc00++, gf00] = Convert.ToString(val00);
                     System.Data.SqlClient.SqlCommand cmdSelectCommand62 = new System.Data.SqlClient.SqlCommand(selectCommandText62, cnn);
                     cmdSelectCommand62.Parameters.AddWithValue("@smo", smo ?? "");
                     dr00 = cmdSelectCommand62.ExecuteReader();
@@ -285,7 +287,7 @@ namespace FinMon {
                     sc30 = 11;
                     gf30 = 8;
                     object val30 = cmdSQL31.ExecuteScalar();
-                    ExcelWorkSheet.Cells[sc30++, gf30] = val30.ToString();
+                    ExcelWorkSheet.Cells[sc30++, gf30] = Convert.ToString(val30);
                     cnn.Close();
                     ExcelApp.Visible = true; ExcelApp.UserControl = true;
                 }
