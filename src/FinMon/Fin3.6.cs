@@ -73,7 +73,8 @@ namespace FinMon
                                                      + " and godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1))
                                                      + @" and (smo=@smo) and (" + VidPom + @") and (PodVidPomIng=2)" + pos +
                               @"
-                              group by pos";
+                              group by pos
+                              order by pos";
                     //колонка 5
                     string s5 = @"select pos,sum(case when (VisTehnPom>0)then (VisTehnPom) else 0 end)
                               FROM Stac_Form join Stac_FinD on Stac_FinD.FormID=Stac_Form.ID
@@ -81,7 +82,8 @@ namespace FinMon
                                                      + " and godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1))
                                                      + @" and (smo=@smo) and (" + VidPom + @") and (PodVidPomIng=2)" + pos +
                               @"
-                              group by pos";
+                              group by pos
+                              order by pos";
                     //колонка 6
                     string s6 = @"select pos,sum(case when (DnSt>0)then (DnSt) else 0 end)
                               FROM DnSt_Form join DnSt_FinD on DnSt_FinD.FormID=DnSt_Form.ID
