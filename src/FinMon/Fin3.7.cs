@@ -32,6 +32,8 @@ namespace FinMon
                 gg7[2] = 54;
                 gg7[3] = 68;
                 gg7[4] = 74;
+                // Lowest pos of each group, matching the ranges set in a9.
+                int[] gg8 = { 0, 25, 38, 52, 58 };
                
 
                 //Excel
@@ -422,10 +424,10 @@ namespace FinMon
 
                         bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
-                            // Rows are filled in reader order, one row per returned pos, with no
-                            // matching against pos itself. If a pos has no records in the range,
-                            // the query returns no row for it, and every later sum in the group
-                            // moves up one row.
+                            // Each returned pos is written to its own row: the group's first row
+                            // plus the pos offset from the group's lowest pos. If a pos has no
+                            // records in the range, the query returns no row for it, and its row
+                            // is left as it is.
                             int yui0 = gg7[j];
                             // The column stays fixed while only the row advances. ae0 holds the
                             // positive final settlements for subtype 1 in column 21+k.
@@ -434,7 +436,7 @@ namespace FinMon
 
                                 // The cell gets the raw sum. When all matching values are NULL,
                                 // the sum is NULL, so the cell receives a DBNull.
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -455,7 +457,7 @@ namespace FinMon
                             for (int yui1 = k + 24; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -473,7 +475,7 @@ namespace FinMon
                             for (int yui1 = k + 30; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -490,7 +492,7 @@ namespace FinMon
                             for (int yui1 = k + 33; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -508,7 +510,7 @@ namespace FinMon
                             for (int yui1 = k + 39; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -525,7 +527,7 @@ namespace FinMon
                             for (int yui1 = k + 42; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -543,7 +545,7 @@ namespace FinMon
                             for (int yui1 = k + 57; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -560,7 +562,7 @@ namespace FinMon
                             for (int yui1 = k + 60; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -578,7 +580,7 @@ namespace FinMon
                             for (int yui1 = k + 66; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -595,7 +597,7 @@ namespace FinMon
                             for (int yui1 = k + 69; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -613,7 +615,7 @@ namespace FinMon
                             for (int yui1 = k + 75; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -630,7 +632,7 @@ namespace FinMon
                             for (int yui1 = k + 78; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -656,7 +658,7 @@ namespace FinMon
                             for (int yui1 = k + 102; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -677,7 +679,7 @@ namespace FinMon
                             for (int yui1 = k + 105; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -695,7 +697,7 @@ namespace FinMon
                             for (int yui1 = k + 111; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -712,7 +714,7 @@ namespace FinMon
                             for (int yui1 = k + 114; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -730,7 +732,7 @@ namespace FinMon
                             for (int yui1 = k + 120; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -747,7 +749,7 @@ namespace FinMon
                             for (int yui1 = k + 123; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -765,7 +767,7 @@ namespace FinMon
                             for (int yui1 = k + 138; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -782,7 +784,7 @@ namespace FinMon
                             for (int yui1 = k + 141; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -806,7 +808,7 @@ namespace FinMon
                             for (int yui1 = k + 147; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -827,7 +829,7 @@ namespace FinMon
                             for (int yui1 = k + 150; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             }
 
@@ -846,7 +848,7 @@ namespace FinMon
                             for (int yui1 = k + 156; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
@@ -863,7 +865,7 @@ namespace FinMon
                             for (int yui1 = k + 159; bravelinAAROT.Read(); )
                             {
 
-                                worksheet.Cells[yui0++, yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
 
                             } 
 
