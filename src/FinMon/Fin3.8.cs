@@ -18,6 +18,8 @@ namespace FinMon
             // Each entry is the first template row of the band with the same index i below.
             // Results for a band are written downward from it, one row per returned pos.
             int[] n = new int[] { 14, 39, 52, 66, 72}; 
+            // First pos of the band with the same index i; a pos is written at n[i] + (pos - f[i]).
+            int[] f = new int[] { 0, 25, 38, 52, 58 };
 
             Microsoft.Office.Interop.Excel.Application App;
             Microsoft.Office.Interop.Excel._Workbook prw;
@@ -72,14 +74,14 @@ namespace FinMon
                         SqlCommand command2 = new SqlCommand(s, cnn);
                         command2.Parameters.AddWithValue("@smo", smo);
                         SqlDataReader reader5 = command2.ExecuteReader();
-                        // Cells are filled in pos order with no gaps. A pos that has no data is
-                        // skipped, so the rows below it shift upward and no longer line up with
-                        // the template labels.
+                        // Each value goes to the row given by its pos, so a pos that has no data
+                        // leaves its row empty and the rows below it still line up with the
+                        // template labels.
                         int x = n[i];
                         int y = j + 12;
                         while (reader5.Read())
                         {
-                            pl.Cells[x++, y] = reader5[1];
+                            pl.Cells[x + Convert.ToInt32(reader5[0]) - f[i], y] = reader5[1];
                         }
                         reader5.Close();
                         SqlCommand command3 = new SqlCommand(a, cnn);
@@ -89,7 +91,7 @@ namespace FinMon
                         y = j + 15;
                         while (reader5.Read())
                         {
-                            pl.Cells[x++, y] = reader5[1];
+                            pl.Cells[x + Convert.ToInt32(reader5[0]) - f[i], y] = reader5[1];
                         }
                         reader5.Close();
                         cnn.Close();
