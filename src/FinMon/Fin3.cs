@@ -13,18 +13,20 @@ namespace FinMon
             Excel._Worksheet ws;
 
             SqlConnection conn = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
+            Excel.Application xEx = null;
 
             try
             {
                 // Открываем Excel
 
-                Excel.Application xEx = new Excel.Application();
+                xEx = new Excel.Application();
 
 
                 wb = xEx.Workbooks.Open(Application.StartupPath + "\\Выгрузка_Скорая.xls");
 
                 string a = "";
                 int[] rows = new int[5] { 11, 36, 49, 63, 69 };
+                int[] firstPos = new int[5] { 0, 25, 38, 52, 58 };
 
                 for (int num2 = 0; num2 <= 4; num2++)
                 {
@@ -65,9 +67,8 @@ namespace FinMon
 
                     SqlDataReader dr = command.ExecuteReader();
 
-                    // Values are written in reader order from the block's first row, one row per
-                    // returned pos. A pos with no data shifts every later value up a row, so the
-                    // layout assumes each pos in the range returns a row.
+                    // Each value is written on the block's first row plus its pos offset within
+                    // the range, so a pos with no data leaves its row empty.
                     int i = rows[num2];
                     int j = 9;
 
@@ -75,7 +76,8 @@ namespace FinMon
                     {
                         // Column 9 takes the final settlement sum, where only positive amounts are
                         // counted. Column 10 takes the advance sum.
-                        ws.Cells[i++, j] = dr[1];
+                        i = rows[num2] + Convert.ToInt32(dr[0]) - firstPos[num2];
+                        ws.Cells[i, j] = dr[1];
                     }
 
                     dr.Close();
@@ -90,7 +92,8 @@ namespace FinMon
 
                     while (dr.Read())
                     {
-                        ws.Cells[i++, j] = dr[1];
+                        i = rows[num2] + Convert.ToInt32(dr[0]) - firstPos[num2];
+                        ws.Cells[i, j] = dr[1];
                     }
 
                     dr.Close();
@@ -104,6 +107,11 @@ namespace FinMon
             catch (Exception f)
             {
                 MessageBox.Show(f.Message, "Ошибка");
+                if (xEx != null && !xEx.Visible)
+                {
+                    xEx.DisplayAlerts = false;
+                    xEx.Quit();
+                }
             }
         }
     }
