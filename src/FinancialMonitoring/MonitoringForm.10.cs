@@ -38,8 +38,11 @@ namespace FinancialMonitoring
 				sqlCommand.Parameters.AddWithValue("@pvp", num2);
 				sqlConnection.Open();
 				object obj = sqlCommand.ExecuteScalar();
-				SqlCommand sqlCommand2 = new SqlCommand("", sqlConnection);
+				SqlTransaction sqlTransaction = sqlConnection.BeginTransaction();
+				SqlCommand sqlCommand2 = new SqlCommand("", sqlConnection, sqlTransaction);
 				int num3;
+				try
+				{
 				// Id is null when no header exists for this insurer, period and care type. An
 				// existing header means its detail rows are updated by pos, and a missing one
 				// means the header and all rows are inserted.
@@ -65,7 +68,7 @@ namespace FinancialMonitoring
 					// A fresh command is needed because the detail insert reuses the names
 					// @p1..@p4 with decimal types. Keeping the header-insert parameters would
 					// collide with them.
-					sqlCommand2 = new SqlCommand("", sqlConnection);
+					sqlCommand2 = new SqlCommand("", sqlConnection, sqlTransaction);
 					sqlCommand2.CommandText = "INSERT INTO Shtrafi_FinD (pos, Shtrafi, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
 				}
 				// Parameter order is fixed here: @ps at index 0, @p1..@p4 at indices 1..4, @fi at
@@ -110,9 +113,17 @@ namespace FinancialMonitoring
 						sqlCommand2.ExecuteNonQuery();
 					}
 				}
+				sqlTransaction.Commit();
+				}
+				catch
+				{
+					if (sqlTransaction.Connection != null) sqlTransaction.Rollback();
+					sqlConnection.Close();
+					throw;
+				}
 				sqlConnection.Close();
-				// This is reached only if every statement above succeeded. There is no catch here,
-				// so exceptions propagate to the caller.
+				// This is reached only if every statement above succeeded. Any exception rolls back
+				// the transaction and propagates to the caller.
 				this.saveCount++;
 			}
 
@@ -452,6 +463,8 @@ namespace FinancialMonitoring
 				// checkBox1_CheckedChanged. It must be reattached on every path, as at the end of
 				// this method.
 				this.checkBox1.CheckedChanged -= new EventHandler(this.checkBox1_CheckedChanged);
+				try
+				{
 				if (obj is bool)
 				{
 					this.button1.Enabled = !flag;
@@ -507,9 +520,13 @@ namespace FinancialMonitoring
 					this.dataGridView23.ForeColor = Color.Black;
 					this.deductionSecondSubTable.Clear();
 				}
-				this.checkBox1.CheckedChanged += new EventHandler(this.checkBox1_CheckedChanged);
+				}
+				finally
+				{
+					this.checkBox1.CheckedChanged += new EventHandler(this.checkBox1_CheckedChanged);
+					sqlConnection.Close();
+				}
 				this.dataGridView23.Invalidate();
-				sqlConnection.Close();
 			}
 	}
 }

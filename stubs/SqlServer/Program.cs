@@ -173,6 +173,7 @@ namespace SqlServer
         readonly TcpClient client;
         Stream stream;
         SqliteConnection db;
+        bool inTransaction;
         int tdsVersion; // 0x70, 0x71 or 0x72 and later
         int packetSize = 4096;
         static readonly byte[] Collation = { 0x19, 0x04, 0xD0, 0x00, 0x00 }; // Cyrillic_General_CI_AS
@@ -197,6 +198,7 @@ namespace SqlServer
                     else if (type == 0x01) Batch(message);
                     else if (type == 0x03) Rpc(message);
                     else if (type == 0x06) Send(Done(0xFD, 0x20, 0, false));
+                    else if (type == 0x0E) Transaction(message);
                     else break;
                 }
             }
@@ -225,7 +227,9 @@ namespace SqlServer
                 var body = new byte[length - 8];
                 if (!ReadFull(body, body.Length)) return null;
                 message.Write(body, 0, body.Length);
-                if ((header[1] & 0x01) != 0) return message.ToArray(); // end of message; reset bits need no work here
+                // A connection reset (status 0x08 or 0x10) drops a transaction the client left open.
+                if ((header[1] & 0x18) != 0 && inTransaction) Sqlite("ROLLBACK");
+                if ((header[1] & 0x01) != 0) return message.ToArray();
             }
         }
 
@@ -373,6 +377,28 @@ namespace SqlServer
             int p = tdsVersion >= 0x72 ? BitConverter.ToInt32(m, 0) : 0;
             string text = Encoding.Unicode.GetString(m, p, m.Length - p);
             Send(Execute(text, new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase), false));
+        }
+
+        // Transaction manager request: 5 begins, 7 commits, 8 rolls back. The ENVCHANGE gives the
+        // client the descriptor that it sends back with each request of the transaction.
+        void Transaction(byte[] m)
+        {
+            int p = tdsVersion >= 0x72 ? BitConverter.ToInt32(m, 0) : 0;
+            int request = BitConverter.ToUInt16(m, p);
+            if (request == 5 && !inTransaction) Sqlite("BEGIN");
+            if ((request == 7 || request == 8) && inTransaction) Sqlite(request == 7 ? "COMMIT" : "ROLLBACK");
+            var w = new Writer();
+            w.Byte(0xE3); w.Int16(11); w.Byte(request == 5 ? 8 : request == 7 ? 9 : 10);
+            if (request == 5) { w.Byte(8); w.Int64(1); w.Byte(0); }
+            else { w.Byte(0); w.Byte(8); w.Int64(1); }
+            w.Bytes(Done(0xFD, 0, 0, false));
+            Send(w.ToArray());
+        }
+
+        void Sqlite(string sql)
+        {
+            using (var cmd = new SqliteCommand(sql, db)) cmd.ExecuteNonQuery();
+            inTransaction = sql == "BEGIN";
         }
 
         void Rpc(byte[] m)
