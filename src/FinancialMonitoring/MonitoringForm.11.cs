@@ -25,6 +25,10 @@ namespace FinancialMonitoring
                 treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { c1 = 1; c2 = 23; }
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_profp_ot") { c1 = 1; c2 = 24; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot") { c1 = 1; c2 = 12; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot") { c1 = 1; c2 = 15; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot") { c1 = 1; c2 = 16; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot") { c1 = 1; c2 = 19; }
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dst_dt") { c1 = 2; c2 = 3; }
             if (comboBox1.Text != "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"" &&
@@ -33,6 +37,12 @@ namespace FinancialMonitoring
                 treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { c1 = 2; c2 = 23; }
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_profp_dt") { c1 = 2; c2 = 24; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt") { c1 = 2; c2 = 12; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt") { c1 = 2; c2 = 15; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt") { c1 = 2; c2 = 16; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt") { c1 = 2; c2 = 19; }
+            // VidPom of the summed parts: 1 for "_ot" nodes and 2 for "_dt" nodes.
+            int vp = treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1;
 
             // Both tables are emptied first, so a position the query does not return is left blank
             // rather than keeping the previous selection's figures.
@@ -56,8 +66,7 @@ namespace FinancialMonitoring
             // The handler is detached while checkBox1.Checked is set in code, so loading does not
             // run it. It is attached again only after the grid is filled.
             checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
-            // The lock display changes only when a row exists. With no row, the button, grid and
-            // checkbox keep the state of the previous selection.
+            // The lock display follows the row. With no row, the form is shown as never filled.
             if (res is bool)
             {
                 button1.Enabled = !zamok;
@@ -74,6 +83,11 @@ namespace FinancialMonitoring
                     dataGridView23.ForeColor = System.Drawing.Color.Black; label7.Text = " ";
                 }
             }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView23.ReadOnly = false; dataGridView23.ForeColor = System.Drawing.Color.Black;
+            }
             // Each branch below replaces Command with a query that sums several PodVidPom parts
             // per position. Its columns are pos, then Shtrafi, MEK, MEE and EKMP totals. Inner
             // joins on pos mean a position appears only if every part has a row for it. A NULL
@@ -87,11 +101,11 @@ namespace FinancialMonitoring
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP\r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=4) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=4) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP \r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=5) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=6", conn);
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=5) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=6", conn);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt")
             {
@@ -101,8 +115,8 @@ namespace FinancialMonitoring
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP\r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=7) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=8", conn);
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=7) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=8", conn);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt")
             {
@@ -112,8 +126,8 @@ namespace FinancialMonitoring
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP \r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=10) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=11", conn);
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=10) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=11", conn);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt")
             {
@@ -123,8 +137,8 @@ namespace FinancialMonitoring
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP \r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=13) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=14", conn);
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=13) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=14", conn);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt")
             {
@@ -161,8 +175,8 @@ namespace FinancialMonitoring
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP\r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=17) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=18", conn);
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=17) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=18", conn);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt")
             {
@@ -172,11 +186,11 @@ namespace FinancialMonitoring
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP\r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=20) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=20) as pvp4 on pvp4.pos=Shtrafi_FinD.pos\r\n" +
                                        "                                       join (select pos,Shtrafi, MEK, MEE, EKMP \r\n" +
                                        "                                       from Shtrafi_Form join Shtrafi_FinD on Shtrafi_Form.Id=Shtrafi_FinD.FormId  \r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=21) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
-                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=22", conn);
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=21) as pvp5 on pvp5.pos=Shtrafi_FinD.pos\r\n" +
+                                       "                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vp + " and PodVidPom=22", conn);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_profp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_profp_dt")
             {
@@ -306,7 +320,11 @@ namespace FinancialMonitoring
             Command.Parameters.AddWithValue("@smo", comboBox1.Text);
             conn.Open();
             object res = Command.ExecuteScalar();
-            SqlCommand BigCommand = new SqlCommand("", conn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conn.BeginTransaction();
+            try
+            {
+            SqlCommand BigCommand = new SqlCommand("", conn, tr);
             int fid;
             // Id is read as int. Any other result, including null when no record matches, takes
             // the insert path.
@@ -330,7 +348,7 @@ namespace FinancialMonitoring
 
                 // This fresh command drops the header's @p1..@p8, because the detail statement
                 // reuses the names @p1..@p4 for different values.
-                BigCommand = new SqlCommand("", conn);
+                BigCommand = new SqlCommand("", conn, tr);
                 BigCommand.CommandText = "INSERT INTO Shtrafi_FinD (pos, Shtrafi, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
             // The order of additions is relied on below: index 0 is @ps, 1..4 are @p1..@p4, and 5
@@ -354,6 +372,14 @@ namespace FinancialMonitoring
                     BigCommand.Parameters[j - deductionSecondSubTable.nHeaderColumns + 1].Value = t ?? 0;
                 }
                 BigCommand.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conn.Close();
+                throw;
             }
             conn.Close();
             // Counts only saves whose every row statement completed, since an exception leaves the
