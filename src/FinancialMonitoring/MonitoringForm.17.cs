@@ -67,6 +67,46 @@ namespace FinancialMonitoring
                 VidPom = 2;
                 PodVidPom = 24;
             }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 12;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 15;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 16;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 19;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 12;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 15;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 16;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 19;
+            }
 
             // Only deductionFourthDstTable is filled below, but both tables are cleared here.
             deductionFourthSubTable.Clear(); deductionFourthDstTable.Clear();
@@ -121,11 +161,11 @@ namespace FinancialMonitoring
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
                                        join (select pos,VostShtraf, MEK, MEE, EKMP
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=4) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=4) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
                                        join (select pos,VostShtraf, MEK, MEE, EKMP
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=5) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=6", myConnection);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=5) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + " and PodVidPom=6", myConnection);
             }
             // Sums forms 7 and 8 under VidPom=1 for either node.
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt")
