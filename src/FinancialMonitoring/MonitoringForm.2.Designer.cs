@@ -185,6 +185,11 @@ namespace FinancialMonitoring
             tabPage21.Text = "По прикрепленному населению";
             tabPage24.Text = "По прикрепленному населению";
             tabPage27.Text = "По прикрепленному населению";
+            tabPage1.Text = "Удержания";
+            tabPage2.Parent = tabControl1;
+            tabPage3.Parent = tabControl1;
+            tabPage4.Parent = tabControl1;
+            tabPage5.Parent = tabControl1;
             tabPage16.Parent = tabControl5;
             tabPage17.Parent = tabControl5;
             tabPage19.Parent = tabControl6;
@@ -688,6 +693,11 @@ namespace FinancialMonitoring
             myselect11_3();
             label6.Text = treeView1.SelectedNode.FullPath.ToString();
             tabControl1.Visible = true;
+            tabPage1.Text = "Удержания";
+            tabPage2.Parent = tabControl1;
+            tabPage3.Parent = tabControl1;
+            tabPage4.Parent = tabControl1;
+            tabPage5.Parent = tabControl1;
             tabPage15.Text = "";
             tabPage18.Text = "";
             tabPage21.Text = "";
