@@ -33,6 +33,8 @@ namespace FinancialMonitoring
             SqlCommand myCommand = new SqlCommand(@"select zamok from PodushNorm_Form where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and VidPom=" + f1 + " and PodVidPom=" + f2, myConnection2);
             myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection2.Open();
+            try
+            {
             Object o = myCommand.ExecuteScalar();
             // ExecuteScalar returns null when no form row matches, and Convert.ToBoolean(null) is
             // false. So f alone cannot tell "unlocked" from "never filled"; the o is Boolean test
@@ -98,9 +100,14 @@ namespace FinancialMonitoring
 
 
             }
+            }
+            finally
+            {
+            checkBox1.CheckedChanged -= new System.EventHandler(this.checkBox1_CheckedChanged);
             checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
             dataGridView2.Invalidate();
             myConnection2.Close();
+            }
             
         }
         //Изменение ячеек формы 2
@@ -374,6 +381,8 @@ namespace FinancialMonitoring
             SqlCommand myCommand = new SqlCommand(@"select zamok from SumPoSchetuP_Form where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and VidPom=" + f1 + " and PodVidPom=" + f2, myConnection2);
             myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection2.Open();
+            try
+            {
             Object o = myCommand.ExecuteScalar();
             // As in myselect2, a missing form row gives f = false; o is Boolean is what tells an
             // existing form apart.
@@ -463,9 +472,14 @@ namespace FinancialMonitoring
             dr2.Close();
             // The handler is re-attached only after both readers have run, so checkbox changes
             // made during loading never reach the handler.
+            }
+            finally
+            {
+            checkBox1.CheckedChanged -= new System.EventHandler(this.checkBox1_CheckedChanged);
             checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
             dataGridView17.Invalidate();
             myConnection2.Close();
+            }
 
         }
         //Изменение ячеек формы 17
@@ -605,6 +619,8 @@ namespace FinancialMonitoring
                 SqlCommand myCommand = new SqlCommand(@"select zamok from SumPoSchetuNP_Form where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and VidPom=" + f1 + " and PodVidPom=" + f2, myConnection2);
                 myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
                 myConnection2.Open();
+                try
+                {
                 Object o = myCommand.ExecuteScalar();
                 // A missing form row gives null, so f is false here. The o is Boolean test
                 // separates a stored form from one never filled.
@@ -666,9 +682,14 @@ namespace FinancialMonitoring
                     dataGridView18.ForeColor = Color.Black;
                     section18Table.Clear();
                 }
+                }
+                finally
+                {
+                checkBox1.CheckedChanged -= new System.EventHandler(this.checkBox1_CheckedChanged);
                 checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
                 dataGridView18.Invalidate();
                 myConnection2.Close();
+                }
 
         }
     }
