@@ -228,7 +228,7 @@ namespace FinancialMonitoring
             #endregion sum_buhg
 
             #region check_closed
-            SqlCommand commandZamok = new SqlCommand("select zamok from OkonchRaschP_Form where SMO=@smo and dataV="+(comboBox2.SelectedIndex+1)+" and godV="+Convert.ToInt32(comboBox4.Text)+" and dataZa="+(comboBox3.SelectedIndex+1)+" and godZa="+Convert.ToInt32(comboBox5.Text)+" and VidPom="+vidPom+" and PodVidPom="+podvidPom,conn);
+            SqlCommand commandZamok = new SqlCommand("select zamok from OkonchRasch_Form where SMO=@smo and dataV="+(comboBox2.SelectedIndex+1)+" and godV="+Convert.ToInt32(comboBox4.Text)+" and dataZa="+(comboBox3.SelectedIndex+1)+" and godZa="+Convert.ToInt32(comboBox5.Text)+" and VidPom="+vidPom+" and PodVidPom="+podvidPom,conn);
             commandZamok.Parameters.AddWithValue("@smo", comboBox1.Text);
             // ExecuteScalar returns null when no form row matches, and Convert.ToBoolean(null) is
             // false, so a period with no saved form reads as unlocked.
