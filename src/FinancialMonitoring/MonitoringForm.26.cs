@@ -310,8 +310,8 @@ namespace FinancialMonitoring
             // The handler is detached so that setting checkBox1.Checked below does not raise
             // checkBox1_CheckedChanged.
             checkBox1.CheckedChanged -= new System.EventHandler(this.checkBox1_CheckedChanged);
-            // With no header row, this block is skipped. The checkbox, button1 and label7 keep
-            // their previous state and column 2 stays blank.
+            // With no header row, the form is shown as never filled and left editable, and column
+            // 2 stays blank.
             if (zam32 is bool)
             {
                 button1.Enabled = !x;
@@ -351,6 +351,14 @@ namespace FinancialMonitoring
                 }
                 myReader.Close();
             }
+            else
+            {
+                label7.Text = "Форма не заполнялась";
+                checkBox1.Checked = false;
+                button1.Enabled = true;
+                dataGridView32.ReadOnly = false;
+                dataGridView32.ForeColor = Color.Black;
+            }
 
             dataGridView32.Invalidate();
             Sq.Close();
@@ -372,7 +380,7 @@ namespace FinancialMonitoring
                 pvp = 1;
             }
 
-            settlementTotalTable.Clear();
+            settlementDetailTotalTable.Clear();
             dataGridView35.Columns[1].ReadOnly = false;
 
             SqlConnection Sq;
@@ -608,11 +616,11 @@ namespace FinancialMonitoring
 
             if (treeView1.SelectedNode.Name == "OkonchRasch_amp_ot")
             {
-                for (int row = settlementTotalTable.nHeaderRows; row < settlementTotalTable.nTotalRows; row++)
+                for (int row = settlementDetailTotalTable.nHeaderRows; row < settlementDetailTotalTable.nTotalRows; row++)
                 {
-                    myCommand.Parameters[0].Value = row - settlementTotalTable.nHeaderRows;
+                    myCommand.Parameters[0].Value = row - settlementDetailTotalTable.nHeaderRows;
 
-                    object val = settlementTotalTable.mycells[row, 1].Value;
+                    object val = settlementDetailTotalTable.mycells[row, 1].Value;
                     myCommand.Parameters[1].Value = val ?? 0;
 
                     myCommand.ExecuteNonQuery();
