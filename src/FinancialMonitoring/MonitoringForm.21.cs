@@ -55,7 +55,7 @@ namespace FinancialMonitoring
                 v = 2;
                 p = 3;
             }
-            if ((comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"") && (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_vn_disp_dt"))//Child2
+            if ((comboBox1.Text != "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"") && (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_vn_disp_dt"))//Child2
             {
                 v = 2;
                 p = 9;

@@ -958,10 +958,17 @@ namespace FinancialMonitoring
                             ShowDeductionsThird();
                         }
                         break;
-                    // Unlike DebitZadolj_Vsego_vn_disp_ot, this case does not check the
-                    // organisation. It always calls DebitZadolj2.
+                    // Like DebitZadolj_Vsego_vn_disp_ot, this case checks the organisation before
+                    // choosing DebitZadolj2 or DebitZadolj3.
                     case "DebitZadolj_Vsego_vn_disp_dt":
-                        DebitZadolj2();
+                        if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                        {
+                            DebitZadolj2();
+                        }
+                        else
+                        {
+                            DebitZadolj3();
+                        }
                         break;
                     case "OkonchRasch_Vsego_vn_disp_dt":
                         if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
