@@ -15,9 +15,11 @@ namespace FinancialMonitoring
             MessageBox.Show("!!!");
             // For the fund the lock follows treeView2, as saving does.
             if (comboBox1.SelectedIndex == 0) { if (treeView2.SelectedNode != null) { if (treeView2.SelectedNode.Name == "vsh") zamok7_4(); else LockFund(); } return; }
-            // This assumes a node is selected, since SelectedNode is null when none is. Dispatch
+            // When no node is selected, SelectedNode is null and nothing is dispatched. Dispatch
             // goes by the node's Name, not its displayed Text, so the case labels below must match
             // node names exactly: a C# string switch is ordinal and case-sensitive.
+            if (treeView1.SelectedNode == null)
+                return;
             string selected_name = treeView1.SelectedNode.Name;
 
             // There is no default branch, so a selected node whose name is not listed here does
