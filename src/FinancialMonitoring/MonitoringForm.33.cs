@@ -620,7 +620,7 @@ namespace FinancialMonitoring
                         case "OkonchRasch_Vsego_ds_disp_ot":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect12_2();
+                            myselect13_2();
                             break;
                         case "SumPoSchetu_d04_dpo_disp_ot":
                             myselect4();
@@ -692,7 +692,7 @@ namespace FinancialMonitoring
                         case "OkonchRasch_Vsego_dpo_disp_ot":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect12_2();
+                            myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_disp_ot":
                             myselect4_2();
