@@ -62,13 +62,13 @@ namespace FinancialMonitoring
                 {
 
                     // Next month with wrap: December (index 11) becomes January (index 0) of the
-                    // year one entry later, while May (4) becomes June (5). comboBox5 must not be
-                    // on its last entry here, because an index past the end of comboBox4's list
-                    // throws.
+                    // year one entry later, while May (4) becomes June (5). If comboBox5 is on its
+                    // last entry, the year index would pass the end of comboBox4's list, so
+                    // comboBox4 is left with no selection.
                     if (comboBox3.SelectedIndex == 11)
                     {
                         comboBox2.SelectedIndex = 0;
-                        comboBox4.SelectedIndex = comboBox5.SelectedIndex + 1;
+                        comboBox4.SelectedIndex = comboBox5.SelectedIndex + 1 < comboBox4.Items.Count ? comboBox5.SelectedIndex + 1 : -1;
                     }
                     else
                     {
