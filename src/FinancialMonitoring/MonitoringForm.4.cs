@@ -199,25 +199,19 @@ namespace FinancialMonitoring
             if (treeView1.SelectedNode.Name == "Avans_cz_dt") { PV = 2; PPV = 25; }
             if (treeView1.SelectedNode.Name == "Avans_smp") { PV = 3; PPV = 0; }
 
-            // The two vn_disp total nodes get their codes only when comboBox1 holds the insurer
-            // name in the condition. For any other insurer, PV and PPV stay 0 and the update
-            // targets the form stored under 0/0.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"" && treeView1.SelectedNode.Name == "Avans_Vsego_vn_disp_ot") { PV = 1; PPV = 9; }
+            // The total nodes get the same codes that save5_2 stores their forms under.
+            if (treeView1.SelectedNode.Name == "Avans_Vsego_vn_disp_ot") { PV = 1; PPV = 9; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_ds_disp_ot") { PV = 1; PPV = 12; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_dpo_disp_ot") { PV = 1; PPV = 15; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_disp_ot") { PV = 1; PPV = 16; }
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"" && treeView1.SelectedNode.Name == "Avans_Vsego_vn_disp_dt") { PV = 2; PPV = 9; }
+            if (treeView1.SelectedNode.Name == "Avans_Vsego_vn_disp_dt") { PV = 2; PPV = 9; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_ds_disp_dt") { PV = 2; PPV = 12; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_dpo_disp_dt") { PV = 2; PPV = 15; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_disp_dt") { PV = 2; PPV = 16; }
 
-            // The same insurer condition applies to the onsov_profp total nodes; otherwise they
-            // fall through to 0/0.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Avans_Vsego_onsov_profp_ot") { PV = 1; PPV = 23; }
-                if (treeView1.SelectedNode.Name == "Avans_Vsego_onsov_profp_dt") { PV = 2; PPV = 23; }
-            }
+            // The onsov_profp total nodes take the same codes as in save5_2.
+            if (treeView1.SelectedNode.Name == "Avans_Vsego_onsov_profp_ot") { PV = 1; PPV = 23; }
+            if (treeView1.SelectedNode.Name == "Avans_Vsego_onsov_profp_dt") { PV = 2; PPV = 23; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_ovn_profp_ot") { PV = 1; PPV = 19; }
             if (treeView1.SelectedNode.Name == "Avans_Vsego_ovn_profp_dt") { PV = 2; PPV = 19; }
 
