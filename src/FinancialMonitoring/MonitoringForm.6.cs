@@ -68,6 +68,46 @@ namespace FinancialMonitoring
                 VidPom = 2;
                 PodVidPom = 24;
             }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_ds_disp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 12;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_ds_disp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 12;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_dpo_disp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 15;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_dpo_disp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 15;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_disp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 16;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_disp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 16;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_ovn_profp_ot")
+            {
+                VidPom = 1;
+                PodVidPom = 19;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_ovn_profp_dt")
+            {
+                VidPom = 2;
+                PodVidPom = 19;
+            }
             // The grid is cleared first so that positions missing from the query result show
             // empty, not the previous selection's figures.
             resultGrid.Clear();
@@ -118,11 +158,11 @@ namespace FinancialMonitoring
                                         from PereplProshPer_Form join PereplProshPer_FinD on PereplProshPer_Form.Id=PereplProshPer_FinD.FormId  
                                         join (select pos,PereplProshPer  
                                                 from PereplProshPer_Form join PereplProshPer_FinD on PereplProshPer_Form.Id=PereplProshPer_FinD.FormId  
-                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=4) as pvp4 on pvp4.pos=PereplProshPer_FinD.pos
+                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=4) as pvp4 on pvp4.pos=PereplProshPer_FinD.pos
                                         join (select pos,PereplProshPer  
                                                 from PereplProshPer_Form join PereplProshPer_FinD on PereplProshPer_Form.Id=PereplProshPer_FinD.FormId  
-                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=5) as pvp5 on pvp5.pos=PereplProshPer_FinD.pos
-                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=6", connection);
+                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=5) as pvp5 on pvp5.pos=PereplProshPer_FinD.pos
+                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + " and PodVidPom=6", connection);
             }
             if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_vn_disp_ot" || treeView1.SelectedNode.Name == "PereplProshPer_Vsego_vn_disp_dt")
             {
