@@ -36,6 +36,22 @@ namespace FinancialMonitoring
             { VP = 2; PVP = 23; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_profp_dt")
             { VP = 2; PVP = 24; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot")
+            { VP = 1; PVP = 12; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt")
+            { VP = 2; PVP = 12; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot")
+            { VP = 1; PVP = 15; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt")
+            { VP = 2; PVP = 15; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot")
+            { VP = 1; PVP = 16; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt")
+            { VP = 2; PVP = 16; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot")
+            { VP = 1; PVP = 19; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt")
+            { VP = 2; PVP = 19; }
             // Both grids are cleared so cells the query below does not return don't keep values
             // from the previous node.
             this.deductionSubTable.Clear();
@@ -94,11 +110,11 @@ namespace FinancialMonitoring
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=4) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=4) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP 
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=5) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=6", con);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=5) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=6", con);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt")
             {
@@ -108,8 +124,8 @@ namespace FinancialMonitoring
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=7) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=8", con);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=7) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=8", con);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt")
             {
@@ -119,8 +135,8 @@ namespace FinancialMonitoring
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP 
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=10) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=11", con);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=10) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=11", con);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt")
             {
@@ -130,8 +146,8 @@ namespace FinancialMonitoring
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP 
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=13) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=14", con);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=13) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=14", con);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt")
             {
@@ -168,8 +184,8 @@ namespace FinancialMonitoring
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=17) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=18", con);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=17) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VP + @" and PodVidPom=18", con);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt")
             {
@@ -179,11 +195,11 @@ namespace FinancialMonitoring
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=20) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=20) as pvp4 on pvp4.pos=Uderjaniya_FinD.pos
                                        join (select pos,Uderjaniya, MEK, MEE, EKMP 
                                        from Uderjaniya_Form join Uderjaniya_FinD on Uderjaniya_Form.Id=Uderjaniya_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=21) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=22", con);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=21) as pvp5 on pvp5.pos=Uderjaniya_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=22", con);
             }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_profp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_profp_dt")
             {
