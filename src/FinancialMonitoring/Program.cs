@@ -20,7 +20,8 @@ namespace FinancialMonitoring
             int m = 0; int n = 0;     
             // m is VidPom (1 for the _ot nodes, 2 for _dt) and n is the PodVidPom of the total
             // form. n is used only for the lock lookup; the sums below name their sub-type codes
-            // directly. Nodes not listed leave both at 0.
+            // directly. Nodes not listed leave both at 0 for the lock lookup; m is taken from the
+            // node name's suffix before the sums.
             if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_dst_ot")
             {
                 m = 1; n = 3;
@@ -54,6 +55,38 @@ namespace FinancialMonitoring
             if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_profp_dt")
             {
                 m = 2; n = 24;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_ds_disp_ot")
+            {
+                m = 1; n = 12;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_ds_disp_dt")
+            {
+                m = 2; n = 12;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_dpo_disp_ot")
+            {
+                m = 1; n = 15;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_dpo_disp_dt")
+            {
+                m = 2; n = 15;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_disp_ot")
+            {
+                m = 1; n = 16;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_disp_dt")
+            {
+                m = 2; n = 16;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_ovn_profp_ot")
+            {
+                m = 1; n = 19;
+            }
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_ovn_profp_dt")
+            {
+                m = 2; n = 19;
             }
 
             // The grid-level ReadOnly set below still overrides this column setting.
@@ -94,6 +127,11 @@ namespace FinancialMonitoring
                     dataGridView2.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            if (m == 0)
+            {
+                if (treeView1.SelectedNode.Name.EndsWith("_ot")) m = 1;
+                if (treeView1.SelectedNode.Name.EndsWith("_dt")) m = 2;
             }
             //ДСТ
             if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_dst_ot" || treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_dst_dt")
