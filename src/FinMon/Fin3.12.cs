@@ -45,16 +45,16 @@ namespace FinMon
                                     if (i == 4) pos = "and (pos>=58 and pos<=62)";
                                     // Months are compared as year*12+month; for example, March
                                     // 2015 gives 2015*12+3 = 24183. The SelectedIndex is
-                                    // zero-based, so 1 is added. The inner join keeps only
-                                    // positions that have both a settlement and an advance row.
-                                    string select_ape = @"select ok+av
+                                    // zero-based, so 1 is added. The full join keeps positions
+                                    // that have a settlement or an advance row; a missing sum counts as 0.
+                                    string select_ape = @"select isnull(ok.ok,0)+isnull(av.av,0)
                                         from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok
                               FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID
                               where godV*12+dataV>=" + ((Convert.ToInt32(textBox1.Text) * 12) + ((comboBox1.SelectedIndex + 1))) + " and " + @"
                                     godV*12+dataV<="
                                       + ((Convert.ToInt32(textBox2.Text) * 12) + ((comboBox2.SelectedIndex + 1))) + " and (smo='" + smo + @"') and (VidPom=3) and (PodVidPom=0)" + pos + @"
                               group by pos)as ok
-                                join 
+                                full join 
                                 (SELECT pos,sum(Avans) as av
                               FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID
                               where godV*12+dataV>="
@@ -62,7 +62,7 @@ namespace FinMon
                                     godV*12+dataV<="
                                       + ((Convert.ToInt32(textBox2.Text) * 12) + ((comboBox2.SelectedIndex + 1))) + " and (smo='" + smo + @"') and (VidPom=3) and (PodVidPom=0)" + pos + @"
                               group by pos)as av on ok.pos=av.pos
-                              order by ok.pos";
+                              order by isnull(ok.pos,av.pos)";
                                     // This query and the next have no insurer filter, so both
                                     // insurer passes write the same figures to columns 11 and 12.
                                     string select_ws = @"select pos,sum(case when (Skor>0)then (Skor) else 0 end)

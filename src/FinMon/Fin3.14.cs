@@ -65,153 +65,153 @@ namespace FinMon
                         if (i == 4) { pos = "and (pos>=58 and pos<=62)"; }
 
                         // Settlement queries add the positive final settlements to all advances
-                        // for each pos. Because of the inner join, a pos appears only if it has
-                        // rows in both tables. Each query returns one value per pos, with no pos
-                        // column, and has no ORDER BY.
-                        string stac_ok = "select ok+av\r\n" +
+                        // for each pos. The full join keeps a pos that has rows in either table,
+                        // a missing sum counting as 0. Each query returns one value per pos, with
+                        // no pos column, in pos order.
+                        string stac_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=1)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=1)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string DsSetiObr_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string DsSetiObr_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=2)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=2)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string Dn_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string Dn_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=26)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=26)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string SpDispNar_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string SpDispNar_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=4 or PodVidPom=5 or PodVidPom=6)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=4 or PodVidPom=5 or PodVidPom=6)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string MpDisp_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string MpDisp_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string AdDisp_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string AdDisp_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=9)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=9)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Covers the union of the PodVidPom values used by MpDisp_ok and
                         // AdDisp_ok.
-                        string Disp_ok = "select ok+av\r\n" +
+                        string Disp_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string DnAmbul_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string DnAmbul_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=12)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=12)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string StacRez_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string StacRez_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=15)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=15)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string BSMP_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string BSMP_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=19)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=19)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string Stac_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string Stac_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string PodVid23_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string PodVid23_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=23)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=23)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Covers the union of the PodVidPom values used by Stac_ok and
                         // PodVid23_ok.
-                        string GosP_ok = "select ok+av\r\n" +
+                        string GosP_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
-                        string GorB_ok = "select ok+av\r\n" +
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
+                        string GorB_ok = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n" +
 "                                        from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n" +
 "                              FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=25)" + pos + "\r\n" +
 "                              group by pos)as ok\r\n" +
-"                                join \r\n" +
+"                                full join \r\n" +
 "                                (SELECT pos,sum(Avans) as av\r\n" +
 "                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n" +
 "                              where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + comboBox1.SelectedIndex + 1) + " and \r\n                                    godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + comboBox2.SelectedIndex + 1) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=25)" + pos + "\r\n" +
-"                              group by pos)as av on ok.pos=av.pos";
+"                              group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Standard-amount queries return pos in column 0 and the sum in column 1;
                         // only column 1 is written. They filter on PodVidPomIng and have no smo
                         // filter, so the totals cover every organisation. Negative amounts count

@@ -80,177 +80,177 @@ namespace FinMon
                         }
 
                         //стационар по подоб. с дневными
-                        string zems1 = "select ok+av\r\n                                        " +
+                        string zems1 = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (VidPom=3) and (PodVidPom=0)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (VidPom=3) and (PodVidPom=0)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         //s++
-                        string zems11 = "select ok+av\r\n                                        " +
+                        string zems11 = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=1)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=1)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos order by ok.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Each of these joined queries adds the final payment (ok) to the advance
-                        // (av) per pos. Negative final payments count as 0 in the sum. Because it
-                        // is an inner join, a pos that has only an advance or only a final payment
-                        // gives no row, and the rows below it move up on the sheet.
-                        string sr = "select ok+av\r\n                                        " +
+                        // (av) per pos. Negative final payments count as 0 in the sum. The full join
+                        // keeps a pos that has only an advance or only a final payment, the
+                        // missing sum counting as 0.
+                        string sr = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=2)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=2)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Same shape as sr. Only the PodVidPom filter differs, and the later
                         // column offset decides where its result lands.
-                        string t = "select ok+av\r\n                                        " +
+                        string t = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=26)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=26)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Several PodVidPom codes are summed into one template column here.
-                        string dz = "select ok+av\r\n                                        " +
+                        string dz = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=4 or PodVidPom=5 or PodVidPom=6)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=4 or PodVidPom=5 or PodVidPom=6)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Covers PodVidPom 7 and 8. zb adds 9 to that set and bz takes 9 alone.
                         // The branch further down picks one of the three for the same column.
-                        string zj = "select ok+av\r\n                                        " +
+                        string zj = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // PodVidPom 9 alone; used for the same column as zb and zj, but only in
                         // the branch that matches this exact smo text.
-                        string bz = "select ok+av\r\n                                        " +
+                        string bz = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=9)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=9)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // PodVidPom 7, 8 and 9 together; used when smo holds the two-value filter
                         // set above.
-                        string zb = "select ok+av\r\n                                        " +
+                        string zb = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=7 or PodVidPom=8 or PodVidPom=9)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Single PodVidPom 12; the result goes to column k+81.
-                        string zk = "select ok+av\r\n                                        " +
+                        string zk = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=12)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=12)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Single PodVidPom 15; the result goes to column k+84.
-                        string s1 = "select ok+av\r\n                                        " +
+                        string s1 = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=15)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=15)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Single PodVidPom 19; the result goes to column k+90.
-                        string bh = "select ok+av\r\n                                        " +
+                        string bh = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=19)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=19)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // PodVidPom 20 to 22, the set for the last branch of the k+93 column.
-                        string hj = "select ok+av\r\n                                        " +
+                        string hj = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // PodVidPom 23 alone, for the middle branch of the k+93 column.
-                        string hk = "select ok+av\r\n                                        " +
+                        string hk = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=23)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=23)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // PodVidPom 20 to 23, for the branch used with the two-value smo filter.
-                        string s3 = "select ok+av\r\n                                        " +
+                        string s3 = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=20 or PodVidPom=21 or PodVidPom=22 or PodVidPom=23)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         // Single PodVidPom 25; the result goes to column k+96.
-                        string sa = "select ok+av\r\n                                        " +
+                        string sa = "select isnull(ok.ok,0)+isnull(av.av,0)\r\n                                        " +
                                       "from(select pos,sum(case when (OkonchRasch>0)then (OkonchRasch) else 0 end) as ok\r\n                              " +
                                       "FROM OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_FinD.FormID=OkonchRasch_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=25)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as ok\r\n                                join \r\n                                " +
+                                      "group by pos)as ok\r\n                                full join \r\n                                " +
                                       "(SELECT pos,sum(Avans) as av\r\n                              FROM Avans_FinD join Avans_Form on Avans_FinD.FormID=Avans_Form.ID\r\n                              " +
                                       "where godV*12+dataV>=" + (Convert.ToInt32(textBox1.Text) * 12 + (comboBox1.SelectedIndex + 1)) + " and \r\n                                    " +
                                       "godV*12+dataV<=" + (Convert.ToInt32(textBox2.Text) * 12 + (comboBox2.SelectedIndex + 1)) + " and (smo='" + smo + "') and (" + VidPom + ") and (PodVidPom=25)" + podvidpom + "\r\n                              " +
-                                      "group by pos)as av on ok.pos=av.pos";
+                                      "group by pos)as av on ok.pos=av.pos order by isnull(ok.pos,av.pos)";
                         //пункт 6.1-Скорая
                         string fw = "select pos,sum(case when (Ambul>0)then (Ambul) else 0 end)\r\n                              " +
                                       "FROM Ambul_Form join Ambul_FinD on Ambul_FinD.FormID=Ambul_Form.ID\r\n                              " +
@@ -361,8 +361,7 @@ namespace FinMon
                         //построчная вставка данных в столбик
                         while (reader12.Read())
                         {
-                            // Index [0] is the single ok+av column of the joined query. A NULL sum
-                            // gives DBNull, which is written to the cell as is.
+                            // Index [0] is the single ok+av column of the joined query.
                             oSheet.Cells[YET123++, YET124] = reader12[0];//запись данных из запроса в книгу
                         }
                         reader12.Close();//закрытие
