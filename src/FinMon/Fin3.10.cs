@@ -12,7 +12,7 @@ namespace FinMon
  {
             string a1 = "";
             int[] iStr = new int[5] { 17, 42, 55, 69, 75 };
-            Excel.Application xlApp5;
+            Excel.Application xlApp5 = null;
             Excel._Workbook xlWorkBook5;
             Excel._Worksheet xlWorkSheet5;
             SqlConnection myConnection5 = new SqlConnection(Form2.Server+";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password+";Connect Timeout=5;");
@@ -381,6 +381,11 @@ namespace FinMon
             catch (Exception er)
             {
                 System.Windows.Forms.MessageBox.Show(er.Message, "Ошибка");
+                if (xlApp5 != null && !xlApp5.Visible)
+                {
+                    xlApp5.DisplayAlerts = false;
+                    xlApp5.Quit();
+                }
             }
         }
 	}

@@ -19,7 +19,7 @@ namespace FinMon
             // First worksheet row for each of the five position ranges, indexed by i; each query
             // writes its rows downward from here.
             int[] jj = { 13, 38, 51, 65, 71 };
-            Excel.Application xsh; Excel._Workbook xb; Excel._Worksheet xl;
+            Excel.Application xsh = null; Excel._Workbook xb; Excel._Worksheet xl;
             System.Data.SqlClient.SqlConnection conn = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
             try
             {
@@ -131,7 +131,15 @@ namespace FinMon
                     }
                 }
             }
-            catch (System.Exception msg) { MessageBox.Show(msg.Message, "Ошибка"); }
+            catch (System.Exception msg)
+            {
+                MessageBox.Show(msg.Message, "Ошибка");
+                if (xsh != null && !xsh.Visible)
+                {
+                    xsh.DisplayAlerts = false;
+                    xsh.Quit();
+                }
+            }
         }
     }
 }

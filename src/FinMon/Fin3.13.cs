@@ -20,7 +20,7 @@ namespace FinMon
             // example, positions 25 to 36 start at row 42. Each entry must match the pos range set
             // for the same index below.
             int[] t = {17, 42, 55, 69, 75 };
-            Excel.Application oAppcs20;
+            Excel.Application oAppcs20 = null;
             Excel._Workbook oBookcs20;
             Excel._Worksheet oSheetcs20;
             // A timeout of 5 seconds limits how long a failing connection can hang the report. The
@@ -588,8 +588,13 @@ namespace FinMon
             catch (Exception theException)
             {
                 // Any failure, whether in parsing, the connection, SQL or Excel, stops every
-                // remaining pass. Cells that were already written stay in the workbook.
+                // remaining pass. A workbook not yet shown is closed with the hidden Excel instance.
                 MessageBox.Show(theException.Message, "Ошибка");
+                if (oAppcs20 != null && !oAppcs20.Visible)
+                {
+                    oAppcs20.DisplayAlerts = false;
+                    oAppcs20.Quit();
+                }
             }
         }
     }

@@ -20,7 +20,7 @@ namespace FinMon
             // First rows of the five tables on the sheet, one per pass of j; each query's result
             // rows are written downward from here, one row per pos group.
             int[] stroka = new int[] { 17, 42, 55, 69, 75 };//строки, в которые вставляется информация
-            Microsoft.Office.Interop.Excel.Application oXL; //создали приложение
+            Microsoft.Office.Interop.Excel.Application oXL = null; //создали приложение
             _Workbook oWB; //рабочая книга
             _Worksheet oSheet; //лист
             //открытие подключения
@@ -655,9 +655,14 @@ namespace FinMon
             catch (Exception massage)
             {
                 // Any failure (a non-numeric year in textBox1 or textBox2, a missing template, a
-                // login error or a timeout) ends the whole report at that point. Cells already
-                // filled stay in the open workbook.
+                // login error or a timeout) ends the whole report at that point. A workbook not yet
+                // shown is closed with the hidden Excel instance.
                 System.Windows.Forms.MessageBox.Show(massage.Message, "Ошибка");//попытка 
+                if (oXL != null && !oXL.Visible)
+                {
+                    oXL.DisplayAlerts = false;
+                    oXL.Quit();
+                }
             }
         }
     }

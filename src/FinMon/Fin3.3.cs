@@ -16,7 +16,7 @@ namespace FinMon
     {
         private void Excel31(string smo,string VidPom)
         {
-            Excel.Application xlApp;
+            Excel.Application xlApp = null;
             Excel._Workbook xlWorkbook;
             Excel._Worksheet xlWorksheet;
             SqlConnection c = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
@@ -575,8 +575,13 @@ namespace FinMon
             catch (Exception ex)
             {
                 // Any failure (bad year text, a missing template, SQL or COM errors) ends the
-                // export with only a message box. Cells already written stay in the workbook.
+                // export with only a message box. A workbook not yet shown is closed with Excel.
                 MessageBox.Show(ex.Message, "Ошибка");
+                if (xlApp != null && !xlApp.Visible)
+                {
+                    xlApp.DisplayAlerts = false;
+                    xlApp.Quit();
+                }
             }
         }
 

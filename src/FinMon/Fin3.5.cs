@@ -11,7 +11,7 @@ namespace FinMon {
 
         private void Excel5(string smo, string VidPom)
         {
-            Microsoft.Office.Interop.Excel.Application ExcelApp;
+            Microsoft.Office.Interop.Excel.Application ExcelApp = null;
             Microsoft.Office.Interop.Excel._Workbook ExcelWorkBook;
             Microsoft.Office.Interop.Excel._Worksheet ExcelWorkSheet;
             System.Data.SqlClient.SqlConnection cnn = new System.Data.SqlClient.SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
@@ -237,12 +237,17 @@ namespace FinMon {
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Ошибка");
+                if (ExcelApp != null && !ExcelApp.Visible)
+                {
+                    ExcelApp.DisplayAlerts = false;
+                    ExcelApp.Quit();
+                }
             }
         }
 
         private void Excel6(string smo, string VidPom)
         {
-            Microsoft.Office.Interop.Excel.Application ExcelApp;
+            Microsoft.Office.Interop.Excel.Application ExcelApp = null;
             Microsoft.Office.Interop.Excel._Workbook ExcelWorkBook;
             Microsoft.Office.Interop.Excel._Worksheet ExcelWorkSheet;
             System.Data.SqlClient.SqlConnection cnn = new System.Data.SqlClient.SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
@@ -295,6 +300,11 @@ namespace FinMon {
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Ошибка");
+                if (ExcelApp != null && !ExcelApp.Visible)
+                {
+                    ExcelApp.DisplayAlerts = false;
+                    ExcelApp.Quit();
+                }
             }
         }
     }

@@ -20,7 +20,7 @@ namespace FinMon
             // failure surfaces as the message box.
             SqlConnection myConnection = new SqlConnection(Form2.Server + @";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
             //Книга. 
-            ExcelApp.Application ArApp;
+            ExcelApp.Application ArApp = null;
             ExcelApp._Workbook ArWb;
             ExcelApp._Worksheet ArWs;
             try
@@ -328,6 +328,11 @@ namespace FinMon
             catch (System.Exception er)
             {
                 MessageBox.Show(er.Message, "Ошибка");
+                if (ArApp != null && !ArApp.Visible)
+                {
+                    ArApp.DisplayAlerts = false;
+                    ArApp.Quit();
+                }
             }
         }
     }

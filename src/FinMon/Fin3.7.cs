@@ -37,7 +37,7 @@ namespace FinMon
                
 
                 //Excel
-                Microsoft.Office.Interop.Excel.Application applicate;
+                Microsoft.Office.Interop.Excel.Application applicate = null;
             Microsoft.Office.Interop.Excel._Workbook workbuk;
             Microsoft.Office.Interop.Excel._Worksheet worksheet;
             
@@ -890,8 +890,13 @@ namespace FinMon
                 catch (Exception ex)
                 {
                     // Only the exception message is shown, and the Excel process started above
-                    // keeps running.
+                    // is closed unless its workbook is already shown.
                     MessageBox.Show(ex.Message, "Ошибка");
+                    if (applicate != null && !applicate.Visible)
+                    {
+                        applicate.DisplayAlerts = false;
+                        applicate.Quit();
+                    }
                 }
 
         }

@@ -21,7 +21,7 @@ namespace FinMon
             // First pos of the band with the same index i; a pos is written at n[i] + (pos - f[i]).
             int[] f = new int[] { 0, 25, 38, 52, 58 };
 
-            Microsoft.Office.Interop.Excel.Application App;
+            Microsoft.Office.Interop.Excel.Application App = null;
             Microsoft.Office.Interop.Excel._Workbook prw;
             Microsoft.Office.Interop.Excel._Worksheet pl;
             string connectionString = Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;";
@@ -100,7 +100,15 @@ namespace FinMon
                     }
                 }
             }
-            catch (Exception e) { MessageBox.Show(e.Message, "Ошибка"); }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message, "Ошибка");
+                if (App != null && !App.Visible)
+                {
+                    App.DisplayAlerts = false;
+                    App.Quit();
+                }
+            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace FinMon
         {
             string sql1, sql2, pos = "";
             int[] position = new int[] { 11, 36, 49, 63, 69 };
-            Excel.Application xlApp;
+            Excel.Application xlApp = null;
             Excel.Workbook xlWorkBook;
             Excel.Worksheet Sheets = null;
 
@@ -113,14 +113,21 @@ namespace FinMon
                 }
             }
             catch (Exception ex)
-            { MessageBox.Show(ex.Message, "Ошибка"); }
+            {
+                MessageBox.Show(ex.Message, "Ошибка");
+                if (xlApp != null && !xlApp.Visible)
+                {
+                    xlApp.DisplayAlerts = false;
+                    xlApp.Quit();
+                }
+            }
         }
 
         void Excel12(string smo, string VidPom)
         {
             string sql1, sql2, sql3, pos = "";
             int[] position = new int[] { 17, 42, 55, 69, 75 };
-            Excel.Application xlApp;
+            Excel.Application xlApp = null;
             Excel.Workbook xlWorkBook;
             Excel.Worksheet Sheets = null;
 
@@ -219,14 +226,21 @@ namespace FinMon
                 }
             }
             catch (Exception ex)
-            { MessageBox.Show(ex.Message, "Ошибка"); }
+            {
+                MessageBox.Show(ex.Message, "Ошибка");
+                if (xlApp != null && !xlApp.Visible)
+                {
+                    xlApp.DisplayAlerts = false;
+                    xlApp.Quit();
+                }
+            }
         }
 
         void Excel13(string smo, string VidPom)
         {
             string sql1, sql2, sql3, pos = "";
             int[] position = new int[] { 17, 42, 55, 69, 75 };
-            Excel.Application xlApp;
+            Excel.Application xlApp = null;
             Excel.Workbook xlWorkBook;
             Excel.Worksheet Sheets = null;
 
@@ -323,14 +337,21 @@ namespace FinMon
                 }
             }
             catch (Exception ex)
-            { MessageBox.Show(ex.Message, "Ошибка"); }
+            {
+                MessageBox.Show(ex.Message, "Ошибка");
+                if (xlApp != null && !xlApp.Visible)
+                {
+                    xlApp.DisplayAlerts = false;
+                    xlApp.Quit();
+                }
+            }
         }
 
         void Excel14(string smo, string VidPom)
         {
             string sql1, sql2, sql3, sql4, pos = "";
             int[] position = new int[] { 17, 42, 55, 69, 75 };
-            Excel.Application xlApp;
+            Excel.Application xlApp = null;
             Excel.Workbook xlWorkBook;
             Excel.Worksheet Sheets = null;
 
@@ -449,7 +470,14 @@ namespace FinMon
                 }
             }
             catch (Exception ex)
-            { MessageBox.Show(ex.Message, "Ошибка"); }
+            {
+                MessageBox.Show(ex.Message, "Ошибка");
+                if (xlApp != null && !xlApp.Visible)
+                {
+                    xlApp.DisplayAlerts = false;
+                    xlApp.Quit();
+                }
+            }
         }
     }
 }
