@@ -734,8 +734,7 @@ namespace FinancialMonitoring
             object zamok = blockselect.ExecuteScalar();
             bool zamokok = Convert.ToBoolean(zamok);
             checkBox1.CheckedChanged -= new EventHandler(checkBox1_CheckedChanged);
-            // A missing form row leaves checkBox1, label7 and button1 as they were, unlike in
-            // myselect23.
+            // A missing form row shows the form as never filled, as in myselect23.
             if (zamok is Boolean)
             {
                 button1.Enabled = !zamokok;
@@ -753,6 +752,11 @@ namespace FinancialMonitoring
                     dataGridView9.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView9.ReadOnly = false; dataGridView9.ForeColor = Color.Black;
             }
             mySqlConnection.Close();
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;

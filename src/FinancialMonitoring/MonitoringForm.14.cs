@@ -80,7 +80,7 @@ namespace FinancialMonitoring
             connection.Open();
             object scalar = cmd.ExecuteScalar();
             // When no form row matches, ExecuteScalar returns null, which converts to false. The
-            // is-bool test below then leaves the lock controls and button1 as they were.
+            // is-bool test below then shows the form as never filled.
             bool flag = Convert.ToBoolean(scalar);
             // Detached so that setting checkBox1.Checked from the stored flag does not run the
             // user handler. It must stay paired with the re-attach further down.
@@ -104,6 +104,11 @@ namespace FinancialMonitoring
                     this.dataGridView25.ForeColor = Color.Black;
                     this.label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                this.dataGridView25.ReadOnly = false; this.dataGridView25.ForeColor = Color.Black;
             }
             // Each total node shows no figures of its own: per position it adds its component
             // sub-types' rows, joined on pos. For PodVidPom 3 the four columns are 4 + 5 + 6, e.g.

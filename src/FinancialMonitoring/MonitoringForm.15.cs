@@ -666,8 +666,7 @@ namespace FinancialMonitoring
 
             checkBox1.CheckedChanged -= new EventHandler(checkBox1_CheckedChanged);
 
-            // When no VostShtraf_Form row exists, the label, button and checkbox keep their
-            // previous state.
+            // When no VostShtraf_Form row exists, the form is shown as never filled.
             if (zamocked is bool)
             {
                 button1.Enabled = !o;
@@ -686,6 +685,11 @@ namespace FinancialMonitoring
                     dataGridView10.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView10.ReadOnly = false; dataGridView10.ForeColor = Color.Black;
             }
             conn.Close();
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;

@@ -128,8 +128,8 @@ namespace FinancialMonitoring
             // checkBox1_CheckedChanged. It is reattached only after the reader loop, so any
             // exception before that leaves the handler detached.
             checkBox1.CheckedChanged -= new System.EventHandler(checkBox1_CheckedChanged);
-            // The lock UI changes only when a zamok value came back. With no form row the controls
-            // keep whatever state they had.
+            // The lock UI shows the zamok value that came back. With no form row the form is shown
+            // as never filled.
             if (result is bool)
             {
                 // A locked form cannot be saved through button1.
@@ -150,6 +150,11 @@ namespace FinancialMonitoring
                     // Set to a single space rather than an empty string.
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView27.ReadOnly = false; dataGridView27.ForeColor = Color.Black;
             }
             //  команда на вывод строк, которые соответствуют строкам из myGrid
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dst_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_dst_dt")

@@ -224,8 +224,7 @@ namespace FinancialMonitoring
             con.Open();
             object r = cmd.ExecuteScalar();
             // Convert.ToBoolean gives false for null, so a form not stored yet reads as unlocked.
-            // The block below is skipped in that case, and the lock controls keep the state of the
-            // previous selection.
+            // The else branch below then shows it as never filled.
             bool b = Convert.ToBoolean(r);
             // Detached so that setting Checked below does not fire the change handler as if the
             // user had clicked.
@@ -247,6 +246,11 @@ namespace FinancialMonitoring
                     dataGridView29.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView29.ReadOnly = false; dataGridView29.ForeColor = Color.Black;
             }
             con.Close();
 
@@ -337,6 +341,11 @@ namespace FinancialMonitoring
                     dataGridView29.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView29.ReadOnly = false; dataGridView29.ForeColor = Color.Black;
             }
             con.Close();
 

@@ -183,7 +183,7 @@ namespace FinancialMonitoring
             AddFormFilter(command, vidpom, podvidpom);
             connection.Open();
             // Null when no form row exists yet. Convert.ToBoolean then gives false, and the "is
-            // bool" test below leaves the lock UI as it was.
+            // bool" test below shows the form as never filled.
             object read = (object)command.ExecuteScalar();
             bool zamok1 = Convert.ToBoolean(read);
             // Detached so that setting checkBox1.Checked from the stored lock value below does not
@@ -207,6 +207,11 @@ namespace FinancialMonitoring
                     dataGridView29.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView29.ReadOnly = false; dataGridView29.ForeColor = Color.Black;
             }
             connection.Close();
 
@@ -397,7 +402,7 @@ namespace FinancialMonitoring
             SqlCommand command = new SqlCommand(select, connection);
             AddFormFilter(command, vidpom, podvidpom);
             connection.Open();
-            // Null when no UderjNP_Form row matches. The lock UI is then left unchanged.
+            // Null when no UderjNP_Form row matches. The form is then shown as never filled.
             object read = (object)command.ExecuteScalar();
             bool zamok1 = Convert.ToBoolean(read);
             // Detached so that loading the stored lock value into checkBox1 does not run
@@ -420,6 +425,11 @@ namespace FinancialMonitoring
                     dataGridView30.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView30.ReadOnly = false; dataGridView30.ForeColor = Color.Black;
             }
             connection.Close();
 

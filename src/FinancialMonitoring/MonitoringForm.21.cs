@@ -86,7 +86,7 @@ namespace FinancialMonitoring
 
             object zamok = sql.ExecuteScalar();
             // ExecuteScalar gives null when no form matches. Convert.ToBoolean(null) is false, and
-            // the is Boolean test below then skips, leaving the lock display as it was.
+            // the is Boolean test below then shows the form as never filled.
             bool b = Convert.ToBoolean(zamok);
 
             // Detached so that setting Checked from the stored flag does not run
@@ -113,6 +113,11 @@ namespace FinancialMonitoring
                     dataGridView2.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView2.ReadOnly = false; dataGridView2.ForeColor = Color.Black;
             }
             #region Child1
             // Each region below sums one total from its sub-type forms, per pos. Because these are

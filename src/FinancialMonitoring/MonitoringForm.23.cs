@@ -404,8 +404,8 @@ namespace FinancialMonitoring
 				// handler.
 				checkBox1.CheckedChanged-=checkBox1_CheckedChanged;
 				
-                // Without a stored lock value, the button, label, checkbox and grid state are left
-                // as they were, and the saved NData figures are not loaded.
+                // Without a stored lock value, the form is shown as never filled, and no saved
+                // NData figures are loaded.
                 if (objzam is bool)
                 {
 					button1.Enabled =! zam;
@@ -449,6 +449,11 @@ namespace FinancialMonitoring
                     }
 
                     reader.Close();
+                }
+                else
+                {
+                    label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                    dataGridView31.ReadOnly = false; dataGridView31.ForeColor = Color.Black;
                 }
                 // The cells were changed through reportTable rather than the grid, so the grid is
                 // repainted here.

@@ -97,9 +97,8 @@ namespace FinancialMonitoring
             // checkBox1_CheckedChanged. It is attached again only at the end of the method, so an
             // early exit added in between would leave the handler off.
             checkBox1.CheckedChanged -= new System.EventHandler(this.checkBox1_CheckedChanged);
-            // The lock display changes only when a bool came back. With no matching form, button1
-            // and checkBox1 keep the state from the previous selection, and label7 stays empty
-            // from the reset above.
+            // The lock display changes with the bool that came back. With no matching form, the
+            // form is shown as never filled.
             if (zamk1 is bool)
             {
                 // button1 is disabled exactly while the form is locked.
@@ -121,6 +120,11 @@ namespace FinancialMonitoring
                     dataGridView2.ForeColor = System.Drawing.Color.Black;
                     label7.Text = (" ");
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView2.ReadOnly = false; dataGridView2.ForeColor = System.Drawing.Color.Black;
             }
             // Every data query has one shape. The FROM side is the group's main form. Each
             // subquery is another form of the same insurer, period and VidPom, joined on pos, and

@@ -406,8 +406,8 @@ namespace FinancialMonitoring
             SqlCommand cmdZamok = new SqlCommand("select zamok from OkonchRaschP_Form where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and VidPom=" + VidPom + " and PodVidPom=" + PodVidPom + "", conNorthwind);
             cmdZamok.Parameters.AddWithValue("@smo", comboBox1.Text);
             object v3 = cmdZamok.ExecuteScalar();
-            // v3 is null when no saved form exists. In that case the block below is skipped: the
-            // lock state, label and grid are left as they were, and column 2 is not loaded.
+            // v3 is null when no saved form exists. The form is then shown as never filled, and
+            // column 2 is not loaded.
             bool zam = Convert.ToBoolean(v3);
             // The handler is detached so that setting Checked below does not run it.
             checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
@@ -456,6 +456,11 @@ namespace FinancialMonitoring
                     this.reportTable31.mycells[pos, 2].Value = myReader["NData"];
                 }
                 myReader.Close();
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView31.ReadOnly = false; dataGridView31.ForeColor = Color.Black;
             }
             dataGridView31.Invalidate();
             conNorthwind.Close();

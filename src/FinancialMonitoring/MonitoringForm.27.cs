@@ -427,6 +427,11 @@ namespace FinancialMonitoring
                     label7.Text = " ";
                 }
             }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView16.ReadOnly = false; dataGridView16.ForeColor = Color.Black;
+            }
             myConnection.Close();
 
 

@@ -127,8 +127,8 @@ namespace FinancialMonitoring
             // The handler is detached so that setting Checked below does not run
             // checkBox1_CheckedChanged. It is attached again after the totals are read.
             checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
-            // The lock state is applied only when a record was found. With no record, the button,
-            // checkbox, label and grid keep whatever state the previous selection left.
+            // The lock state is applied when a record was found. With no record, the form is shown
+            // as never filled.
             if (o is bool)
             {
                 button1.Enabled = !zamok;
@@ -148,6 +148,11 @@ namespace FinancialMonitoring
                     dataGridView6.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView6.ReadOnly = false; dataGridView6.ForeColor = Color.Black;
             }
             // Every sum query below uses inner joins. A position appears only when all the
             // sub-reports have a row for it, so one missing sub-report leaves every total empty.

@@ -402,6 +402,11 @@ namespace FinancialMonitoring
                         label7.Text = " ";
                     }
                 }
+                else
+                {
+                    label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                    dataGridView7.ReadOnly = false; dataGridView7.ForeColor = Color.Black;
+                }
                 myConnection.Close();
             }
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;

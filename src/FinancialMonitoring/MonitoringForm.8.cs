@@ -73,8 +73,7 @@ namespace FinancialMonitoring
             // handler is reattached after the grid is filled.
             this.checkBox1.CheckedChanged -= new System.EventHandler(this.checkBox1_CheckedChanged);
             // With no matching header row, ExecuteScalar returns null, Convert.ToBoolean gives
-            // false, and this check skips the block. The lock state of the controls is then left
-            // as it was for the previous selection.
+            // false, and the form is shown as never filled.
             if (lockValue is Boolean)
             {
                 // button1 is disabled while the form is locked, whatever suser is.
@@ -96,6 +95,11 @@ namespace FinancialMonitoring
                     dataGridView21.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView21.ReadOnly = false; dataGridView21.ForeColor = Color.Black;
             }
 
            

@@ -724,6 +724,11 @@ namespace FinancialMonitoring
                 }
                 sqlConnection.Close();
             }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView8.ReadOnly = false; dataGridView8.ForeColor = Color.Black;
+            }
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;
             deductionSecondTable.Clear();
 

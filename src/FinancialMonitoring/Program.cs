@@ -106,8 +106,8 @@ namespace FinancialMonitoring
             // The handler is detached so that setting checkBox1.Checked below does not fire it. It
             // is reattached after the grid is filled.
             checkBox1.CheckedChanged -= new EventHandler(checkBox1_CheckedChanged);
-            // Only an existing form with a bit value changes the lock controls. With no form, they
-            // keep the state left by the previous selection.
+            // Only an existing form with a bit value is shown locked or unlocked. With no form, it
+            // is shown as never filled.
             if (a is bool)
             {
                 button1.Enabled = !c;
@@ -127,6 +127,11 @@ namespace FinancialMonitoring
                     dataGridView2.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
+                dataGridView2.ReadOnly = false; dataGridView2.ForeColor = Color.Black;
             }
             if (m == 0)
             {
