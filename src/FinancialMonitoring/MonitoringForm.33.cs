@@ -76,8 +76,8 @@ namespace FinancialMonitoring
                     // comboBox5. comboBox2 takes the next position in comboBox3's list, and
                     // position 11 wraps to 0 while comboBox4 moves one entry past comboBox5.
                     // Example: comboBox3 index 11 and comboBox5 index 3 give comboBox2 index 0 and
-                    // comboBox4 index 4. comboBox4 must hold an entry at comboBox5.SelectedIndex +
-                    // 1, or the assignment throws ArgumentOutOfRangeException.
+                    // comboBox4 index 4. With comboBox5 on its last entry, comboBox4 is left with
+                    // no selection.
                     if (comboBox3.SelectedIndex == 11)
                     {
                         // When this method is wired to comboBox2.SelectedIndexChanged, this
@@ -88,7 +88,7 @@ namespace FinancialMonitoring
                         // the treeView2 loaders can run twice for one user change, inner run
                         // first.
                         comboBox2.SelectedIndex = 0;
-                        comboBox4.SelectedIndex = comboBox5.SelectedIndex + 1;
+                        comboBox4.SelectedIndex = comboBox5.SelectedIndex + 1 < comboBox4.Items.Count ? comboBox5.SelectedIndex + 1 : -1;
 
                     }
                     else
