@@ -226,7 +226,7 @@ namespace FinancialMonitoring
             // the loop below fills nothing.
             if (treeView1.SelectedNode.Name == "OkonchRasch_amp_ot") { VidPom = 1; PodVidPom = 1; }
 
-            reportTable31.Clear();
+            alternateReportTable.Clear();
             dataGridView31.Columns[1].ReadOnly = false; //столбец
             
             SqlConnection conNorthwind =

@@ -81,14 +81,14 @@ namespace FinancialMonitoring
 
             if (treeView1.SelectedNode.Name == "OkonchRasch_amp_ot")
             {
-                for (int row = reportTable31.nHeaderRows; row < reportTable31.nTotalRows; row++)
+                for (int row = alternateReportTable.nHeaderRows; row < alternateReportTable.nTotalRows; row++)
                 {
                     // pos is the zero-based offset below the header rows. Example: with
                     // nHeaderRows = 3, grid row 3 is saved as pos 0. Loading adds nHeaderRows
                     // back.
-                    myCommand.Parameters[0].Value = row - reportTable31.nHeaderRows;
+                    myCommand.Parameters[0].Value = row - alternateReportTable.nHeaderRows;
 
-                    object val = reportTable31.mycells[row, 1].Value;
+                    object val = alternateReportTable.mycells[row, 1].Value;
                     // An empty cell is stored as 0, so it reloads as 0, not blank.
                     myCommand.Parameters[1].Value = val ?? 0;
 
