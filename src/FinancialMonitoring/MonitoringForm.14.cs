@@ -61,6 +61,46 @@ namespace FinancialMonitoring
                 vidPom = 2;
                 podVidPom = 0x18;
             }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot")
+            {
+                vidPom = 1;
+                podVidPom = 12;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt")
+            {
+                vidPom = 2;
+                podVidPom = 12;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot")
+            {
+                vidPom = 1;
+                podVidPom = 15;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt")
+            {
+                vidPom = 2;
+                podVidPom = 15;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot")
+            {
+                vidPom = 1;
+                podVidPom = 16;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt")
+            {
+                vidPom = 2;
+                podVidPom = 16;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot")
+            {
+                vidPom = 1;
+                podVidPom = 19;
+            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt")
+            {
+                vidPom = 2;
+                podVidPom = 19;
+            }
             this.SecondaryReportGrid.Clear();
             this.TertiaryReportGrid.Clear();
             // The reporting month is SelectedIndex + 1, so the first item is 1 and no selection
@@ -116,19 +156,19 @@ namespace FinancialMonitoring
             // component form returns no row and stays blank in the cleared grid.
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_dst_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_dst_dt"))
             {
-                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj+pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp4.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp4.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=4) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=5) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=6", connection);
+                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj+pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp4.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp4.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=4) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=5) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=6", connection);
             }
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt"))
             {
-                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK, VostUderj_FinD.MEE+pvp4.MEE, VostUderj_FinD.EKMP+pvp4.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=7) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=8", connection);
+                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK, VostUderj_FinD.MEE+pvp4.MEE, VostUderj_FinD.EKMP+pvp4.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=7) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=8", connection);
             }
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt"))
             {
-                cmd = new SqlCommand("select pvp5.pos,pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=10) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=11", connection);
+                cmd = new SqlCommand("select pvp5.pos,pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=10) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=11", connection);
             }
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt"))
             {
-                cmd = new SqlCommand("select pvp5.pos,pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=13) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=14", connection);
+                cmd = new SqlCommand("select pvp5.pos,pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=13) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=14", connection);
             }
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt"))
             {
@@ -138,11 +178,11 @@ namespace FinancialMonitoring
             }
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt"))
             {
-                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK, VostUderj_FinD.MEE+pvp4.MEE, VostUderj_FinD.EKMP+pvp4.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=17) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=18", connection);
+                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK, VostUderj_FinD.MEE+pvp4.MEE, VostUderj_FinD.EKMP+pvp4.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=17) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=18", connection);
             }
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt"))
             {
-                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj+pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp4.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp4.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=20) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=21) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=22", connection);
+                cmd = new SqlCommand("select pvp4.pos,pvp4.VostUderj+pvp5.VostUderj +VostUderj_FinD.VostUderj as prPR,\r\n                                       VostUderj_FinD.MEK+pvp4.MEK+pvp5.MEK, VostUderj_FinD.MEE+pvp4.MEE+pvp5.MEE, VostUderj_FinD.EKMP+pvp4.EKMP+pvp5.EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP\r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=20) as pvp4 on pvp4.pos=VostUderj_FinD.pos\r\n                                       join (select pos,VostUderj, MEK, MEE, EKMP \r\n                                       from VostUderj_Form join VostUderj_FinD on VostUderj_Form.Id=VostUderj_FinD.FormId  \r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=21) as pvp5 on pvp5.pos=VostUderj_FinD.pos\r\n                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + vidPom + " and PodVidPom=22", connection);
             }
             if ((this.treeView1.SelectedNode.Name == "Uderj_Vsego_profp_ot") || (this.treeView1.SelectedNode.Name == "Uderj_Vsego_profp_dt"))
             {

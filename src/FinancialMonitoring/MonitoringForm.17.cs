@@ -172,7 +172,7 @@ namespace FinancialMonitoring
                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=5) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + " and PodVidPom=6", myConnection);
             }
-            // Sums forms 7 and 8 under VidPom=1 for either node.
+            // Sums forms 7 and 8 under the node's VidPom.
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt")
               {
                   command = new SqlCommand(@"select pvp4.pos,pvp4.VostShtraf +VostShtraf_FinD.VostShtraf as prPR,
@@ -180,10 +180,10 @@ namespace FinancialMonitoring
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
                                        join (select pos,VostShtraf, MEK, MEE, EKMP
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=7) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=8", myConnection);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=7) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=8", myConnection);
               }
-              // Sums forms 10 and 11 under VidPom=1 for either node.
+              // Sums forms 10 and 11 under the node's VidPom.
               if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt")
               {
                   command = new SqlCommand(@"select pvp5.pos,pvp5.VostShtraf +VostShtraf_FinD.VostShtraf as prPR,
@@ -191,10 +191,10 @@ namespace FinancialMonitoring
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
                                        join (select pos,VostShtraf, MEK, MEE, EKMP 
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=10) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=11", myConnection);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=10) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=11", myConnection);
               }
-              // Sums forms 13 and 14 under VidPom=1 for either node.
+              // Sums forms 13 and 14 under the node's VidPom.
               if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt")
               {
             command = new SqlCommand(@"select pvp5.pos,pvp5.VostShtraf +VostShtraf_FinD.VostShtraf as prPR,
@@ -202,8 +202,8 @@ namespace FinancialMonitoring
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
                                        join (select pos,VostShtraf, MEK, MEE, EKMP 
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=13) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=14", myConnection);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=13) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=14", myConnection);
               }
               // Sums the six forms 7, 8, 10, 11, 13 and 14, and each alias matches its PodVidPom
               // number. Unlike the fixed queries, VidPom is the value resolved at the top, which
@@ -241,10 +241,10 @@ namespace FinancialMonitoring
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
                                        join (select pos,VostShtraf, MEK, MEE, EKMP
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=17) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=18", myConnection);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=17) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + VidPom + @" and PodVidPom=18", myConnection);
               }
-              // Sums forms 20, 21 and 22 under VidPom=1 through the aliases pvp4 and pvp5.
+              // Sums forms 20, 21 and 22 under the node's VidPom through the aliases pvp4 and pvp5.
               if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt")
               {
             command = new SqlCommand(@"select pvp4.pos,pvp4.VostShtraf+pvp5.VostShtraf +VostShtraf_FinD.VostShtraf as prPR,
@@ -252,11 +252,11 @@ namespace FinancialMonitoring
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
                                        join (select pos,VostShtraf, MEK, MEE, EKMP
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=20) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=20) as pvp4 on pvp4.pos=VostShtraf_FinD.pos
                                        join (select pos,VostShtraf, MEK, MEE, EKMP 
                                        from VostShtraf_Form join VostShtraf_FinD on VostShtraf_Form.Id=VostShtraf_FinD.FormId  
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=21) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
-                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=22", myConnection);
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=21) as pvp5 on pvp5.pos=VostShtraf_FinD.pos
+                                       where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + @" and PodVidPom=22", myConnection);
               }
               // Sums forms 17, 18, 20, 21 and 22 using the resolved VidPom. The aliases pvp7,
               // pvp8, pvp10 and pvp11 stand for forms 17, 18, 20 and 21, not for the numbers in

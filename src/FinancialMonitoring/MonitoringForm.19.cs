@@ -308,6 +308,14 @@ namespace FinancialMonitoring
             if (comboBox1.Text != "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                 if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { c = 2; e = 23; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_profp_dt") { c = 2; e = 24; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot") { c = 1; e = 12; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt") { c = 2; e = 12; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot") { c = 1; e = 15; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt") { c = 2; e = 15; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot") { c = 1; e = 16; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt") { c = 2; e = 16; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot") { c = 1; e = 19; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt") { c = 2; e = 19; }
 
             stmpReportTable.Clear();
             // Both tables are cleared, since either may be the one laid out on dataGridView29.

@@ -70,6 +70,46 @@ namespace FinancialMonitoring
                 v = 2;
                 p = 24;
             }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_ds_disp_ot")
+            {
+                v = 1;
+                p = 12;
+            }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_ds_disp_dt")
+            {
+                v = 2;
+                p = 12;
+            }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_dpo_disp_ot")
+            {
+                v = 1;
+                p = 15;
+            }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_dpo_disp_dt")
+            {
+                v = 2;
+                p = 15;
+            }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_disp_ot")
+            {
+                v = 1;
+                p = 16;
+            }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_disp_dt")
+            {
+                v = 2;
+                p = 16;
+            }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_ovn_profp_ot")
+            {
+                v = 1;
+                p = 19;
+            }
+            if (treeView1.SelectedNode.Name == "DebitZadolj_Vsego_ovn_profp_dt")
+            {
+                v = 2;
+                p = 19;
+            }
 
             label7.Text = "";
 
@@ -130,11 +170,11 @@ namespace FinancialMonitoring
                                      "                                        from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n" +
                                      "                                        join (select pos,DebitZadolj  \r\n" +
                                      "                                                from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n" +
-                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=4) as pvp4 on pvp4.pos=DebitZadolj_FinD.pos\r\n" +
+                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + v + " and PodVidPom=4) as pvp4 on pvp4.pos=DebitZadolj_FinD.pos\r\n" +
                                      "                                        join (select pos,DebitZadolj  \r\n" +
                                      "                                                from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n" +
-                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=5) as pvp5 on pvp5.pos=DebitZadolj_FinD.pos\r\n" +
-                                     "                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=6", r);
+                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + v + " and PodVidPom=5) as pvp5 on pvp5.pos=DebitZadolj_FinD.pos\r\n" +
+                                     "                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + v + " and PodVidPom=6", r);
             }
             #endregion
             #region Child2
@@ -211,11 +251,11 @@ namespace FinancialMonitoring
                                      "                                        from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n" +
                                      "                                        join (select pos,DebitZadolj  \r\n" +
                                      "                                                from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n" +
-                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=20) as pvp4 on pvp4.pos=DebitZadolj_FinD.pos\r\n" +
+                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + " and PodVidPom=20) as pvp4 on pvp4.pos=DebitZadolj_FinD.pos\r\n" +
                                      "                                        join (select pos,DebitZadolj  \r\n" +
                                      "                                                from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n" +
-                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=21) as pvp5 on pvp5.pos=DebitZadolj_FinD.pos\r\n" +
-                                     "                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=1 and PodVidPom=22", r);
+                                     "                                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + " and PodVidPom=21) as pvp5 on pvp5.pos=DebitZadolj_FinD.pos\r\n" +
+                                     "                                        where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + (treeView1.SelectedNode.Name.EndsWith("_dt") ? 2 : 1) + " and PodVidPom=22", r);
             }
             #endregion
             #region Child8
