@@ -174,9 +174,7 @@ namespace FinancialMonitoring
         vidpom = 3; podvidpom = 0;
     }
 
-    // The vn_disp totals nodes, and the onsov_profp totals nodes further down, get a code only
-    // when comboBox1 holds exactly this insurer name. For any other insurer they keep 0 and 0.
-    if ((comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"") && (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot"))
+    if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot")
     {
         vidpom = 1; podvidpom = 9;
     }
@@ -192,7 +190,7 @@ namespace FinancialMonitoring
     {
         vidpom = 1; podvidpom = 16;
     }
-    if ((comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"") && (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt"))
+    if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt")
     {
         vidpom = 2; podvidpom = 9;
     }
@@ -210,16 +208,13 @@ namespace FinancialMonitoring
     }
 
 
-    if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+    if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot")
     {
-        if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot")
-        {
-            vidpom = 1; podvidpom = 23;
-        }
-        if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt")
-        {
-            vidpom = 2; podvidpom = 23;
-        }
+        vidpom = 1; podvidpom = 23;
+    }
+    if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt")
+    {
+        vidpom = 2; podvidpom = 23;
     }
 
 

@@ -65,31 +65,18 @@ namespace FinancialMonitoring
             // This node is the only one with vidpom 3, and it uses podvidpom 0 for it.
             if (treeView1.SelectedNode.Name == "Uderj_smp") { vidpom = 3; podvidpom = 0; };
 
-            // The Vsego_vn_disp nodes (podvidpom 9) map only when comboBox1 holds exactly this
-            // insurer name. For any other insurer both values stay 0.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { vidpom = 1; podvidpom = 9; };
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { vidpom = 1; podvidpom = 9; };
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot") { vidpom = 1; podvidpom = 12; };
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot") { vidpom = 1; podvidpom = 15; };
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot") { vidpom = 1; podvidpom = 16; };
 
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { vidpom = 2; podvidpom = 9; };
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { vidpom = 2; podvidpom = 9; };
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt") { vidpom = 2; podvidpom = 12; };
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt") { vidpom = 2; podvidpom = 15; };
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt") { vidpom = 2; podvidpom = 16; };
 
-            // The Vsego_onsov_profp nodes (podvidpom 23) are also tied to that single insurer
-            // name. Vsego_ovn_profp below maps for every insurer.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { vidpom = 1; podvidpom = 23; };
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { vidpom = 2; podvidpom = 23; };
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { vidpom = 1; podvidpom = 23; };
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { vidpom = 2; podvidpom = 23; };
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot") { vidpom = 1; podvidpom = 19; };
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt") { vidpom = 2; podvidpom = 19; };

@@ -53,21 +53,16 @@ namespace FinancialMonitoring
             if (treeView1.SelectedNode.Name == "Uderj_period_onsov_profp_dt") { vp = 2; pvp = 22; }
             if (treeView1.SelectedNode.Name == "Uderj_cz_dt") { vp = 2; pvp = 25; }
             if (treeView1.SelectedNode.Name == "Uderj_smp") { vp = 3; pvp = 0; }
-            // These totals nodes get a code only when comboBox1 holds exactly this insurer text.
-            // For any other insurer they stay at 0 and 0.
-            if (comboBox1.Text == "Филиал ООО \"ZENVINIX-Медицина\"-\"Ixravia-Курган-Медицина\"" && treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { vp = 1; pvp = 9; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { vp = 1; pvp = 9; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot") { vp = 1; pvp = 12; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot") { vp = 1; pvp = 15; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot") { vp = 1; pvp = 16; }
-            if (comboBox1.Text == "Филиал ООО \"ZENVINIX-Медицина\"-\"Ixravia-Курган-Медицина\"" && treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { vp = 2; pvp = 9; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { vp = 2; pvp = 9; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt") { vp = 2; pvp = 12; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt") { vp = 2; pvp = 15; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt") { vp = 2; pvp = 16; }
-            if (comboBox1.Text == "Филиал ООО \"ZENVINIX-Медицина\"-\"Ixravia-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { vp = 1; pvp = 23; }
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { vp = 2; pvp = 23; }
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { vp = 1; pvp = 23; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { vp = 2; pvp = 23; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot") { vp = 1; pvp = 19; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt") { vp = 2; pvp = 19; }
             try

@@ -97,26 +97,20 @@ namespace FinancialMonitoring
 
 
 
-            // The vn_disp and onsov_profp total nodes get a code only for this one insurer. For
-            // any other insurer they keep 0/0.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"" && treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { vidpom = 1; podvidpom = 9; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { vidpom = 1; podvidpom = 9; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot") { vidpom = 1; podvidpom = 12; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot") { vidpom = 1; podvidpom = 15; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot") { vidpom = 1; podvidpom = 16; }
 
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"" && treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { vidpom = 2; podvidpom = 9; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { vidpom = 2; podvidpom = 9; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt") { vidpom = 2; podvidpom = 12; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt") { vidpom = 2; podvidpom = 15; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt") { vidpom = 2; podvidpom = 16; }
 
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { vidpom = 1; podvidpom = 23; }
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { vidpom = 2; podvidpom = 23; }
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { vidpom = 1; podvidpom = 23; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { vidpom = 2; podvidpom = 23; }
 
 
-            // Unlike the totals above, the ovn_profp totals get codes for every insurer.
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot") { vidpom = 1; podvidpom = 19; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_dt") { vidpom = 2; podvidpom = 19; }
 

@@ -94,9 +94,7 @@ namespace FinancialMonitoring
                 if (treeView1.SelectedNode.Name=="SumPoSchetu_smp")                                  //СМП
                 { vidpom = 3; podvidpom = 0; } 
 
-                // This total node is mapped only for that same branch; for every other branch it
-                // keeps 0/0.
-                if ((comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")&&(treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_vn_disp_ot"))                            // всего дисп. взросл
+                if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_vn_disp_ot")                            // всего дисп. взросл
                 { vidpom = 1; podvidpom = 9; }
                 if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_ds_disp_ot")                       // всего дисп. детей
                 { vidpom = 1; podvidpom = 12; }
@@ -105,7 +103,7 @@ namespace FinancialMonitoring
                 if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_disp_ot")                             // всего диспансеризация
                 { vidpom = 1; podvidpom = 16; }
               
-                if ((comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")&&(treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_vn_disp_dt"))                           // всего дисп. взросл
+                if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_vn_disp_dt")                           // всего дисп. взросл
                 { vidpom = 2; podvidpom = 9; }
                 if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_ds_disp_dt")                      // всего дисп. детей
                 { vidpom = 2; podvidpom = 12; }
@@ -116,11 +114,10 @@ namespace FinancialMonitoring
 
 
 
-                // The two total nodes here are also mapped only for that branch.
-                if ((treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_onsov_profp_ot") && (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\""))                 // всего ОНСОВ
+                if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_onsov_profp_ot")                 // всего ОНСОВ
                 { vidpom = 1; podvidpom = 23; }
 
-                if ((treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_onsov_profp_dt") && (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\""))                 // всего ОНСОВ
+                if (treeView1.SelectedNode.Name == "SumPoSchetu_Vsego_onsov_profp_dt")                 // всего ОНСОВ
                 { vidpom = 2; podvidpom = 23; }
 
 

@@ -238,9 +238,7 @@ namespace FinancialMonitoring
                 PodVidId = 0;
             }
 
-            // The Vsego_vn_disp nodes get PodVidId 9 only for the one insurer named here. For any
-            // other insurer they keep 0/0.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"" && treeView1.SelectedNode.Name == "PereplProshPer_Vsego_vn_disp_ot")
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_vn_disp_ot")
             {
                 VidId = 1;
                 PodVidId = 9;
@@ -260,7 +258,7 @@ namespace FinancialMonitoring
                 VidId = 1;
                 PodVidId = 16;
             }
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"" && treeView1.SelectedNode.Name == "PereplProshPer_Vsego_vn_disp_dt")
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_vn_disp_dt")
             {
                 VidId = 2;
                 PodVidId = 9;
@@ -280,20 +278,15 @@ namespace FinancialMonitoring
                 VidId = 2;
                 PodVidId = 16;
             }
-            // The Vsego_onsov_profp nodes get PodVidId 23 only for the insurer named here. For any
-            // other insurer they keep 0/0.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_onsov_profp_ot")
             {
-                if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_onsov_profp_ot")
-                {
-                    VidId = 1;
-                    PodVidId = 23;
-                }
-                if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_onsov_profp_dt")
-                {
-                    VidId = 2;
-                    PodVidId = 23;
-                }
+                VidId = 1;
+                PodVidId = 23;
+            }
+            if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_onsov_profp_dt")
+            {
+                VidId = 2;
+                PodVidId = 23;
             }
 
             if (treeView1.SelectedNode.Name == "PereplProshPer_Vsego_ovn_profp_ot")

@@ -94,12 +94,7 @@ namespace FinancialMonitoring
 
 
 
-            // These total nodes map only while comboBox1 shows this exact insurer text. For any
-            // other insurer they leave the pair at 0 and 0.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { VidPom = 1; PodVidPom = 9; }
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_ot") { VidPom = 1; PodVidPom = 9; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_ot") { VidPom = 1; PodVidPom = 12; }
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_ot") { VidPom = 1; PodVidPom = 15; }
@@ -107,23 +102,16 @@ namespace FinancialMonitoring
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_ot") { VidPom = 1; PodVidPom = 16; }
 
 
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { VidPom = 2; PodVidPom = 9; }
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_vn_disp_dt") { VidPom = 2; PodVidPom = 9; }
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ds_disp_dt") { VidPom = 2; PodVidPom = 12; }
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dpo_disp_dt") { VidPom = 2; PodVidPom = 15; }
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_disp_dt") { VidPom = 2; PodVidPom = 16; }
 
-            // The ot and dt variants of this total are also limited to the same insurer text.
-            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-            {
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { VidPom = 1; PodVidPom = 23; }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_ot") { VidPom = 1; PodVidPom = 23; }
 
-                if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { VidPom = 2; PodVidPom = 23; }
-            }
+            if (treeView1.SelectedNode.Name == "Uderj_Vsego_onsov_profp_dt") { VidPom = 2; PodVidPom = 23; }
 
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_ovn_profp_ot") { VidPom = 1; PodVidPom = 19; }
 
