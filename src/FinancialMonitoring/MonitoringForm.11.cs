@@ -66,6 +66,8 @@ namespace FinancialMonitoring
             // The handler is detached while checkBox1.Checked is set in code, so loading does not
             // run it. It is attached again only after the grid is filled.
             checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
+            try
+            {
             // The lock display follows the row. With no row, the form is shown as never filled.
             if (res is bool)
             {
@@ -238,11 +240,15 @@ namespace FinancialMonitoring
                 }
             }
             sqlreader.Close();
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+            }
+            finally
+            {
+                checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+                conn.Close();
+            }
             // Cells are written directly rather than through the grid, so the grid is repainted to
             // show them.
             dataGridView23.Invalidate();
-            conn.Close();
         }
 
         /// <summary>

@@ -302,6 +302,8 @@ namespace FinancialMonitoring
             // The handler is detached so that setting Checked below does not run it. Every path
             // must reach the re-attach at the end of this method.
             checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
+            try
+            {
            
             if (obj0 is bool)
             {
@@ -348,10 +350,14 @@ namespace FinancialMonitoring
                 SecondaryReportGrid.Clear();
                 
             }
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+            }
+            finally
+            {
+                checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+                cn.Close();
+            }
             // Forces a repaint so that the loaded values and the new ForeColor show immediately.
             dataGridView25.Invalidate();
-            cn.Close();
         }
     }
 }

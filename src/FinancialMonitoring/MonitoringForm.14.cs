@@ -125,6 +125,8 @@ namespace FinancialMonitoring
             // Detached so that setting checkBox1.Checked from the stored flag does not run the
             // user handler. It must stay paired with the re-attach further down.
             this.checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
+            try
+            {
             if (scalar is bool)
             {
                 this.button1.Enabled = !flag;
@@ -210,9 +212,13 @@ namespace FinancialMonitoring
             }
             reader.Close();
             // Re-attached only after the checkbox has been set from the stored flag.
-            this.checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+            }
+            finally
+            {
+                this.checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+                connection.Close();
+            }
             this.dataGridView25.Invalidate();
-            connection.Close();
         }
         /// <summary>
         /// Saves the grid rows for the selected node. It updates the detail rows of an existing

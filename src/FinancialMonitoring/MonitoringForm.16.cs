@@ -441,6 +441,8 @@ namespace FinancialMonitoring
             // checkBox1_CheckedChanged. It must stay paired with the re-attach after the load;
             // otherwise the handler would be attached twice and run twice per click.
             checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
+            try
+            {
             if (ok is bool)
             {
                 button1.Enabled = !flag;
@@ -493,9 +495,13 @@ namespace FinancialMonitoring
                 dataGridView27.ForeColor = System.Drawing.Color.Black;
                 this.deductionFourthSubTable.Clear();
             }
-            checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            }
+            finally
+            {
+                checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+                con.Close();
+            }
             dataGridView27.Invalidate();
-            con.Close();
         }
     }
 }

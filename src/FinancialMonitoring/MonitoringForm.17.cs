@@ -125,9 +125,11 @@ namespace FinancialMonitoring
             Object result = command.ExecuteScalar();
             bool zn = Convert.ToBoolean(result);
             // Detached so that setting checkBox1.Checked below does not run
-            // checkBox1_CheckedChanged. It is reattached only after the reader loop, so any
-            // exception before that leaves the handler detached.
+            // checkBox1_CheckedChanged. It is reattached after the reader loop, also when an
+            // exception ends the load.
             checkBox1.CheckedChanged -= new System.EventHandler(checkBox1_CheckedChanged);
+            try
+            {
             // The lock UI shows the zamok value that came back. With no form row the form is shown
             // as never filled.
             if (result is bool)
@@ -307,10 +309,14 @@ namespace FinancialMonitoring
                 }  
             }
             sqlReader.Close();
-            checkBox1.CheckedChanged += new System.EventHandler(checkBox1_CheckedChanged);
+            }
+            finally
+            {
+                checkBox1.CheckedChanged += new System.EventHandler(checkBox1_CheckedChanged);
+                myConnection.Close();
+            }
             // Repaints dataGridView27 once all values are written.
             dataGridView27.Invalidate();
-            myConnection.Close();
         }
 
         /// <summary>

@@ -229,6 +229,8 @@ namespace FinancialMonitoring
             // Detached so that setting Checked below does not fire the change handler as if the
             // user had clicked.
             checkBox1.CheckedChanged -= new EventHandler(checkBox1_CheckedChanged);
+            try
+            {
             if (r is bool)
             {
                 button1.Enabled = !b;
@@ -284,7 +286,12 @@ namespace FinancialMonitoring
             // Set last, so the grid ends read-only whichever lock branch ran above. Its cells hold
             // derived values.
             dataGridView29.ReadOnly = true; dataGridView29.Invalidate();
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+            }
+            finally
+            {
+                checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+                con.Close();
+            }
         }
 
         //выбор видлечения и подсчет графиков
@@ -332,6 +339,8 @@ namespace FinancialMonitoring
             object r = cmd.ExecuteScalar();
             bool b = Convert.ToBoolean(r);
             checkBox1.CheckedChanged -= new EventHandler(checkBox1_CheckedChanged);
+            try
+            {
             if (r is bool)
             {
                 button1.Enabled = !b;
@@ -384,7 +393,12 @@ namespace FinancialMonitoring
             }
             // As in myselect11_2, the grid ends read-only after the derived values are written.
             dataGridView29.ReadOnly = true; dataGridView29.Invalidate();
-            checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+            }
+            finally
+            {
+                checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+                con.Close();
+            }
         }
 
         //сохранение введенных данных в базу

@@ -784,6 +784,8 @@ namespace FinancialMonitoring
                 // Detached so that setting checkBox1.Checked below only shows the stored state and
                 // does not run checkBox1_CheckedChanged.
                 checkBox1.CheckedChanged -= checkBox1_CheckedChanged;
+                try
+                {
                 if (obj is bool)
                 {
                     button1.Enabled = !zamok;
@@ -841,9 +843,13 @@ namespace FinancialMonitoring
                 }
                 // Re-attached on both branches, so the check box reacts to user clicks again once
                 // the stored state is shown.
-                checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+                }
+                finally
+                {
+                    checkBox1.CheckedChanged += checkBox1_CheckedChanged;
+                    myConnection.Close();
+                }
                 dataGridView21.Invalidate();
-                myConnection.Close();
             }
         }
     }

@@ -72,6 +72,8 @@ namespace FinancialMonitoring
             // Setting checkBox1.Checked below would otherwise fire checkBox1_CheckedChanged. The
             // handler is reattached after the grid is filled.
             this.checkBox1.CheckedChanged -= new System.EventHandler(this.checkBox1_CheckedChanged);
+            try
+            {
             // With no matching header row, ExecuteScalar returns null, Convert.ToBoolean gives
             // false, and the form is shown as never filled.
             if (lockValue is Boolean)
@@ -250,11 +252,15 @@ namespace FinancialMonitoring
             }
             reader.Close();
 
-            this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            }
+            finally
+            {
+                this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+                con.Close();
+            }
            
             // Forces a repaint after the cell values were set through mycells.
             this.dataGridView21.Invalidate();
-            con.Close();     
 
         }
 
