@@ -218,7 +218,11 @@ namespace FinancialMonitoring
                 mysqlc1.Parameters.AddWithValue("@smo", comboBox1.Text);
                 maincon1.Open();
                 object r = mysqlc1.ExecuteScalar();
-                SqlCommand mysqlc = new SqlCommand("", maincon1);
+                // The header and detail writes run in one transaction, so a failed save stores nothing.
+                SqlTransaction tr = maincon1.BeginTransaction();
+                try
+                {
+                SqlCommand mysqlc = new SqlCommand("", maincon1, tr);
                 int Id;
                 // An existing header means its detail rows are updated by pos. A pos with no row
                 // in VostShtrafP_FinD is not created on this path.
@@ -252,7 +256,7 @@ namespace FinancialMonitoring
                     Id = Convert.ToInt32(mysqlc.ExecuteScalar());
                     // A fresh command is needed because the header insert already holds @p1 to
                     // @p8, which would clash with the detail parameters added next.
-                    mysqlc = new SqlCommand("", maincon1);
+                    mysqlc = new SqlCommand("", maincon1, tr);
                     mysqlc.CommandText = @"INSERT INTO VostShtrafP_FinD 
                         (pos, VostShtrafP, MEK, MEE, EKMP, formID) 
                         VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
@@ -283,6 +287,13 @@ namespace FinancialMonitoring
                         }
                         mysqlc.ExecuteNonQuery();
                     }
+                }
+                tr.Commit();
+                }
+                catch
+                {
+                    if (tr.Connection != null) tr.Rollback();
+                    throw;
                 }
                 // Incremented even when no detail row was written.
                 saveCount++;
@@ -413,7 +424,11 @@ namespace FinancialMonitoring
             mysqlc1.Parameters.AddWithValue("@smo", comboBox1.Text);
             maincon1.Open();
             object r = mysqlc1.ExecuteScalar();
-            SqlCommand mysqlc = new SqlCommand("", maincon1);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = maincon1.BeginTransaction();
+            try
+            {
+            SqlCommand mysqlc = new SqlCommand("", maincon1, tr);
             int Id;
             if ((r is int))
             {
@@ -437,7 +452,7 @@ namespace FinancialMonitoring
                 mysqlc.Parameters.AddWithValue("@p8", checkBox1.Checked);
                 Id = Convert.ToInt32(mysqlc.ExecuteScalar());
                 // Replaced so the header's @p1 to @p8 do not clash with the detail parameters.
-                mysqlc = new SqlCommand("", maincon1);
+                mysqlc = new SqlCommand("", maincon1, tr);
                 mysqlc.CommandText = @"INSERT INTO VostShtrafNP_FinD (pos, VostShtrafNP, MEK, MEE, EKMP, formID) VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
             mysqlc.Parameters.Add("@ps", System.Data.SqlDbType.Int);
@@ -456,6 +471,14 @@ namespace FinancialMonitoring
                     }
                     mysqlc.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                maincon1.Close();
+                throw;
             }
             maincon1.Close();
             saveCount++;

@@ -26,7 +26,11 @@ namespace FinancialMonitoring
                 + " and VidPom=" + c + " and PodVidPom=" + e, con);
             cmd.Parameters.AddWithValue("@smo", comboBox1.Text);
             con.Open(); object r = cmd.ExecuteScalar();
-            SqlCommand cmdw = new SqlCommand("", con);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = con.BeginTransaction();
+            try
+            {
+            SqlCommand cmdw = new SqlCommand("", con, tr);
             int b;
             // Id is expected as int. With no matching form, ExecuteScalar gives null and the form
             // header is created first. The update path changes only positions already stored under
@@ -52,7 +56,7 @@ namespace FinancialMonitoring
                 b = Convert.ToInt32(cmdw.ExecuteScalar());
                 // A fresh command is needed because the header insert already holds @p1 to @p8,
                 // and those names would clash with the row parameters added next.
-                cmdw = new SqlCommand("", con);
+                cmdw = new SqlCommand("", con, tr);
                 cmdw.CommandText = "INSERT INTO Uderj_FinD (pos, Uderj, MEK, MEE, EKMP, formID)" +
                                     "VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
@@ -77,8 +81,7 @@ namespace FinancialMonitoring
                         // MEK, MEE, EKMP. An empty cell is stored as 0.
                         cmdw.Parameters[i - TotalsTable.nHeaderColumns + 1].Value = valu == null ? (object)0 : valu;
                     }
-                    // One statement runs per row on the same open connection, with no transaction.
-                    // Rows written before a failure stay written.
+                    // One statement runs per row on the same open connection and transaction.
                     cmdw.ExecuteNonQuery();
                 }
             if (treeView1.SelectedNode.Name == "Uderj_stmp_ot")
@@ -92,6 +95,14 @@ namespace FinancialMonitoring
                     }
                     cmdw.ExecuteNonQuery();
                 }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                con.Close();
+                throw;
+            }
             con.Close();
             // saveCount rises once per call, whether or not any row was written.
             saveCount += 1;
@@ -468,7 +479,11 @@ namespace FinancialMonitoring
                 + " and VidPom=" + c + " and PodVidPom=" + e, con);
             cmd.Parameters.AddWithValue("@smo", comboBox1.Text);
             con.Open(); object r = cmd.ExecuteScalar();
-            SqlCommand cmdw = new SqlCommand("", con);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = con.BeginTransaction();
+            try
+            {
+            SqlCommand cmdw = new SqlCommand("", con, tr);
             int b;
             if (r is int)
             { cmdw.CommandText = "update Uderj_FinD set Uderj=@p1, MEK=@p2, MEE=@p3, EKMP=@p4 where pos=@ps and FormId=@fi"; b = (int)r; }
@@ -485,7 +500,7 @@ namespace FinancialMonitoring
                 cmdw.Parameters.AddWithValue("@p7", e);
                 cmdw.Parameters.AddWithValue("@p8", checkBox1.Checked);
                 b = Convert.ToInt32(cmdw.ExecuteScalar());
-                cmdw = new SqlCommand("", con);
+                cmdw = new SqlCommand("", con, tr);
                 cmdw.CommandText = "INSERT INTO Uderj_FinD (pos, Uderj, MEK, MEE, EKMP, formID)" +
                                     "VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
@@ -505,6 +520,14 @@ namespace FinancialMonitoring
                     }
                     cmdw.ExecuteNonQuery();
                 }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                con.Close();
+                throw;
+            }
             con.Close();  saveCount += 1;
         }
     }

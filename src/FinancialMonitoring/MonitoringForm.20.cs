@@ -264,7 +264,11 @@ namespace FinancialMonitoring
             // Yields null when no form header matches the filter, which sends the save down the
             // insert path.
             object formID = command0.ExecuteScalar();
-            SqlCommand command = new SqlCommand("", connection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = connection.BeginTransaction();
+            try
+            {
+            SqlCommand command = new SqlCommand("", connection, tr);
             int formID1;
             // An existing form header only has its detail rows updated by pos and FormId. This
             // path adds no detail rows.
@@ -295,7 +299,7 @@ namespace FinancialMonitoring
                 formID1 = Convert.ToInt32(command.ExecuteScalar());
                 // A fresh command is used so the header's @p1..@p8 do not clash with the detail
                 // row's @p1..@p4.
-                command = new SqlCommand("", connection);
+                command = new SqlCommand("", connection, tr);
                 command.CommandText = "INSERT INTO UderjP_FinD " +
                                           "(pos, UderjP, MEK, MEE, EKMP, formID)" +
                                     "VALUES " +
@@ -323,6 +327,14 @@ namespace FinancialMonitoring
                     }
                     command.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                connection.Close();
+                throw;
             }
             connection.Close();
             // Counts only saves that ran to the end. An exception from any query leaves it
@@ -477,7 +489,11 @@ namespace FinancialMonitoring
             AddFormFilter(command0, vidpom, podvidpom);
             connection.Open();
             object formID = command0.ExecuteScalar();
-            SqlCommand command = new SqlCommand("", connection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = connection.BeginTransaction();
+            try
+            {
+            SqlCommand command = new SqlCommand("", connection, tr);
             int formID1;
             // When the header already exists, only detail rows already stored under it are
             // updated.
@@ -507,7 +523,7 @@ namespace FinancialMonitoring
                 formID1 = Convert.ToInt32(command.ExecuteScalar());
                 // New command so the header parameters @p1..@p8 are not carried into the detail
                 // insert.
-                command = new SqlCommand("", connection);
+                command = new SqlCommand("", connection, tr);
                 command.CommandText = "INSERT INTO UderjNP_FinD " +
                                             "(pos, UderjNP, MEK, MEE, EKMP, formID)" +
                                       "VALUES " +
@@ -533,6 +549,14 @@ namespace FinancialMonitoring
                     }
                     command.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                connection.Close();
+                throw;
             }
             connection.Close();
             // Reached only when every query succeeded.

@@ -381,7 +381,11 @@ namespace FinancialMonitoring
             r.Open();
 
             object id = sql.ExecuteScalar();
-            SqlCommand sql2 = new SqlCommand("", r);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = r.BeginTransaction();
+            try
+            {
+            SqlCommand sql2 = new SqlCommand("", r, tr);
             int id2;
             // A missing form comes back as null and takes the insert path. The is Int32 test means
             // the Id column must read as int; any other type also falls through to inserting a new
@@ -410,7 +414,7 @@ namespace FinancialMonitoring
                 id2 = Convert.ToInt32(sql2.ExecuteScalar());
                 // A fresh command, so the eight header parameters do not stay on the command used
                 // for the rows.
-                sql2 = new SqlCommand("", r);
+                sql2 = new SqlCommand("", r, tr);
                 sql2.CommandText = @"INSERT INTO DebitZadolj_FinD (pos, DebitZadolj, formID)VALUES (@p1, @p2, @p3)";
             }
             // Parameter order is relied on by the loop below. Index 0 is @p1 (pos), index 1 is @p2
@@ -431,9 +435,16 @@ namespace FinancialMonitoring
                     // Empty cells are stored as 0.
                     sql2.Parameters[col - reportTable12Two.nHeaderColumns + 1].Value = value ?? (object)0;
                 }
-                // One statement per row with no transaction. If one fails, rows already written
-                // stay written.
+                // One statement per row, all in the save's transaction.
                 sql2.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                r.Close();
+                throw;
             }
             r.Close();
             MessageBox.Show("Данные успешно сохранены!");

@@ -305,7 +305,11 @@ namespace FinancialMonitoring
             command.Parameters.AddWithValue("@smo", comboBox1.Text);
             conn.Open();
             Object formId = command.ExecuteScalar();
-            SqlCommand command2 = new SqlCommand("", conn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conn.BeginTransaction();
+            try
+            {
+            SqlCommand command2 = new SqlCommand("", conn, tr);
             int formIdI;
             // ExecuteScalar gives null when no form exists for this insurer, both periods, VidPom
             // and PodVidPom. In that case a header is inserted with the current lock state, and
@@ -334,7 +338,7 @@ namespace FinancialMonitoring
                 // A fresh command keeps the header's @p1..@p8 from carrying over. The loop below
                 // addresses parameters by index, which assumes @ps, @p1 and @fi are the only ones,
                 // in that order.
-                command2 = new SqlCommand("", conn);
+                command2 = new SqlCommand("", conn, tr);
                 command2.CommandText = "INSERT INTO OkonchRasch_FinD (pos,OkonchRasch, formID)VALUES (@ps, @p1, @fi)";
             }
             // This Add order fixes the indexes used in the loop: [0] is @ps and [1] is @p1.
@@ -357,6 +361,14 @@ namespace FinancialMonitoring
                 }
             }
 
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conn.Close();
+                throw;
+            }
             conn.Close();
             MessageBox.Show("Данные успешно сохранены!");
         }
@@ -371,7 +383,11 @@ namespace FinancialMonitoring
             command.Parameters.AddWithValue("@smo", comboBox1.Text);
             conn.Open();
             Object formId = command.ExecuteScalar();
-            SqlCommand command2 = new SqlCommand("", conn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conn.BeginTransaction();
+            try
+            {
+            SqlCommand command2 = new SqlCommand("", conn, tr);
             int formIdI;
             if (formId is int)
             {
@@ -390,7 +406,7 @@ namespace FinancialMonitoring
                 command2.Parameters.AddWithValue("@p7", podvidPom);
                 command2.Parameters.AddWithValue("@p8", checkBox1.Checked);
                 formIdI = Convert.ToInt32(command2.ExecuteScalar());
-                command2 = new SqlCommand("", conn);
+                command2 = new SqlCommand("", conn, tr);
                 command2.CommandText = "INSERT INTO OkonchRasch_FinD (pos,OkonchRasch,NData, formID)VALUES (@ps, @p1,@p2, @fi)";
             }
 
@@ -415,6 +431,14 @@ namespace FinancialMonitoring
                 }
             }
 
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conn.Close();
+                throw;
+            }
             conn.Close();
             MessageBox.Show("Данные успешно сохранены!");
         }
