@@ -88,7 +88,11 @@ namespace FinancialMonitoring
             cmdCountRows.Parameters.AddWithValue("@smo", comboBox1.Text);
             conNorthwind.Open();
             object v3 = cmdCountRows.ExecuteScalar();
-            SqlCommand cmdInsertBalans = new SqlCommand("", conNorthwind);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conNorthwind.BeginTransaction();
+            try
+            {
+            SqlCommand cmdInsertBalans = new SqlCommand("", conNorthwind, tr);
             int idForm;
             // A boxed int means a form for this insurer, both periods and this VidPom/PodVidPom
             // already exists, and only its rows are updated. If several match, ExecuteScalar takes
@@ -120,7 +124,7 @@ namespace FinancialMonitoring
                 // Otherwise @p1..@p8 from the header insert would stay attached, @p1 and @p2 would
                 // be added a second time, and the index-based assignments in the loop would hit
                 // the wrong parameters.
-                cmdInsertBalans = new SqlCommand("", conNorthwind);
+                cmdInsertBalans = new SqlCommand("", conNorthwind, tr);
                 cmdInsertBalans.CommandText =
                 "INSERT INTO OkonchRasch_FinD (pos, NData,OkonchRasch, formID)" +
                     "VALUES (@ps, @p1, @p2,@fi)";
@@ -150,6 +154,14 @@ namespace FinancialMonitoring
 
 
                 cmdInsertBalans.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conNorthwind.Close();
+                throw;
             }
             conNorthwind.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -496,7 +508,11 @@ namespace FinancialMonitoring
             cmdCountRows.Parameters.AddWithValue("@smo", comboBox1.Text);
             conNorthwind.Open();
             object v3 = cmdCountRows.ExecuteScalar();
-            SqlCommand cmdInsertBalans = new SqlCommand("", conNorthwind);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conNorthwind.BeginTransaction();
+            try
+            {
+            SqlCommand cmdInsertBalans = new SqlCommand("", conNorthwind, tr);
             int idForm;
             // The same update-or-insert scheme as in save13_2 applies here, against the
             // OkonchRaschP tables.
@@ -521,7 +537,7 @@ namespace FinancialMonitoring
                 idForm = Convert.ToInt32(cmdInsertBalans.ExecuteScalar());
                 // A fresh command keeps the header insert's @p1 and @p2 from clashing with the
                 // detail parameters, which are set by index below.
-                cmdInsertBalans = new SqlCommand("", conNorthwind);
+                cmdInsertBalans = new SqlCommand("", conNorthwind, tr);
                 cmdInsertBalans.CommandText =
                 "INSERT INTO OkonchRaschP_FinD (pos, NData,OkonchRaschP, formID)" +
                     "VALUES (@ps, @p1, @p2,@fi)";
@@ -550,6 +566,14 @@ namespace FinancialMonitoring
                     
                     cmdInsertBalans.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conNorthwind.Close();
+                throw;
             }
             conNorthwind.Close();
             MessageBox.Show("Данные успешно сохранены!");

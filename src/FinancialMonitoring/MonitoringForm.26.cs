@@ -36,7 +36,11 @@ namespace FinancialMonitoring
 
 
             object id = myCommand1.ExecuteScalar();
-            SqlCommand myCommand = new SqlCommand("", sq);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = sq.BeginTransaction();
+            try
+            {
+            SqlCommand myCommand = new SqlCommand("", sq, tr);
             int zapId;
 
             // ExecuteScalar gives null when no header matches. That fails the int test, so a new
@@ -68,7 +72,7 @@ namespace FinancialMonitoring
 
                 // A fresh command is used so the header's @p1..@p8 do not carry into the detail
                 // insert, where @p1 is the amount.
-                myCommand = new SqlCommand("", sq);
+                myCommand = new SqlCommand("", sq, tr);
                 myCommand.CommandText = "INSERT INTO OkonchRaschP_FinD (pos, OkonchRaschP, formID)VALUES (@ps, @p1, @fi)";
             }
 
@@ -94,6 +98,14 @@ namespace FinancialMonitoring
 
                     myCommand.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                sq.Close();
+                throw;
             }
             sq.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -504,7 +516,11 @@ namespace FinancialMonitoring
             sq.Open();
 
             object id = myCommand1.ExecuteScalar();
-            SqlCommand myCommand = new SqlCommand("", sq);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = sq.BeginTransaction();
+            try
+            {
+            SqlCommand myCommand = new SqlCommand("", sq, tr);
             int zapId;
 
             if (id is int)
@@ -528,7 +544,7 @@ namespace FinancialMonitoring
 
 
 
-                myCommand = new SqlCommand("", sq);
+                myCommand = new SqlCommand("", sq, tr);
                 myCommand.CommandText = "INSERT INTO OkonchRaschNP_FinD (pos, NData,OkonchRaschNP, formID)VALUES (@ps, @p1, @p2,@fi)";
             }
 
@@ -555,6 +571,14 @@ namespace FinancialMonitoring
                     myCommand.ExecuteNonQuery();
                 }
             }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                sq.Close();
+                throw;
+            }
             sq.Close();
             MessageBox.Show("Данные успешно сохранены!");
         }
@@ -580,7 +604,11 @@ namespace FinancialMonitoring
 
 
             object id = myCommand1.ExecuteScalar();
-            SqlCommand myCommand = new SqlCommand("", sq);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = sq.BeginTransaction();
+            try
+            {
+            SqlCommand myCommand = new SqlCommand("", sq, tr);
             int zapId;
 
             if (id is int)
@@ -605,7 +633,7 @@ namespace FinancialMonitoring
 
 
 
-                myCommand = new SqlCommand("", sq);
+                myCommand = new SqlCommand("", sq, tr);
                 myCommand.CommandText = "INSERT INTO OkonchRaschNP_FinD (pos, OkonchRaschNP, formID)VALUES (@ps, @p1, @fi)";
             }
 
@@ -631,6 +659,14 @@ namespace FinancialMonitoring
 
 
 
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                sq.Close();
+                throw;
+            }
             sq.Close();
             MessageBox.Show("Данные успешно сохранены!");
         }

@@ -39,6 +39,10 @@ namespace FinancialMonitoring
 
             myConnection1.Open();
             object o = myCommand1.ExecuteScalar();
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection1.BeginTransaction();
+            try
+            {
             Int32 myNewID;
             SqlCommand myCommand;
 
@@ -47,7 +51,7 @@ namespace FinancialMonitoring
             // FormId. Its zamok and data columns stay unchanged.
             if (o is Int32)
             {
-                myCommand = new SqlCommand("update UderjVostSMOvTF_FinD set UderjVostSMOvTF=@p1, MEK=@p2, MEE=@p3, EKMP=@p4 where pos=@ps and FormId=@fi", myConnection1);
+                myCommand = new SqlCommand("update UderjVostSMOvTF_FinD set UderjVostSMOvTF=@p1, MEK=@p2, MEE=@p3, EKMP=@p4 where pos=@ps and FormId=@fi", myConnection1, tr);
                 myNewID = (Int32)o;
             }
             else
@@ -56,7 +60,7 @@ namespace FinancialMonitoring
                 // state as zamok. The comboBox2 and comboBox3 indexes are zero-based, so the first
                 // entry is stored as 1.
                 myCommand = new SqlCommand("INSERT INTO UderjVostSMOvTF_Form (data,dataV,godV,dataZa,godZa,smo,zamok)" +
-                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6); SELECT SCOPE_IDENTITY()", myConnection1);
+                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6); SELECT SCOPE_IDENTITY()", myConnection1, tr);
 
                 myCommand.Parameters.AddWithValue("@p1", comboBox2.SelectedIndex + 1);
                 myCommand.Parameters.AddWithValue("@p2", Convert.ToInt32(comboBox4.Text));
@@ -69,7 +73,7 @@ namespace FinancialMonitoring
                 myNewID = Convert.ToInt32(myCommand.ExecuteScalar());
 
 
-                myCommand = new SqlCommand("", myConnection1);
+                myCommand = new SqlCommand("", myConnection1, tr);
                 myCommand.CommandText =
                    "INSERT INTO UderjVostSMOvTF_FinD (pos, UderjVostSMOvTF, MEK, MEE, EKMP, formID,VidPom,PodVidPom)" +
                    "VALUES (@ps, @p1, @p2,@p3,@p4,@fi,@vp, @pvp)";
@@ -103,6 +107,14 @@ namespace FinancialMonitoring
                     myCommand.Parameters[dba - reportTable14.nHeaderColumns + 1].Value = number ?? 0;
                 }
                 myCommand.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection1.Close();
+                throw;
             }
             myConnection1.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -287,18 +299,22 @@ namespace FinancialMonitoring
 
             myConnection1.Open();
             object o = myCommand1.ExecuteScalar();
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection1.BeginTransaction();
+            try
+            {
             Int32 myNewID;
             SqlCommand myCommand;
 
             if (o is Int32)
             {
-                myCommand = new SqlCommand("update ShtrafVostSMOvTF_FinD set ShtrafVostSMOvTF=@p1, MEK=@p2, MEE=@p3, EKMP=@p4 where pos=@ps and FormId=@fi", myConnection1);
+                myCommand = new SqlCommand("update ShtrafVostSMOvTF_FinD set ShtrafVostSMOvTF=@p1, MEK=@p2, MEE=@p3, EKMP=@p4 where pos=@ps and FormId=@fi", myConnection1, tr);
                 myNewID = (Int32)o;
             }
             else
             {
                 myCommand = new SqlCommand("INSERT INTO ShtrafVostSMOvTF_Form (data,dataV,godV,dataZa,godZa,smo,zamok)" +
-                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6); SELECT SCOPE_IDENTITY()", myConnection1);
+                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6); SELECT SCOPE_IDENTITY()", myConnection1, tr);
 
                 myCommand.Parameters.AddWithValue("@p1", comboBox2.SelectedIndex + 1);
                 myCommand.Parameters.AddWithValue("@p2", Convert.ToInt32(comboBox4.Text));
@@ -309,7 +325,7 @@ namespace FinancialMonitoring
                 myNewID = Convert.ToInt32(myCommand.ExecuteScalar());
 
 
-                myCommand = new SqlCommand("", myConnection1);
+                myCommand = new SqlCommand("", myConnection1, tr);
                 myCommand.CommandText =
                    "INSERT INTO ShtrafVostSMOvTF_FinD (pos, ShtrafVostSMOvTF, MEK, MEE, EKMP, formID,VidPom,PodVidPom)" +
                    "VALUES (@ps, @p1, @p2,@p3,@p4,@fi,@vp, @pvp)";
@@ -333,6 +349,14 @@ namespace FinancialMonitoring
                     myCommand.Parameters[dba - reportTable15.nHeaderColumns + 1].Value = number ?? 0;
                 }
                 myCommand.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection1.Close();
+                throw;
             }
             myConnection1.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -478,18 +502,22 @@ namespace FinancialMonitoring
 
             myConnection1.Open();
             object o = myCommand1.ExecuteScalar();
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection1.BeginTransaction();
+            try
+            {
             Int32 myNewID;
             SqlCommand myCommand;
 
             if (o is Int32)
             {
-                myCommand = new SqlCommand("update VosstanSMOvTF_FinD set VosstanSMOvTF=@p1, MEK=@p2, MEE=@p3, EKMP=@p4 where pos=@ps and FormId=@fi", myConnection1);
+                myCommand = new SqlCommand("update VosstanSMOvTF_FinD set VosstanSMOvTF=@p1, MEK=@p2, MEE=@p3, EKMP=@p4 where pos=@ps and FormId=@fi", myConnection1, tr);
                 myNewID = (Int32)o;
             }
             else
             {
                 myCommand = new SqlCommand("INSERT INTO VosstanSMOvTF_Form (data,dataV,godV,dataZa,godZa,smo,zamok)" +
-                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6); SELECT SCOPE_IDENTITY()", myConnection1);
+                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6); SELECT SCOPE_IDENTITY()", myConnection1, tr);
 
                 myCommand.Parameters.AddWithValue("@p1", comboBox2.SelectedIndex + 1);
                 myCommand.Parameters.AddWithValue("@p2", Convert.ToInt32(comboBox4.Text));
@@ -500,7 +528,7 @@ namespace FinancialMonitoring
                 myNewID = Convert.ToInt32(myCommand.ExecuteScalar());
 
 
-                myCommand = new SqlCommand("", myConnection1);
+                myCommand = new SqlCommand("", myConnection1, tr);
                 myCommand.CommandText =
                    "INSERT INTO VosstanSMOvTF_FinD (pos, VosstanSMOvTF, MEK, MEE, EKMP, formID,VidPom,PodVidPom)" +
                    "VALUES (@ps, @p1, @p2,@p3,@p4,@fi,@vp, @pvp)";
@@ -524,6 +552,14 @@ namespace FinancialMonitoring
                     myCommand.Parameters[dba - reportTable16.nHeaderColumns + 1].Value = number ?? 0;
                 }
                 myCommand.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection1.Close();
+                throw;
             }
             myConnection1.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -693,6 +729,10 @@ namespace FinancialMonitoring
 
             myConnection1.Open();
             object o = myCommand1.ExecuteScalar();
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection1.BeginTransaction();
+            try
+            {
             Int32 myNewID;
             SqlCommand myCommand;
 
@@ -702,13 +742,13 @@ namespace FinancialMonitoring
                 // three text fields. The header update repeats with the same values for every row
                 // in the loop below.
                 myCommand = new SqlCommand("update ViplatiStimH_FinD set Viplati=@p1, Uchast=@p2, FelFAP=@p3, FelSkor=@p4 where pos=@ps and FormId=@fi \r\n" +
-                                      "update ViplatiStimH_Form set NDataUch=@p5,NDataFf=@p6,NDataFs=@p7 where ID=@fi", myConnection1);
+                                      "update ViplatiStimH_Form set NDataUch=@p5,NDataFf=@p6,NDataFs=@p7 where ID=@fi", myConnection1, tr);
                 myNewID = (Int32)o;
             }
             else
             {
                 myCommand = new SqlCommand("INSERT INTO ViplatiStimH_Form (data,dataV,godV,smo,NDataUch,NDataFf,NDataFs,vidpom,podvidpom,zamok)" +
-                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p5,@p9,@p10,@p11,@p6,@p7,@p8); SELECT SCOPE_IDENTITY()", myConnection1);
+                          "VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p5,@p9,@p10,@p11,@p6,@p7,@p8); SELECT SCOPE_IDENTITY()", myConnection1, tr);
 
                 myCommand.Parameters.AddWithValue("@p1", comboBox2.SelectedIndex + 1);
                 myCommand.Parameters.AddWithValue("@p2", Convert.ToInt32(comboBox4.Text));
@@ -724,7 +764,7 @@ namespace FinancialMonitoring
                 myNewID = Convert.ToInt32(myCommand.ExecuteScalar());
 
 
-                myCommand = new SqlCommand("", myConnection1);
+                myCommand = new SqlCommand("", myConnection1, tr);
                 myCommand.CommandText =
                    "INSERT INTO ViplatiStimH_FinD (pos, Viplati, Uchast, FelFAP, FelSkor, formID)" +
                    "VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
@@ -756,6 +796,14 @@ namespace FinancialMonitoring
                     myCommand.Parameters[dba - deductionVshTable.nHeaderColumns + 1].Value = number ?? 0;
                 }
                 myCommand.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection1.Close();
+                throw;
             }
             myConnection1.Close();
             MessageBox.Show("Данные успешно сохранены!");

@@ -186,18 +186,23 @@ namespace FinancialMonitoring
             AddFormFilter(command, 1, 1);
             connection.Open();
             object id = command.ExecuteScalar();
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = connection.BeginTransaction();
+            try
+            {
+            command.Transaction = tr;
             int formId;
             if (id is int)
             {
                 formId = (int)id;
-                command = new SqlCommand("update DebitZadolj_FinD set DebitZadolj=@p2, DebitZadoljP=@p3, DebitZadoljNP=@p4 where pos=@p1 and FormId=@p5", connection);
+                command = new SqlCommand("update DebitZadolj_FinD set DebitZadolj=@p2, DebitZadoljP=@p3, DebitZadoljNP=@p4 where pos=@p1 and FormId=@p5", connection, tr);
             }
             else
             {
                 command.CommandText = "INSERT INTO DebitZadolj_Form (data,dataV,godV,dataZa,godZa,smo,VidPom,PodVidPom,zamok) VALUES (CURRENT_TIMESTAMP,@dataV,@godV,@dataZa,@godZa,@smo,@vidpom,@podvidpom,@zamok); SELECT SCOPE_IDENTITY()";
                 command.Parameters.AddWithValue("@zamok", checkBox1.Checked);
                 formId = Convert.ToInt32(command.ExecuteScalar());
-                command = new SqlCommand("INSERT INTO DebitZadolj_FinD (pos, DebitZadolj, DebitZadoljP, DebitZadoljNP, formID) VALUES (@p1, @p2, @p3, @p4, @p5)", connection);
+                command = new SqlCommand("INSERT INTO DebitZadolj_FinD (pos, DebitZadolj, DebitZadoljP, DebitZadoljNP, formID) VALUES (@p1, @p2, @p3, @p4, @p5)", connection, tr);
             }
             command.Parameters.Add("@p1", SqlDbType.Int);
             command.Parameters.Add("@p2", SqlDbType.Decimal);
@@ -216,6 +221,14 @@ namespace FinancialMonitoring
                 command.Parameters[2].Value = p;
                 command.Parameters[3].Value = np;
                 command.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                connection.Close();
+                throw;
             }
             connection.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -336,6 +349,11 @@ namespace FinancialMonitoring
             command.Parameters.AddWithValue("@zamok", checkBox1.Checked);
             connection.Open();
             object id = command.ExecuteScalar();
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = connection.BeginTransaction();
+            try
+            {
+            command.Transaction = tr;
             int formId;
             string rows;
             if (id is int)
@@ -352,7 +370,7 @@ namespace FinancialMonitoring
                 formId = Convert.ToInt32(command.ExecuteScalar());
                 rows = "INSERT INTO " + name + "_FinD (pos," + string.Join(",", columns) + ",formID) VALUES (@ps,@v0" + (stac ? ",@v1" : "") + ",@fi)";
             }
-            command = new SqlCommand(rows, connection);
+            command = new SqlCommand(rows, connection, tr);
             command.Parameters.Add("@ps", SqlDbType.Int);
             command.Parameters.AddWithValue("@fi", formId);
             for (int c = 0; c < columns.Length; c++)
@@ -367,6 +385,14 @@ namespace FinancialMonitoring
                     command.Parameters["@v" + c].Value = table.mycells[row, table.nHeaderColumns + c].Value ?? 0;
                 }
                 command.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                connection.Close();
+                throw;
             }
             connection.Close();
             MessageBox.Show("Данные успешно сохранены!");
