@@ -126,7 +126,11 @@ namespace FinancialMonitoring
             myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection2.Open();
             Object o = myCommand.ExecuteScalar();
-            SqlCommand myCommand2 = new SqlCommand("", myConnection2);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection2.BeginTransaction();
+            try
+            {
+            SqlCommand myCommand2 = new SqlCommand("", myConnection2, tr);
             Int32 i;
 
             // If an Id is found, the form exists and only its detail rows are updated. An update
@@ -158,7 +162,7 @@ namespace FinancialMonitoring
 
                 // A fresh command is needed because the header insert already holds @p1..@p8. The
                 // detail insert reuses the names @p1..@p3 with different meanings.
-                myCommand2 = new SqlCommand("", myConnection2);
+                myCommand2 = new SqlCommand("", myConnection2, tr);
                 myCommand2.CommandText = "INSERT INTO PodushNorm_FinD (pos, PodushNorm, formID)" + "VALUES (@p1, @p2, @p3)";
             }
             // The loop reads parameters by position: [0] is @p1 (pos), [1] is @p2 (the value) and
@@ -182,6 +186,14 @@ namespace FinancialMonitoring
                     myCommand2.Parameters[k - podushnormTable.nHeaderColumns+1].Value = v ?? 0;
                 }
                 myCommand2.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection2.Close();
+                throw;
             }
             myConnection2.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -265,7 +277,11 @@ namespace FinancialMonitoring
             myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection2.Open();
             Object o = myCommand.ExecuteScalar();
-            SqlCommand myCommand2 = new SqlCommand("", myConnection2);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection2.BeginTransaction();
+            try
+            {
+            SqlCommand myCommand2 = new SqlCommand("", myConnection2, tr);
             Int32 i;
 
             // If a form is found, only its detail rows are updated; a pos with no detail row is
@@ -292,7 +308,7 @@ namespace FinancialMonitoring
 
                 i = Convert.ToInt32(myCommand2.ExecuteScalar());
 
-                myCommand2 = new SqlCommand("", myConnection2);
+                myCommand2 = new SqlCommand("", myConnection2, tr);
                 myCommand2.CommandText = "INSERT INTO SumPoSchetu_FinD (pos, SumPoSchetu, NaSobstvDeyat, DlyaDrugih, IzDrugih, Itogo, formID)" + "VALUES (@ps, @p1, @p2,@p3,@p4,@p5,@fi)";
             }
 
@@ -312,6 +328,14 @@ namespace FinancialMonitoring
                     myCommand2.Parameters[k - sumPoSchetuTable.nHeaderColumns + 1].Value = v ?? 0;
                 }
                 myCommand2.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection2.Close();
+                throw;
             }
             myConnection2.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -497,7 +521,11 @@ namespace FinancialMonitoring
             myCommand.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection2.Open();
             Object o = myCommand.ExecuteScalar();
-            SqlCommand myCommand2 = new SqlCommand("", myConnection2);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection2.BeginTransaction();
+            try
+            {
+            SqlCommand myCommand2 = new SqlCommand("", myConnection2, tr);
             Int32 i;
 
             if (o is Int32)
@@ -522,7 +550,7 @@ namespace FinancialMonitoring
 
                 i = Convert.ToInt32(myCommand2.ExecuteScalar());
 
-                myCommand2 = new SqlCommand("", myConnection2);
+                myCommand2 = new SqlCommand("", myConnection2, tr);
                 myCommand2.CommandText = "INSERT INTO SumPoSchetuP_FinD (pos, NData,SumPoSchetuP,NaSobstvDeyat,DlyaDrugih, formID)" + "VALUES (@ps, @p1, @p2, @p3, @p4, @fi)";
             }
             myCommand2.Parameters.Add("@ps", SqlDbType.Int);
@@ -550,6 +578,14 @@ namespace FinancialMonitoring
                 myCommand2.Parameters[4].Value = v4 ?? 0;
 
                 myCommand2.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection2.Close();
+                throw;
             }
             myConnection2.Close();
             MessageBox.Show("Данные успешно сохранены!");

@@ -354,7 +354,11 @@ namespace FinancialMonitoring
             object pr = sql.ExecuteScalar();
 
 
-            SqlCommand sql1 = new SqlCommand("", conn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conn.BeginTransaction();
+            try
+            {
+            SqlCommand sql1 = new SqlCommand("", conn, tr);
             int newForm;
                 // Id is an int, so pr is int only when a form for this insurer, period and kind
                 // already exists. ExecuteScalar gives null when none matches, and that path
@@ -386,7 +390,7 @@ namespace FinancialMonitoring
                     newForm = Convert.ToInt32(sql1.ExecuteScalar());
                     // A fresh command drops @p1..@p8 of the header insert, so the detail
                     // parameters added below can reuse the names @p1..@p5.
-                    sql1 = new SqlCommand("", conn);
+                    sql1 = new SqlCommand("", conn, tr);
                     sql1.CommandText = "INSERT INTO SumPoSchetu_FinD (pos, SumPoSchetu, SrMesChislPrNas, PodushNormSkor, NData, formID)" +
                                        "VALUES (@p1, @p2, @p3, @p4, @p5, @p6)";
                 }
@@ -416,6 +420,14 @@ namespace FinancialMonitoring
                     }
                     sql1.ExecuteNonQuery();
                 }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conn.Close();
+                throw;
+            }
 
                 conn.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -518,7 +530,11 @@ namespace FinancialMonitoring
             object pr = sql.ExecuteScalar();
 
 
-            SqlCommand sql1 = new SqlCommand("", conn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conn.BeginTransaction();
+            try
+            {
+            SqlCommand sql1 = new SqlCommand("", conn, tr);
             int newForm;
             // As in save63, pr is int only when a matching Avans_Form row exists.
             if (pr is int)
@@ -542,7 +558,7 @@ namespace FinancialMonitoring
                 sql1.Parameters.AddWithValue("@p8", checkBox1.Checked);
 
                     newForm = Convert.ToInt32(sql1.ExecuteScalar());
-                    sql1 = new SqlCommand("", conn);
+                    sql1 = new SqlCommand("", conn, tr);
                     sql1.CommandText = "INSERT INTO Avans_FinD (pos,Avans, formID)" +
                                        "VALUES (@ps, @p1,@fi)";
                 }
@@ -567,6 +583,14 @@ namespace FinancialMonitoring
                         sql1.ExecuteNonQuery();
                     }
                 }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conn.Close();
+                throw;
+            }
 
                 
                 conn.Close();

@@ -85,7 +85,11 @@ namespace FinancialMonitoring
             myConnection.Open();
             Object returnValue = myCommand.ExecuteScalar();
             
-            SqlCommand myCommand1 = new SqlCommand("", myConnection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = myConnection.BeginTransaction();
+            try
+            {
+            SqlCommand myCommand1 = new SqlCommand("", myConnection, tr);
             int formId;
 
             // ExecuteScalar gives null when no form matches. Only an existing Id takes the update
@@ -118,7 +122,7 @@ namespace FinancialMonitoring
                 // A fresh command is needed because the insert above still holds @p1 to @p8. The
                 // detail insert must start with an empty parameter list so that @p1 and @p2 can be
                 // declared again with the types set below.
-                myCommand1 = new SqlCommand("", myConnection);
+                myCommand1 = new SqlCommand("", myConnection, tr);
                 myCommand1.CommandText = "INSERT INTO Avans_FinD (pos, NData,Avans, formID)" +
                 "VALUES (@ps, @p1, @p2,@fi)";
             }
@@ -148,6 +152,14 @@ namespace FinancialMonitoring
                 myCommand1.Parameters[1].Value = (NDataValue ?? (Object)0);
 
                 myCommand1.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection.Close();
+                throw;
             }
             myConnection.Close();
 
@@ -384,7 +396,11 @@ namespace FinancialMonitoring
         myConnection.Open();
         Object returnValue = myCommand.ExecuteScalar();
 
-        SqlCommand myCommand1 = new SqlCommand("", myConnection);
+        // The header and detail writes run in one transaction, so a failed save stores nothing.
+        SqlTransaction tr = myConnection.BeginTransaction();
+        try
+        {
+        SqlCommand myCommand1 = new SqlCommand("", myConnection, tr);
         int formId;
         if (returnValue is int)
         {
@@ -408,7 +424,7 @@ namespace FinancialMonitoring
 
             formId = Convert.ToInt32(myCommand1.ExecuteScalar());
 
-            myCommand1 = new SqlCommand("", myConnection);
+            myCommand1 = new SqlCommand("", myConnection, tr);
             myCommand1.CommandText = "INSERT INTO AvansP_FinD (pos, NData,AvansP, formID)" +
             "VALUES (@ps, @p1, @p2,@fi)";
         }
@@ -437,6 +453,14 @@ namespace FinancialMonitoring
 
                 myCommand1.ExecuteNonQuery();
             }
+        }
+        tr.Commit();
+        }
+        catch
+        {
+            if (tr.Connection != null) tr.Rollback();
+            myConnection.Close();
+            throw;
         }
         myConnection.Close();
         MessageBox.Show("Данные успешно сохранены!");

@@ -37,7 +37,11 @@ namespace FinancialMonitoring
             com.Parameters.AddWithValue("@smo", comboBox1.Text);
             con.Open();
             object oFormID = com.ExecuteScalar();
-            SqlCommand cmd = new SqlCommand("", con);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = con.BeginTransaction();
+            try
+            {
+            SqlCommand cmd = new SqlCommand("", con, tr);
             int formID;
             // ExecuteScalar gives null when no form matches the key, so only an int Id takes the
             // update path. That path changes existing detail rows by pos and FormId and adds none.
@@ -65,7 +69,7 @@ namespace FinancialMonitoring
                 // A fresh command is needed because the header insert left @p1..@p8 on the old
                 // one. Reusing it would clash with the detail @p1 and shift the positional indices
                 // used in the loop below.
-                cmd = new SqlCommand("", con);
+                cmd = new SqlCommand("", con, tr);
                 cmd.CommandText = "INSERT INTO AvansNP_FinD (pos, NData,AvansNP, formID)VALUES (@ps, @p1, @p2,@fi)";
             }
             // Parameters are set by index later, so this Add order fixes the mapping: 0 is @ps, 1
@@ -91,6 +95,14 @@ namespace FinancialMonitoring
                     cmd.Parameters[1].Value = val1 ?? 0;
                     cmd.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                con.Close();
+                throw;
             }
             con.Close();
             MessageBox.Show("Данные успешно сохранены!");
@@ -273,7 +285,11 @@ namespace FinancialMonitoring
             com.Parameters.AddWithValue("@smo", comboBox1.Text);
             con.Open();
             object oFormID = com.ExecuteScalar();
-            SqlCommand cmd = new SqlCommand("", con);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = con.BeginTransaction();
+            try
+            {
+            SqlCommand cmd = new SqlCommand("", con, tr);
             int formID;
             // Same rule as save20: only an existing int Id leads to the update, which touches only
             // detail rows already stored for this form.
@@ -298,7 +314,7 @@ namespace FinancialMonitoring
                 formID = Convert.ToInt32(cmd.ExecuteScalar());
                 // A new command again, so the header's @p1..@p8 do not collide with the detail
                 // parameters or shift their indices.
-                cmd = new SqlCommand("", con);
+                cmd = new SqlCommand("", con, tr);
                 cmd.CommandText = "INSERT INTO PereplProshPer_FinD (pos, PereplProshPer,PereplProshPerP,PereplProshPerNP, formID)VALUES (@p1, @p2, @p3, @p4, @p5)";
             }
             // Index order matters here: 0 is @p1 (pos), 1 to 3 are the three decimals, and 4 is
@@ -322,6 +338,14 @@ namespace FinancialMonitoring
                     cmd.Parameters[j - primaryTable.nHeaderColumns + 1].Value = val ?? 0; // если значения нет вставляем 0, если есть - вставляем само значение
                 }
                 cmd.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                con.Close();
+                throw;
             }
             con.Close();
             MessageBox.Show("Данные успешно сохранены!");

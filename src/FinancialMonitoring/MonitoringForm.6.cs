@@ -541,7 +541,11 @@ namespace FinancialMonitoring
             cmd.Parameters.AddWithValue("@smo", comboBox1.Text);
             connection.Open();
             object o = cmd.ExecuteScalar();
-            SqlCommand cmd2 = new SqlCommand("", connection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = connection.BeginTransaction();
+            try
+            {
+            SqlCommand cmd2 = new SqlCommand("", connection, tr);
             int form;
             // An existing record is detected only when Id comes back as an int. Any other result,
             // including null for no row, takes the insert path.
@@ -570,7 +574,7 @@ namespace FinancialMonitoring
                 form = Convert.ToInt32(cmd2.ExecuteScalar());
                 // A fresh command is used so the eight header parameters are not carried into the
                 // detail insert. @p1 to @p3 are declared again below with different meanings.
-                cmd2 = new SqlCommand("", connection);
+                cmd2 = new SqlCommand("", connection, tr);
                 cmd2.CommandText = "INSERT INTO PereplProshPer_FinD (pos, PereplProshPer, formID)VALUES (@p1, @p2, @p3)";
             }
             // Order matters: index 0 is @p1 (pos), index 1 is @p2 (the value) and index 2 is @p3
@@ -592,9 +596,17 @@ namespace FinancialMonitoring
                     // as 0. Any other value must convert to decimal, or ExecuteNonQuery throws.
                     cmd2.Parameters[j - inputGrid.nHeaderColumns + 1].Value = value == null ? 0 : value;
                 }
-                // Each statement commits on its own. If a later row fails, the form record and
-                // earlier rows stay, and the next save finds the record and takes the update path.
+                // The statements commit together. If a later row fails, the form record and
+                // earlier rows written by this save are rolled back.
                 cmd2.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                connection.Close();
+                throw;
             }
             connection.Close();
             // This is shown only after every row is written. An exception anywhere above skips it.

@@ -25,7 +25,11 @@ namespace FinancialMonitoring {
 
             myConnection.Open();
             object id = cmd.ExecuteScalar();
-            System.Data.SqlClient.SqlCommand cmd2 = new System.Data.SqlClient.SqlCommand("", myConnection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            System.Data.SqlClient.SqlTransaction tr = myConnection.BeginTransaction();
+            try
+            {
+            System.Data.SqlClient.SqlCommand cmd2 = new System.Data.SqlClient.SqlCommand("", myConnection, tr);
 
             int formid = 0;
             if (id is int)
@@ -46,7 +50,7 @@ VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8); SELECT SCOPE_IDENTI
                 cmd2.Parameters.AddWithValue("@p7", (PodVidPom));
                 cmd2.Parameters.AddWithValue("@p8", checkBox1.Checked);
                 formid = System.Convert.ToInt32(cmd2.ExecuteScalar());
-                cmd2 = new System.Data.SqlClient.SqlCommand("", myConnection);
+                cmd2 = new System.Data.SqlClient.SqlCommand("", myConnection, tr);
                 cmd2.CommandText = "INSERT INTO SumPoSchetuNP_FinD (pos, NData,SumPoSchetuNP, formID)VALUES (@ps, @p1, @p2,@fi)";
             }
 
@@ -65,6 +69,14 @@ VALUES (CURRENT_TIMESTAMP, @p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8); SELECT SCOPE_IDENTI
                 cmd2.Parameters[1].Value = aa == null ? 0 : aa;
                 cmd2.Parameters[2].Value = bb == null ? 0 : bb;
                 cmd2.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection.Close();
+                throw;
             }
 
             myConnection.Close();

@@ -746,7 +746,11 @@ namespace FinancialMonitoring
 
             object a = cmd.ExecuteScalar();
             
-            SqlCommand cmd1 = new SqlCommand("", F);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = F.BeginTransaction();
+            try
+            {
+            SqlCommand cmd1 = new SqlCommand("", F, tr);
             int id;
             //если форма создана
             if (a is int)
@@ -777,7 +781,7 @@ namespace FinancialMonitoring
                 // A fresh command is built so the header INSERT's parameters @p1 to @p8 are not
                 // carried into the row insert. Otherwise the positional indexes used below would
                 // point at the wrong values.
-                cmd1 = new SqlCommand("", F);
+                cmd1 = new SqlCommand("", F, tr);
                 cmd1.CommandText = "INSERT INTO SrChislPrNas_FinD (pos, SrChisl, formID)VALUES (@p1, @p2, @p3)";
             }
 
@@ -790,8 +794,8 @@ namespace FinancialMonitoring
             
             
 
-            // Rows are written one statement at a time with no transaction. A failure part way
-            // leaves the earlier rows already saved.
+            // Rows are written one statement at a time in the transaction. A failure part way
+            // rolls back the header and earlier rows.
             for (int i1 = mainReportTable.nHeaderRows; i1 < mainReportTable.nTotalRows; i1++)
             {
                 cmd1.Parameters[0].Value = i1 - mainReportTable.nHeaderRows;
@@ -809,6 +813,14 @@ namespace FinancialMonitoring
                     cmd1.Parameters[j1 - mainReportTable.nHeaderColumns + 1].Value = o ?? 0;
                 }
                 cmd1.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                F.Close();
+                throw;
             }
 
 

@@ -481,7 +481,11 @@ connection);
 
             connection.Open();
             object a = command.ExecuteScalar();
-            command = new SqlCommand("", connection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = connection.BeginTransaction();
+            try
+            {
+            command = new SqlCommand("", connection, tr);
 
             int Id;
             // A found form comes back as int. Null means no form exists for this combination yet.
@@ -511,7 +515,7 @@ connection);
 
                 // A fresh command drops @p1..@p8 of the form insert, so the detail parameters
                 // below sit at indexes 0 to 2.
-                command = new SqlCommand("", connection);
+                command = new SqlCommand("", connection, tr);
                 command.CommandText = "INSERT INTO SumPoSchetu_FinD (pos,SumPoSchetu,NData, formID)VALUES (@ps, @p1,@p2,@fi)";
             }
 
@@ -535,9 +539,17 @@ connection);
                 // An empty cell is sent as 0 in both columns, never as a database null.
                 command.Parameters[1].Value = dataValue ?? 0;
                 command.Parameters[2].Value = dataValue2 ?? 0;
-                // Each statement commits on its own. An exception partway leaves the form and the
-                // rows already written, and the success message is not shown.
+                // The statements commit together. An exception partway rolls back the form and the
+                // rows, and the success message is not shown.
                 command.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                connection.Close();
+                throw;
             }
 
             connection.Close();
