@@ -381,7 +381,11 @@ namespace FinancialMonitoring
             mySqlConnection.Open();
             object ID = mySqlCommand.ExecuteScalar();
 
-            SqlCommand mySqlFCommand = new SqlCommand("", mySqlConnection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = mySqlConnection.BeginTransaction();
+            try
+            {
+            SqlCommand mySqlFCommand = new SqlCommand("", mySqlConnection, tr);
 
             int FormID;
             // ExecuteScalar returns null when no form row matches, which leads to the insert
@@ -411,7 +415,7 @@ namespace FinancialMonitoring
                 // A new command is needed here because the old one still holds @p1..@p8 from the
                 // header insert. Reusing it would duplicate @p1..@p4 below and break the
                 // positional indexing the save loop depends on.
-                mySqlFCommand = new SqlCommand("", mySqlConnection);
+                mySqlFCommand = new SqlCommand("", mySqlConnection, tr);
                 mySqlFCommand.CommandText = "INSERT INTO ShtrafiP_FinD (pos, ShtrafiP, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
 
@@ -449,6 +453,14 @@ namespace FinancialMonitoring
                 }
             }
 
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                mySqlConnection.Close();
+                throw;
+            }
             mySqlConnection.Close();
 
             // Counts only saves that reached this point; an exception above leaves the count
@@ -602,7 +614,11 @@ namespace FinancialMonitoring
             mySqlConnection.Open();
             object ID = mySqlCommand.ExecuteScalar();
 
-            SqlCommand mySqlFCommand = new SqlCommand("", mySqlConnection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = mySqlConnection.BeginTransaction();
+            try
+            {
+            SqlCommand mySqlFCommand = new SqlCommand("", mySqlConnection, tr);
 
             int FormID;
             if (ID is Int32)
@@ -623,7 +639,7 @@ namespace FinancialMonitoring
                 mySqlFCommand.Parameters.AddWithValue("@p8", checkBox1.Checked);
                 FormID = Convert.ToInt32(mySqlFCommand.ExecuteScalar());
 
-                mySqlFCommand = new SqlCommand("", mySqlConnection);
+                mySqlFCommand = new SqlCommand("", mySqlConnection, tr);
                 mySqlFCommand.CommandText = "INSERT INTO ShtrafiNP_FinD (pos, ShtrafiNP, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
 
@@ -652,6 +668,14 @@ namespace FinancialMonitoring
                 }
             }
 
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                mySqlConnection.Close();
+                throw;
+            }
             mySqlConnection.Close();
 
             saveCount++;

@@ -37,7 +37,11 @@ namespace FinancialMonitoring
 
             cn.Open();
             object obj_id = cm0.ExecuteScalar();
-            SqlCommand cm = new SqlCommand("", cn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = cn.BeginTransaction();
+            try
+            {
+            SqlCommand cm = new SqlCommand("", cn, tr);
             int id;
             // ExecuteScalar returns null when no form matches, so "is int" separates an existing
             // form, whose detail rows are updated, from a new one that gets a header row first.
@@ -64,7 +68,7 @@ namespace FinancialMonitoring
 
                 // A fresh command is needed because the header insert already holds @p1..@p8,
                 // which would clash with the detail parameters added below.
-                cm = new SqlCommand("", cn);
+                cm = new SqlCommand("", cn, tr);
                 cm.CommandText = "INSERT INTO VostUderj_FinD (pos, VostUderj, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
 
             }
@@ -110,6 +114,14 @@ namespace FinancialMonitoring
 
                     cm.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                cn.Close();
+                throw;
             }
             cn.Close();
             // Counted only when every row was written. An exception above skips this line.

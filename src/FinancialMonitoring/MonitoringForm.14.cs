@@ -480,9 +480,13 @@ namespace FinancialMonitoring
             cmd.Parameters.AddWithValue("@podVidPom", podVidPom);
             connection.Open();
             object scalar = cmd.ExecuteScalar();
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = connection.BeginTransaction();
+            try
+            {
             // Replaced so the lookup's parameters do not carry over into the update or insert. In
             // the update path it starts with no parameters.
-            cmd = new SqlCommand("", connection);
+            cmd = new SqlCommand("", connection, tr);
             int idForm;
             // An existing form Id comes back as int. Null, meaning no matching form, takes the
             // insert path.
@@ -511,7 +515,7 @@ namespace FinancialMonitoring
                 idForm = Convert.ToInt32(cmd.ExecuteScalar());
                 // A fresh command, because the header insert already bound @p1 to @p8 with other
                 // meanings. Adding @p1 to @p4 again below would collide with them.
-                cmd = new SqlCommand("", connection);
+                cmd = new SqlCommand("", connection, tr);
                 cmd.CommandText = "INSERT INTO VostUderj_FinD (pos, VostUderj, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
             // The parameter order is load-bearing. Index 0 is @ps, 1 to 4 are @p1 to @p4, and 5 is
@@ -538,6 +542,14 @@ namespace FinancialMonitoring
                     cmd.Parameters[(j - this.SecondaryReportGrid.nHeaderColumns) + 1].Value = cellValue ?? 0;
                 }
                 cmd.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                connection.Close();
+                throw;
             }
             connection.Close();
             // Counted only when every row was written without an exception.

@@ -261,7 +261,11 @@ namespace FinancialMonitoring
             conn.Open();
             int formId = 0;
             object id = command.ExecuteScalar();
-            SqlCommand zapros = new SqlCommand("", conn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conn.BeginTransaction();
+            try
+            {
+            SqlCommand zapros = new SqlCommand("", conn, tr);
 
 
 
@@ -293,7 +297,7 @@ namespace FinancialMonitoring
                 formId = Convert.ToInt32(zapros.ExecuteScalar());
                 // A fresh command drops the header-insert parameters, so @p1..@p4 can be re-added
                 // as Decimal for the detail rows.
-                zapros = new SqlCommand("", conn);
+                zapros = new SqlCommand("", conn, tr);
                 zapros.CommandText = "INSERT INTO VostUderjP_FinD (pos, VostUderjP, MEK, MEE, EKMP, formID)" +
                 "VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
 
@@ -329,6 +333,14 @@ namespace FinancialMonitoring
 
                     zapros.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conn.Close();
+                throw;
             }
             conn.Close();
             // saveCount advances only when every row was written without an exception.
@@ -506,7 +518,11 @@ namespace FinancialMonitoring
             conn.Open();
             int formId = 0;
             object id = command.ExecuteScalar();
-            SqlCommand zapros = new SqlCommand("", conn);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = conn.BeginTransaction();
+            try
+            {
+            SqlCommand zapros = new SqlCommand("", conn, tr);
 
 
 
@@ -531,7 +547,7 @@ namespace FinancialMonitoring
                 zapros.Parameters.AddWithValue("@p8", checkBox1.Checked);
 
                 formId = Convert.ToInt32(zapros.ExecuteScalar());
-                zapros = new SqlCommand("", conn);
+                zapros = new SqlCommand("", conn, tr);
                 zapros.CommandText = "INSERT INTO VostUderjNP_FinD (pos, VostUderjNP, MEK, MEE, EKMP, formID)" +
                 "VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
 
@@ -564,6 +580,14 @@ namespace FinancialMonitoring
 
                     zapros.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                conn.Close();
+                throw;
             }
             conn.Close();
             saveCount += 1;

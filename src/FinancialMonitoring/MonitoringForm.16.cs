@@ -38,7 +38,11 @@ namespace FinancialMonitoring
             cmd.Parameters.AddWithValue("@smo", this.comboBox1.Text);
             con.Open();
             object ok = cmd.ExecuteScalar();
-            SqlCommand cmd1 = new SqlCommand("", con);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = con.BeginTransaction();
+            try
+            {
+            SqlCommand cmd1 = new SqlCommand("", con, tr);
             int formId;
             // ExecuteScalar gives null when no form matches, so only an existing Id takes the
             // update branch.
@@ -66,7 +70,7 @@ namespace FinancialMonitoring
                 formId = Convert.ToInt32(cmd1.ExecuteScalar());
                 // A fresh command drops @p1..@p8 of the header insert, so the parameters added
                 // next sit at the indexes the row loop uses.
-                cmd1 = new SqlCommand("", con);
+                cmd1 = new SqlCommand("", con, tr);
                 cmd1.CommandText = "INSERT INTO VostShtraf_FinD (pos, VostShtraf, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
             // Order matters: @ps is index 0, @p1..@p4 are 1..4 and @fi is 5. The loops below set
@@ -107,6 +111,14 @@ namespace FinancialMonitoring
                     }
                     cmd1.ExecuteNonQuery();
                 }
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                con.Close();
+                throw;
             }
             con.Close();
             // Reached only if no statement threw, so saveCount counts completed saves.

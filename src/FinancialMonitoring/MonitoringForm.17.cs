@@ -584,9 +584,12 @@ namespace FinancialMonitoring
             command.Parameters.AddWithValue("@smo", comboBox1.Text);
             myConnection.Open();
             Object result = command.ExecuteScalar();
+            SqlTransaction tr = myConnection.BeginTransaction();
+            try
+            {
             // Starts with no parameters, so the update branch gets its parameters only from the
             // shared block below.
-            SqlCommand cmd = new SqlCommand("", myConnection);
+            SqlCommand cmd = new SqlCommand("", myConnection, tr);
             int k;
             // Only an int Id counts as an existing header. A null result, meaning no row, leads to
             // the insert branch.
@@ -616,7 +619,7 @@ namespace FinancialMonitoring
                 k = Convert.ToInt32(cmd.ExecuteScalar());
                 // A fresh command is needed because the header insert already defines @p1 to @p8
                 // with other meanings. Here @p1 to @p4 are redefined as the four figures.
-                cmd = new SqlCommand("", myConnection);
+                cmd = new SqlCommand("", myConnection, tr);
                 cmd.CommandText = "INSERT INTO VostShtraf_FinD (pos, VostShtraf, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
             // The loop below sets parameters by position, so the order must stay: 0 is @ps, 1 to 4
@@ -629,8 +632,8 @@ namespace FinancialMonitoring
             cmd.Parameters.AddWithValue("@fi", k);
            
             
-            // Writes one statement per data row with no transaction. An exception partway leaves
-            // earlier rows saved and the connection open. pos = i - nHeaderRows matches the
+            // Writes one statement per data row in the transaction. An exception partway leaves
+            // nothing saved. pos = i - nHeaderRows matches the
             // loader: with nHeaderRows=2, row 5 is pos 3.
             for (int i = deductionFourthSubTable.nHeaderRows; i < deductionFourthSubTable.nTotalRows; i++)
             {
@@ -646,6 +649,14 @@ namespace FinancialMonitoring
                     cmd.Parameters[j-deductionFourthSubTable.nHeaderColumns+1].Value = itemValue == null ? 0 : itemValue;
                 }
                 cmd.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                myConnection.Close();
+                throw;
             }
             
             myConnection.Close();

@@ -425,7 +425,7 @@ namespace FinancialMonitoring
         /// Writes deductionTable under the Uderjaniya_Form that matches the current insurer,
         /// periods and node. The first save creates the form row and its detail rows; later saves
         /// update the detail rows. Only Uderj_amp_ot maps to a kind here; any other node is saved
-        /// as VidPom 0, PodVidPom 0. Exceptions are not caught, so saveCount only grows after a
+        /// as VidPom 0, PodVidPom 0. Exceptions propagate, so saveCount only grows after a
         /// save that ran to the end.
         /// </summary>
         void save7()
@@ -445,7 +445,11 @@ namespace FinancialMonitoring
 
                 myConnection.Open();
                 object objId = myCommand.ExecuteScalar();
-                SqlCommand myCommand2 = new System.Data.SqlClient.SqlCommand("", myConnection);
+                // The header and detail writes run in one transaction, so a failed save stores nothing.
+                SqlTransaction tr = myConnection.BeginTransaction();
+                try
+                {
+                SqlCommand myCommand2 = new System.Data.SqlClient.SqlCommand("", myConnection, tr);
                 int formId;
 
                 if (objId is int)
@@ -478,7 +482,7 @@ namespace FinancialMonitoring
                     // A fresh command is needed because the header insert already holds @p1..@p8
                     // with its own values. Adding the Decimal @p1..@p4 below to that same command
                     // would clash by name.
-                    myCommand2 = new System.Data.SqlClient.SqlCommand("", myConnection); 
+                    myCommand2 = new System.Data.SqlClient.SqlCommand("", myConnection, tr); 
                     myCommand2.CommandText = "INSERT INTO Uderjaniya_FinD (pos, Uderjaniya, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
                 }
                 myCommand2.Parameters.Add("@ps", SqlDbType.Int);
@@ -500,6 +504,14 @@ namespace FinancialMonitoring
                         myCommand2.Parameters[j - deductionTable.nHeaderColumns + 1].Value = value != null ? value : 0;
                     }
                     myCommand2.ExecuteNonQuery();
+                }
+                tr.Commit();
+                }
+                catch
+                {
+                    if (tr.Connection != null) tr.Rollback();
+                    myConnection.Close();
+                    throw;
                 }
                 myConnection.Close();
                 saveCount++;

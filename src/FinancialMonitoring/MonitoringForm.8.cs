@@ -378,7 +378,10 @@ namespace FinancialMonitoring
             com.Parameters.AddWithValue("@smo", comboBox1.Text);
             con.Open();
             Object existingId = com.ExecuteScalar();
-            SqlCommand com2 = new SqlCommand("", con);
+            SqlTransaction tr = con.BeginTransaction();
+            try
+            {
+            SqlCommand com2 = new SqlCommand("", con, tr);
             int formId;
          
            // When a header already exists, its detail rows are overwritten in place. zamok is
@@ -409,7 +412,7 @@ namespace FinancialMonitoring
 
             // A fresh command drops @p1..@p8 of the header insert, whose names would otherwise
             // collide with the decimal detail parameters declared below.
-            com2 = new SqlCommand("", con);
+            com2 = new SqlCommand("", con, tr);
             com2.CommandText = "INSERT INTO Uderjaniya_FinD (pos, Uderjaniya, MEK, MEE, EKMP, formID)VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
             }
 
@@ -437,9 +440,17 @@ namespace FinancialMonitoring
                     // Empty (null) cells are stored as 0.
                     com2.Parameters["@p" + (j - this.deductionSubTable.nHeaderColumns + 1)].Value = (cellValue ?? 0);
                 }
-                // Each row is its own statement with no transaction, so a failure partway leaves
-                // the earlier rows written.
+                // Each row is its own statement in the transaction, so a failure partway leaves
+                // nothing written.
                 com2.ExecuteNonQuery();
+            }
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                con.Close();
+                throw;
             }
             con.Close();
 

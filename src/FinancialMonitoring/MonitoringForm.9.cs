@@ -283,7 +283,7 @@ namespace FinancialMonitoring
 
         /// <summary>
         /// Saves deductionMainTable under one header row in UderjaniyaP_Form, creating that header
-        /// on first save. Exceptions are not caught here and reach the caller.
+        /// on first save. Exceptions reach the caller.
         /// </summary>
         private void save21()
         {
@@ -304,7 +304,11 @@ namespace FinancialMonitoring
             object id = cmdId.ExecuteScalar();
 
 
-            var cmd = new SqlCommand("", sqlConnection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = sqlConnection.BeginTransaction();
+            try
+            {
+            var cmd = new SqlCommand("", sqlConnection, tr);
             int formId;
             if (id is int)
             {
@@ -335,7 +339,7 @@ namespace FinancialMonitoring
 
                 // A new command is needed because the header insert already holds @p1..@p8.
                 // Reusing it would add @p1..@p4 a second time.
-                cmd = new SqlCommand("", sqlConnection);
+                cmd = new SqlCommand("", sqlConnection, tr);
                 cmd.CommandText = "INSERT INTO UderjaniyaP_FinD (pos, UderjaniyaP, MEK, MEE, EKMP, formID)" +
                                                 " VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
 
@@ -373,6 +377,14 @@ namespace FinancialMonitoring
                 }
             }
 
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                sqlConnection.Close();
+                throw;
+            }
             sqlConnection.Close();
             // Counts completed saves; an exception above skips this.
             saveCount++;
@@ -548,7 +560,11 @@ namespace FinancialMonitoring
             object id = cmdId.ExecuteScalar();
 
 
-            var cmd = new SqlCommand("", sqlConnection);
+            // The header and detail writes run in one transaction, so a failed save stores nothing.
+            SqlTransaction tr = sqlConnection.BeginTransaction();
+            try
+            {
+            var cmd = new SqlCommand("", sqlConnection, tr);
             int formId;
             if (id is int)
             {
@@ -572,7 +588,7 @@ namespace FinancialMonitoring
                 formId = Convert.ToInt32(cmd.ExecuteScalar());
 
                 // A fresh command is needed because the header insert already holds @p1..@p8.
-                cmd = new SqlCommand("", sqlConnection);
+                cmd = new SqlCommand("", sqlConnection, tr);
                 cmd.CommandText = "INSERT INTO UderjaniyaNP_FinD (pos, UderjaniyaNP, MEK, MEE, EKMP, formID)" +
                                                 " VALUES (@ps, @p1, @p2,@p3,@p4,@fi)";
 
@@ -600,6 +616,14 @@ namespace FinancialMonitoring
                 }
             }
 
+            tr.Commit();
+            }
+            catch
+            {
+                if (tr.Connection != null) tr.Rollback();
+                sqlConnection.Close();
+                throw;
+            }
             sqlConnection.Close();
             saveCount++;
         }
