@@ -708,5 +708,81 @@ namespace FinancialMonitoring.Tests
             app.Ui(() => Open("treeView1", "SumPoSchetu_stmp_ot"));
             Assert.DoesNotContain("!!!", app.TakeMessages());
         }
+
+        [Fact]
+        public void ASaveThatFailsOnTextInANumberCellStoresNothingAndTheNextSaveStoresEveryRow()
+        {
+            app.Ui(() =>
+            {
+                Choose(1, 11, 2013);
+                Open("treeView1", "PodushNorm_amp_ot");
+                Type("dataGridView2", 0, 0, "120");
+                Type("dataGridView2", 3, 0, "abc");
+                Type("dataGridView2", 5, 0, "35");
+            });
+            Assert.ThrowsAny<Exception>(() => app.Ui(Save));
+            Assert.Equal(0L, Convert.ToInt64(app.Sql("SELECT COUNT(*) FROM PodushNorm_Form WHERE dataZa=11 AND godZa=2013")));
+            app.Ui(() =>
+            {
+                Type("dataGridView2", 3, 0, "7");
+                Save();
+            });
+            AssertSaved();
+            Reopen();
+            app.Ui(() =>
+            {
+                Choose(1, 11, 2013);
+                Open("treeView1", "PodushNorm_amp_ot");
+                Assert.Equal(new[] { 120m, 7m, 35m }, new[] { Value("dataGridView2", 0, 0), Value("dataGridView2", 3, 0), Value("dataGridView2", 5, 0) });
+            });
+        }
+
+        [Fact]
+        public void AnInsurersTotalOfAdultDispensarisationStaysLocked()
+        {
+            app.Ui(() =>
+            {
+                Choose(1, 11, 2014);
+                Open("treeView1", "Avans_Vsego_vn_disp_ot");
+                Save();
+            });
+            AssertSaved();
+            LockAndReopen(1, "treeView1", "Avans_Vsego_vn_disp_ot", 11, 2014);
+            app.Ui(() => AssertLocked("dataGridView2"));
+        }
+
+        [Fact]
+        public void TotalOfDayHospitalsOfTheAdditionalTariffSumsItsOwnForms()
+        {
+            foreach (string leaf in new[] { "Uderj_prSt_dst_dt", "Uderj_prPol_dst_dt", "Uderj_naDom_dst_dt" })
+            {
+                Fill(1, "treeView1", leaf, 11, 2012, 0, "dataGridView21");
+            }
+            app.Ui(() =>
+            {
+                Choose(1, 11, 2012);
+                Open("treeView1", "Uderj_Vsego_dst_dt");
+                Assert.Equal(360, Value("dataGridView21", 0, 0));
+                Assert.Equal(105, Value("dataGridView21", 5, 0));
+            });
+        }
+
+        [Fact]
+        public void TheBranchInsurersFinalSettlementPagesSaveWhatTheyShow()
+        {
+            app.Ui(() =>
+            {
+                Choose(2, 12, 2013);
+                Open("treeView1", "OkonchRasch_amp_ot");
+                Type("dataGridView34", 0, 0, "31");
+                Type("dataGridView35", 0, 0, "32");
+                Save();
+            });
+            AssertSaved();
+            foreach (string table in new[] { "OkonchRaschP", "OkonchRaschNP" })
+            {
+                Assert.Equal(table == "OkonchRaschP" ? 31m : 32m, Convert.ToDecimal(app.Sql("SELECT " + table + " FROM " + table + "_FinD JOIN " + table + "_Form ON " + table + "_Form.Id=FormId WHERE dataZa=12 AND godZa=2013 AND pos=0")));
+            }
+        }
     }
 }
