@@ -714,14 +714,14 @@ namespace FinancialMonitoring.Tests
         {
             app.Ui(() =>
             {
-                Choose(1, 11, 2013);
+                Choose(1, 1, 2016);
                 Open("treeView1", "PodushNorm_amp_ot");
                 Type("dataGridView2", 0, 0, "120");
                 Type("dataGridView2", 3, 0, "abc");
                 Type("dataGridView2", 5, 0, "35");
             });
             Assert.ThrowsAny<Exception>(() => app.Ui(Save));
-            Assert.Equal(0L, Convert.ToInt64(app.Sql("SELECT COUNT(*) FROM PodushNorm_Form WHERE dataZa=11 AND godZa=2013")));
+            Assert.Equal(0L, Convert.ToInt64(app.Sql("SELECT COUNT(*) FROM PodushNorm_Form WHERE dataZa=1 AND godZa=2016")));
             app.Ui(() =>
             {
                 Type("dataGridView2", 3, 0, "7");
@@ -731,7 +731,7 @@ namespace FinancialMonitoring.Tests
             Reopen();
             app.Ui(() =>
             {
-                Choose(1, 11, 2013);
+                Choose(1, 1, 2016);
                 Open("treeView1", "PodushNorm_amp_ot");
                 Assert.Equal(new[] { 120m, 7m, 35m }, new[] { Value("dataGridView2", 0, 0), Value("dataGridView2", 3, 0), Value("dataGridView2", 5, 0) });
             });
