@@ -652,12 +652,12 @@ namespace FinMon
                     }
                 }
             }
-            catch (Exception massage)
+            catch (Exception exception)
             {
                 // Any failure (a non-numeric year in textBox1 or textBox2, a missing template, a
                 // login error or a timeout) ends the whole report at that point. A workbook not yet
                 // shown is closed with the hidden Excel instance.
-                System.Windows.Forms.MessageBox.Show(massage.Message, "Ошибка");//попытка 
+                System.Windows.Forms.MessageBox.Show(exception.Message, "Ошибка");//попытка 
                 if (oXL != null && !oXL.Visible)
                 {
                     oXL.DisplayAlerts = false;

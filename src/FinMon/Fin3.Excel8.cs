@@ -420,9 +420,9 @@ namespace FinMon
                         // Only one reader can be open on this connection at a time. Each reader is
                         // closed before the next ExecuteReader; without that close, the next call
                         // fails.
-                        SqlDataReader bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        SqlDataReader reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             // Each returned pos is written to its own row: the group's first row
                             // plus the pos offset from the group's lowest pos. If a pos has no
@@ -431,17 +431,17 @@ namespace FinMon
                             int yui0 = gg7[j];
                             // The column stays fixed while only the row advances. ae0 holds the
                             // positive final settlements for subtype 1 in column 21+k.
-                            for (int yui1 = k + 21; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 21; reader.Read(); )
                             {
 
                                 // The cell gets the raw sum. When all matching values are NULL,
                                 // the sum is NULL, so the cell receives a DBNull.
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
                         // Closing the reader frees the connection for the next command.
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // ae1 holds the advances for subtype 1 in column 24+k, three columns right
                         // of its settlement column. Each subtype uses this settlement/advance pair
@@ -449,194 +449,194 @@ namespace FinMon
                         AAROTcmd1 = new SqlCommand(ae1, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 24; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 24; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // ae2 and ae3 hold subtype 2, in columns 30+k and 33+k.
                         AAROTcmd1 = new SqlCommand(ae2, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 30; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 30; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(ae3, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 33; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 33; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // еще один
                         AAROTcmd1 = new SqlCommand(ae4, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 39; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 39; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(ae5, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
                     
                             yui0 = gg7[j];
-                            for (int yui1 = k + 42; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 42; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // ae6 and ae7 hold subtype 4, in columns 57+k and 60+k.
                         AAROTcmd1 = new SqlCommand(ae6, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 57; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 57; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(ae7, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 60; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 60; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // ae8 and ae9 hold subtype 5, in columns 66+k and 69+k.
                         AAROTcmd1 = new SqlCommand(ae8, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 66; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 66; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(ae9, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 69; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 69; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // af0 and af1 hold subtype 6, in columns 75+k and 78+k.
                         AAROTcmd1 = new SqlCommand(af0, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 75; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 75; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(af1, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 78; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 78; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         //если
 
@@ -645,9 +645,9 @@ namespace FinMon
                         else { AAROTcmd1 = new SqlCommand(af3, AAROT); }
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
                             // This column pair (102+k and 105+k) takes whichever query the
@@ -655,14 +655,14 @@ namespace FinMon
                             // then sum, so identical amounts at one pos are counted once. For
                             // example, two records of 100 at pos 5 add up to 100, not 200. Unlike
                             // the simple settlement queries, af7 also sums negative amounts.
-                            for (int yui1 = k + 102; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 102; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         //если
 
@@ -671,124 +671,124 @@ namespace FinMon
                         else { AAROTcmd1 = new SqlCommand(af4, AAROT); }
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 105; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 105; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // af9 and af10 hold subtype 12, in columns 111+k and 114+k.
                         AAROTcmd1 = new SqlCommand(af9, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 111; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 111; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(af10, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 114; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 114; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // af11 and af12 hold subtype 15, in columns 120+k and 123+k.
                         AAROTcmd1 = new SqlCommand(af11, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 120; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 120; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(af12, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 123; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 123; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // af13 and af14 hold subtype 19, in columns 138+k and 141+k.
                         AAROTcmd1 = new SqlCommand(af13, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 138; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 138; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(af14, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 141; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 141; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         //если
 
@@ -797,22 +797,22 @@ namespace FinMon
                         else { AAROTcmd1 = new SqlCommand(af15, AAROT); }
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
                             // Columns 147+k and 150+k take the query chosen above. The af19 and
                             // af20 variants cover subtypes 20..23 and use the same de-duplication
                             // of equal amounts per pos as af7 and af8.
-                            for (int yui1 = k + 147; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 147; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         //если
 
@@ -821,55 +821,55 @@ namespace FinMon
                         else { AAROTcmd1 = new SqlCommand(af16, AAROT); }
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 150; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 150; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             }
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         // af21 and af22 hold subtype 25, in columns 156+k and 159+k. These are the
                         // rightmost columns filled.
                         AAROTcmd1 = new SqlCommand(af21, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 156; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 156; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
                         AAROTcmd1 = new SqlCommand(af22, AAROT);                                                                    //выполнение запроса
                         AAROTcmd1.Parameters.AddWithValue("@smo", smo);
 
-                        bravelinAAROT = AAROTcmd1.ExecuteReader();
+                        reader = AAROTcmd1.ExecuteReader();
 
-                        bravelinAAROT.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
+                        reader.Cast<DbDataRecord>().GroupBy(r => r.GetInt32(0), r => r.GetDecimal(1));
 
                             yui0 = gg7[j];
-                            for (int yui1 = k + 159; bravelinAAROT.Read(); )
+                            for (int yui1 = k + 159; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(bravelinAAROT[0]) - gg8[j], yui1] = bravelinAAROT[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
 
                             } 
 
-                        bravelinAAROT.Close();
+                        reader.Close();
 
 
                         // Closing here is what lets the Open at the start of the next pass
