@@ -115,11 +115,7 @@ namespace FinMon
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Ошибка");
-                if (xlApp != null && !xlApp.Visible)
-                {
-                    xlApp.DisplayAlerts = false;
-                    xlApp.Quit();
-                }
+                CloseHidden(xlApp);
             }
         }
 
@@ -228,11 +224,7 @@ namespace FinMon
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Ошибка");
-                if (xlApp != null && !xlApp.Visible)
-                {
-                    xlApp.DisplayAlerts = false;
-                    xlApp.Quit();
-                }
+                CloseHidden(xlApp);
             }
         }
 
@@ -339,11 +331,7 @@ namespace FinMon
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Ошибка");
-                if (xlApp != null && !xlApp.Visible)
-                {
-                    xlApp.DisplayAlerts = false;
-                    xlApp.Quit();
-                }
+                CloseHidden(xlApp);
             }
         }
 
@@ -472,11 +460,7 @@ namespace FinMon
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Ошибка");
-                if (xlApp != null && !xlApp.Visible)
-                {
-                    xlApp.DisplayAlerts = false;
-                    xlApp.Quit();
-                }
+                CloseHidden(xlApp);
             }
         }
     }

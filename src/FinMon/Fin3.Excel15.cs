@@ -381,11 +381,7 @@ namespace FinMon
             catch (Exception er)
             {
                 System.Windows.Forms.MessageBox.Show(er.Message, "Ошибка");
-                if (xlApp5 != null && !xlApp5.Visible)
-                {
-                    xlApp5.DisplayAlerts = false;
-                    xlApp5.Quit();
-                }
+                CloseHidden(xlApp5);
             }
         }
 	}

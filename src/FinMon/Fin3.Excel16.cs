@@ -504,11 +504,7 @@ namespace FinMon
                 // stay in the workbook if it is already shown; else it is closed with the hidden
                 // Excel instance.
                 MessageBox.Show(exception.Message, "Ошибка");
-                if (application != null && !application.Visible)
-                {
-                    application.DisplayAlerts = false;
-                    application.Quit();
-                }
+                CloseHidden(application);
             }
         }
     }

@@ -134,11 +134,7 @@ namespace FinMon
             catch (System.Exception msg)
             {
                 MessageBox.Show(msg.Message, "Ошибка");
-                if (xsh != null && !xsh.Visible)
-                {
-                    xsh.DisplayAlerts = false;
-                    xsh.Quit();
-                }
+                CloseHidden(xsh);
             }
         }
     }

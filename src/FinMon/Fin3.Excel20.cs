@@ -590,11 +590,7 @@ namespace FinMon
                 // Any failure, whether in parsing, the connection, SQL or Excel, stops every
                 // remaining pass. A workbook not yet shown is closed with the hidden Excel instance.
                 MessageBox.Show(theException.Message, "Ошибка");
-                if (oAppcs20 != null && !oAppcs20.Visible)
-                {
-                    oAppcs20.DisplayAlerts = false;
-                    oAppcs20.Quit();
-                }
+                CloseHidden(oAppcs20);
             }
         }
     }

@@ -576,11 +576,7 @@ namespace FinMon
                 // Every failure, whether SQL, Excel or input conversion, ends the export with only
                 // its message. A workbook not yet shown is closed with the hidden Excel instance.
                 MessageBox.Show(ex.Message, "Ошибка");
-                if (excel != null && !excel.Visible)
-                {
-                    excel.DisplayAlerts = false;
-                    excel.Quit();
-                }
+                CloseHidden(excel);
             }
         }
     }

@@ -658,11 +658,7 @@ namespace FinMon
                 // login error or a timeout) ends the whole report at that point. A workbook not yet
                 // shown is closed with the hidden Excel instance.
                 System.Windows.Forms.MessageBox.Show(exception.Message, "Ошибка");//попытка 
-                if (oXL != null && !oXL.Visible)
-                {
-                    oXL.DisplayAlerts = false;
-                    oXL.Quit();
-                }
+                CloseHidden(oXL);
             }
         }
     }

@@ -577,11 +577,7 @@ namespace FinMon
                 // Any failure (bad year text, a missing template, SQL or COM errors) ends the
                 // export with only a message box. A workbook not yet shown is closed with Excel.
                 MessageBox.Show(ex.Message, "Ошибка");
-                if (xlApp != null && !xlApp.Visible)
-                {
-                    xlApp.DisplayAlerts = false;
-                    xlApp.Quit();
-                }
+                CloseHidden(xlApp);
             }
         }
 

@@ -237,11 +237,7 @@ namespace FinMon {
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Ошибка");
-                if (ExcelApp != null && !ExcelApp.Visible)
-                {
-                    ExcelApp.DisplayAlerts = false;
-                    ExcelApp.Quit();
-                }
+                CloseHidden(ExcelApp);
             }
         }
 
@@ -300,11 +296,7 @@ namespace FinMon {
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Ошибка");
-                if (ExcelApp != null && !ExcelApp.Visible)
-                {
-                    ExcelApp.DisplayAlerts = false;
-                    ExcelApp.Quit();
-                }
+                CloseHidden(ExcelApp);
             }
         }
     }

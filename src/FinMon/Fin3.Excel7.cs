@@ -328,11 +328,7 @@ namespace FinMon
             catch (System.Exception er)
             {
                 MessageBox.Show(er.Message, "Ошибка");
-                if (ArApp != null && !ArApp.Visible)
-                {
-                    ArApp.DisplayAlerts = false;
-                    ArApp.Quit();
-                }
+                CloseHidden(ArApp);
             }
         }
     }

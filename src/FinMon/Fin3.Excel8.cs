@@ -892,11 +892,7 @@ namespace FinMon
                     // Only the exception message is shown, and the Excel process started above
                     // is closed unless its workbook is already shown.
                     MessageBox.Show(ex.Message, "Ошибка");
-                    if (applicate != null && !applicate.Visible)
-                    {
-                        applicate.DisplayAlerts = false;
-                        applicate.Quit();
-                    }
+                    CloseHidden(applicate);
                 }
 
         }

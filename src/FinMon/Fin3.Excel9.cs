@@ -103,11 +103,7 @@ namespace FinMon
             catch (Exception e)
             {
                 MessageBox.Show(e.Message, "Ошибка");
-                if (App != null && !App.Visible)
-                {
-                    App.DisplayAlerts = false;
-                    App.Quit();
-                }
+                CloseHidden(App);
             }
         }
     }

@@ -107,11 +107,20 @@ namespace FinMon
             catch (Exception f)
             {
                 MessageBox.Show(f.Message, "Ошибка");
-                if (xEx != null && !xEx.Visible)
-                {
-                    xEx.DisplayAlerts = false;
-                    xEx.Quit();
-                }
+                CloseHidden(xEx);
+            }
+        }
+
+        /// <summary>
+        /// After a failed export: closes the hidden Excel with its unsaved workbook, unless the
+        /// workbook is already shown and so in the user's hands.
+        /// </summary>
+        private static void CloseHidden(Excel.Application excel)
+        {
+            if (excel != null && !excel.Visible)
+            {
+                excel.DisplayAlerts = false;
+                excel.Quit();
             }
         }
     }
