@@ -156,8 +156,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView2.ReadOnly = false; dataGridView2.ForeColor = Color.Black;
+                ShowLock(zamok, dataGridView2);
             }
             #region Child1
             // Each region below sums one total from its sub-type forms, per pos. Because these are

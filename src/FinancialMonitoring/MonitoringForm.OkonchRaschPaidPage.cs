@@ -471,8 +471,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView31.ReadOnly = false; dataGridView31.ForeColor = Color.Black;
+                ShowLock(v3, dataGridView31);
             }
             dataGridView31.Invalidate();
             conNorthwind.Close();

@@ -452,8 +452,7 @@ namespace FinancialMonitoring
                 }
                 else
                 {
-                    label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                    dataGridView31.ReadOnly = false; dataGridView31.ForeColor = Color.Black;
+                    ShowLock(objzam, dataGridView31);
                 }
                 // The cells were changed through reportTable rather than the grid, so the grid is
                 // repainted here.

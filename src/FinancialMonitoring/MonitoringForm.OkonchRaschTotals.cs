@@ -123,8 +123,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView2.ReadOnly = false; dataGridView2.ForeColor = System.Drawing.Color.Black;
+                ShowLock(zamk1, dataGridView2);
             }
             // Every data query has one shape. The FROM side is the group's main form. Each
             // subquery is another form of the same insurer, period and VidPom, joined on pos, and

@@ -365,11 +365,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась";
-                checkBox1.Checked = false;
-                button1.Enabled = true;
-                dataGridView32.ReadOnly = false;
-                dataGridView32.ForeColor = Color.Black;
+                ShowLock(zam32, dataGridView32);
             }
 
             dataGridView32.Invalidate();

@@ -151,8 +151,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView6.ReadOnly = false; dataGridView6.ForeColor = Color.Black;
+                ShowLock(o, dataGridView6);
             }
             // Every sum query below uses inner joins. A position appears only when all the
             // sub-reports have a row for it, so one missing sub-report leaves every total empty.

@@ -774,8 +774,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView9.ReadOnly = false; dataGridView9.ForeColor = Color.Black;
+                ShowLock(zamok, dataGridView9);
             }
             mySqlConnection.Close();
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;

@@ -87,8 +87,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView23.ReadOnly = false; dataGridView23.ForeColor = System.Drawing.Color.Black;
+                ShowLock(res, dataGridView23);
             }
             // Each branch below replaces Command with a query that sums several PodVidPom parts
             // per position. Its columns are pos, then Shtrafi, MEK, MEE and EKMP totals. Inner

@@ -262,8 +262,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView29.ReadOnly = false; dataGridView29.ForeColor = Color.Black;
+                ShowLock(r, dataGridView29);
             }
             con.Close();
 
@@ -372,8 +371,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView29.ReadOnly = false; dataGridView29.ForeColor = Color.Black;
+                ShowLock(r, dataGridView29);
             }
             con.Close();
 

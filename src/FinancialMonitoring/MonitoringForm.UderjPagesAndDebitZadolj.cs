@@ -204,8 +204,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView29.ReadOnly = false; dataGridView29.ForeColor = Color.Black;
+                ShowLock(read, dataGridView29);
             }
             connection.Close();
 
@@ -434,8 +433,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView30.ReadOnly = false; dataGridView30.ForeColor = Color.Black;
+                ShowLock(read, dataGridView30);
             }
             connection.Close();
 

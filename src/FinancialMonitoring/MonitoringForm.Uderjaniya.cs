@@ -397,8 +397,7 @@ namespace FinancialMonitoring
                 }
                 else
                 {
-                    label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                    dataGridView7.ReadOnly = false; dataGridView7.ForeColor = Color.Black;
+                    ShowLock(obj, dataGridView7);
                 }
                 myConnection.Close();
             }

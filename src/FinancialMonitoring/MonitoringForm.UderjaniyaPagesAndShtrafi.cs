@@ -738,8 +738,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView8.ReadOnly = false; dataGridView8.ForeColor = Color.Black;
+                ShowLock(result, dataGridView8);
             }
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;
             deductionSecondTable.Clear();

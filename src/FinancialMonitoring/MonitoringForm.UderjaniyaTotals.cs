@@ -100,8 +100,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView21.ReadOnly = false; dataGridView21.ForeColor = Color.Black;
+                ShowLock(lockValue, dataGridView21);
             }
 
            

@@ -453,8 +453,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView16.ReadOnly = false; dataGridView16.ForeColor = Color.Black;
+                ShowLock(o, dataGridView16);
             }
             myConnection.Close();
 

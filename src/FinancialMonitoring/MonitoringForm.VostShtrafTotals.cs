@@ -155,8 +155,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView27.ReadOnly = false; dataGridView27.ForeColor = Color.Black;
+                ShowLock(result, dataGridView27);
             }
             //  команда на вывод строк, которые соответствуют строкам из myGrid
             if (treeView1.SelectedNode.Name == "Uderj_Vsego_dst_ot" || treeView1.SelectedNode.Name == "Uderj_Vsego_dst_dt")

@@ -699,8 +699,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView10.ReadOnly = false; dataGridView10.ForeColor = Color.Black;
+                ShowLock(zamocked, dataGridView10);
             }
             conn.Close();
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;

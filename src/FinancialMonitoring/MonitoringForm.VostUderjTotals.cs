@@ -149,8 +149,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                this.dataGridView25.ReadOnly = false; this.dataGridView25.ForeColor = Color.Black;
+                ShowLock(scalar, this.dataGridView25);
             }
             // Each total node shows no figures of its own: per position it adds its component
             // sub-types' rows, joined on pos. For PodVidPom 3 the four columns are 4 + 5 + 6, e.g.

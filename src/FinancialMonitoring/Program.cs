@@ -130,8 +130,7 @@ namespace FinancialMonitoring
             }
             else
             {
-                label7.Text = "Форма не заполнялась"; checkBox1.Checked = false; button1.Enabled = true;
-                dataGridView2.ReadOnly = false; dataGridView2.ForeColor = Color.Black;
+                ShowLock(a, dataGridView2);
             }
             if (m == 0)
             {
