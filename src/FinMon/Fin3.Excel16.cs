@@ -25,7 +25,6 @@ namespace FinMon
             // 12, 13, 5 and 5 positions, so the blocks can reach rows 17–40, 42–53, 55–67, 69–73
             // and 75–79. Changing a range or a start row can make one block spill into the next.
             int[] numArray = new int[] { 0x11, 0x2a, 0x37, 0x45, 0x4b };
-            int[] numArray2 = new int[] { 0, 25, 38, 52, 58 };
             // Connect Timeout=5 makes an unreachable server fail after about five seconds. The
             // exception is then caught below and shown to the user, rather than leaving the form
             // waiting.
@@ -166,7 +165,7 @@ namespace FinMon
                     int num3 = 0x10;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str3, connection);
@@ -175,7 +174,7 @@ namespace FinMon
                     num3 = 0x11;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str4, connection);
@@ -186,7 +185,7 @@ namespace FinMon
                     num3 = 0x15;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str5, connection);
@@ -195,7 +194,7 @@ namespace FinMon
                     num3 = 0x16;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str6, connection);
@@ -205,7 +204,7 @@ namespace FinMon
                     num3 = 0x1a;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str7, connection);
@@ -214,7 +213,7 @@ namespace FinMon
                     num3 = 0x1b;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str14, connection);
@@ -224,7 +223,7 @@ namespace FinMon
                     num3 = 0x1f;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str15, connection);
@@ -233,7 +232,7 @@ namespace FinMon
                     num3 = 0x20;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     // The choice of query must match the smo value set at the start of the method.
@@ -258,7 +257,7 @@ namespace FinMon
                     num3 = 0x2e;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     if (smo == "Филиал СМК \"АСТРАМЕД-МС\" (ОАО) в г.Курган' or smo='Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
@@ -278,7 +277,7 @@ namespace FinMon
                     num3 = 0x2f;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str22, connection);
@@ -288,7 +287,7 @@ namespace FinMon
                     num3 = 0x33;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str23, connection);
@@ -297,7 +296,7 @@ namespace FinMon
                     num3 = 0x34;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str24, connection);
@@ -307,7 +306,7 @@ namespace FinMon
                     num3 = 0x38;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str25, connection);
@@ -316,7 +315,7 @@ namespace FinMon
                     num3 = 0x39;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str26, connection);
@@ -326,7 +325,7 @@ namespace FinMon
                     num3 = 0x42;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str27, connection);
@@ -335,7 +334,7 @@ namespace FinMon
                     num3 = 0x43;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     // This uses the same branch rule as the selection above, applied to PodVidPom
@@ -357,7 +356,7 @@ namespace FinMon
                     num3 = 0x47;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     if (smo == "Филиал СМК \"АСТРАМЕД-МС\" (ОАО) в г.Курган' or smo='Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
@@ -377,7 +376,7 @@ namespace FinMon
                     num3 = 0x48;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str34, connection);
@@ -387,7 +386,7 @@ namespace FinMon
                     num3 = 0x4c;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str35, connection);
@@ -396,7 +395,7 @@ namespace FinMon
                     num3 = 0x4d;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str36, connection);
@@ -407,7 +406,7 @@ namespace FinMon
                     num3 = 15;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str38, connection);
@@ -416,7 +415,7 @@ namespace FinMon
                     num3 = 20;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str39, connection);
@@ -425,7 +424,7 @@ namespace FinMon
                     num3 = 0x19;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str41, connection);
@@ -434,7 +433,7 @@ namespace FinMon
                     num3 = 30;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str43, connection);
@@ -443,7 +442,7 @@ namespace FinMon
                     num3 = 0x2d;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str45, connection);
@@ -452,7 +451,7 @@ namespace FinMon
                     num3 = 50;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str46, connection);
@@ -461,7 +460,7 @@ namespace FinMon
                     num3 = 0x37;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str47, connection);
@@ -470,7 +469,7 @@ namespace FinMon
                     num3 = 0x41;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str49, connection);
@@ -479,7 +478,7 @@ namespace FinMon
                     num3 = 70;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     command = new SqlCommand(str50, connection);
@@ -488,7 +487,7 @@ namespace FinMon
                     num3 = 0x4b;
                     while (reader.Read())
                     {
-                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - numArray2[i], num3] = reader[1];
+                        worksheet.Cells[(num2 + Convert.ToInt32(reader[0])) - RangeStart[i], num3] = reader[1];
                     }
                     reader.Close();
                     connection.Close();

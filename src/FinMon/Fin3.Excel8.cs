@@ -32,8 +32,6 @@ namespace FinMon
                 gg7[2] = 54;
                 gg7[3] = 68;
                 gg7[4] = 74;
-                // Lowest pos of each group, matching the ranges set in a9.
-                int[] gg8 = { 0, 25, 38, 52, 58 };
                
 
                 //Excel
@@ -436,7 +434,7 @@ namespace FinMon
 
                                 // The cell gets the raw sum. When all matching values are NULL,
                                 // the sum is NULL, so the cell receives a DBNull.
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -457,7 +455,7 @@ namespace FinMon
                             for (int yui1 = k + 24; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -475,7 +473,7 @@ namespace FinMon
                             for (int yui1 = k + 30; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -492,7 +490,7 @@ namespace FinMon
                             for (int yui1 = k + 33; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -510,7 +508,7 @@ namespace FinMon
                             for (int yui1 = k + 39; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -527,7 +525,7 @@ namespace FinMon
                             for (int yui1 = k + 42; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -545,7 +543,7 @@ namespace FinMon
                             for (int yui1 = k + 57; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -562,7 +560,7 @@ namespace FinMon
                             for (int yui1 = k + 60; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -580,7 +578,7 @@ namespace FinMon
                             for (int yui1 = k + 66; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -597,7 +595,7 @@ namespace FinMon
                             for (int yui1 = k + 69; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -615,7 +613,7 @@ namespace FinMon
                             for (int yui1 = k + 75; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -632,7 +630,7 @@ namespace FinMon
                             for (int yui1 = k + 78; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -658,7 +656,7 @@ namespace FinMon
                             for (int yui1 = k + 102; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -679,7 +677,7 @@ namespace FinMon
                             for (int yui1 = k + 105; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -697,7 +695,7 @@ namespace FinMon
                             for (int yui1 = k + 111; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -714,7 +712,7 @@ namespace FinMon
                             for (int yui1 = k + 114; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -732,7 +730,7 @@ namespace FinMon
                             for (int yui1 = k + 120; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -749,7 +747,7 @@ namespace FinMon
                             for (int yui1 = k + 123; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -767,7 +765,7 @@ namespace FinMon
                             for (int yui1 = k + 138; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -784,7 +782,7 @@ namespace FinMon
                             for (int yui1 = k + 141; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -808,7 +806,7 @@ namespace FinMon
                             for (int yui1 = k + 147; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -829,7 +827,7 @@ namespace FinMon
                             for (int yui1 = k + 150; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             }
 
@@ -848,7 +846,7 @@ namespace FinMon
                             for (int yui1 = k + 156; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 
@@ -865,7 +863,7 @@ namespace FinMon
                             for (int yui1 = k + 159; reader.Read(); )
                             {
 
-                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - gg8[j], yui1] = reader[1];
+                                worksheet.Cells[gg7[j] + Convert.ToInt32(reader[0]) - RangeStart[j], yui1] = reader[1];
 
                             } 
 

@@ -18,8 +18,6 @@ namespace FinMon
             // Each entry is the first template row of the band with the same index i below.
             // Results for a band are written downward from it, one row per returned pos.
             int[] n = new int[] { 14, 39, 52, 66, 72}; 
-            // First pos of the band with the same index i; a pos is written at n[i] + (pos - f[i]).
-            int[] f = new int[] { 0, 25, 38, 52, 58 };
 
             Microsoft.Office.Interop.Excel.Application App = null;
             Microsoft.Office.Interop.Excel._Workbook prw;
@@ -81,7 +79,7 @@ namespace FinMon
                         int y = j + 12;
                         while (reader5.Read())
                         {
-                            pl.Cells[x + Convert.ToInt32(reader5[0]) - f[i], y] = reader5[1];
+                            pl.Cells[x + Convert.ToInt32(reader5[0]) - RangeStart[i], y] = reader5[1];
                         }
                         reader5.Close();
                         SqlCommand command3 = new SqlCommand(a, cnn);
@@ -91,7 +89,7 @@ namespace FinMon
                         y = j + 15;
                         while (reader5.Read())
                         {
-                            pl.Cells[x + Convert.ToInt32(reader5[0]) - f[i], y] = reader5[1];
+                            pl.Cells[x + Convert.ToInt32(reader5[0]) - RangeStart[i], y] = reader5[1];
                         }
                         reader5.Close();
                         cnn.Close();

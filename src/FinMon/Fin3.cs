@@ -26,7 +26,6 @@ namespace FinMon
 
                 string a = "";
                 int[] rows = new int[5] { 11, 36, 49, 63, 69 };
-                int[] firstPos = new int[5] { 0, 25, 38, 52, 58 };
 
                 for (int num2 = 0; num2 <= 4; num2++)
                 {
@@ -76,7 +75,7 @@ namespace FinMon
                     {
                         // Column 9 takes the final settlement sum, where only positive amounts are
                         // counted. Column 10 takes the advance sum.
-                        i = rows[num2] + Convert.ToInt32(dr[0]) - firstPos[num2];
+                        i = rows[num2] + Convert.ToInt32(dr[0]) - RangeStart[num2];
                         ws.Cells[i, j] = dr[1];
                     }
 
@@ -92,7 +91,7 @@ namespace FinMon
 
                     while (dr.Read())
                     {
-                        i = rows[num2] + Convert.ToInt32(dr[0]) - firstPos[num2];
+                        i = rows[num2] + Convert.ToInt32(dr[0]) - RangeStart[num2];
                         ws.Cells[i, j] = dr[1];
                     }
 
@@ -110,6 +109,12 @@ namespace FinMon
                 CloseHidden(xEx);
             }
         }
+
+        /// <summary>
+        /// The first pos of each of the five position ranges that the exports fill (0-23, 25-36,
+        /// 38-50, 52-56 and 58-62): a pos goes to its range's first row plus pos - RangeStart[i].
+        /// </summary>
+        private static readonly int[] RangeStart = { 0, 25, 38, 52, 58 };
 
         /// <summary>
         /// After a failed export: closes the hidden Excel with its unsaved workbook, unless the
