@@ -13,7 +13,7 @@ namespace FinancialMonitoring.Tests
     /// button1 to save, checkBox1 to lock, and the node chosen again in a new main window.
     /// </summary>
     [Collection("app")]
-    public class FormJobTests : IDisposable
+    public partial class FormJobTests : IDisposable
     {
         const string Astramed = "Филиал СМК \"АСТРАМЕД-МС\" (ОАО) в г.Курган";
         readonly AppFixture app;
