@@ -11,10 +11,8 @@ namespace FinancialMonitoring
             dataGridView6.Visible = false;
             dataGridView12.Visible = false;
             tabControl10.Visible = false;
-            dataGridView14.Visible = false;
-            dataGridView15.Visible = false;
-            dataGridView16.Visible = false;
             tabControl1.Visible = false;
+            tabControl2.Visible = false;
             dataGridView4.Visible = false;
             dataGridView36.Visible = false;
             dataGridView37.Visible = false;
@@ -206,6 +204,7 @@ namespace FinancialMonitoring
         {
             Graf12();
             dataGridView1.Visible = false;
+            dataGridView2.Visible = false;
             tabControl3.Visible = false;
             tabControl4.Visible = false;
             dataGridView6.Visible = false;

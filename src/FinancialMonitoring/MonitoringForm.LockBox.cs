@@ -115,6 +115,7 @@ namespace FinancialMonitoring
                 // nodes. A node added to this table goes to zamok4 only if its name is listed
                 // here.
                 case "SumPoSchetu_stmp_ot":
+                case "SumPoSchetu_vstmp_ot":
                 case "SumPoSchetu_prSt_dst_ot":
                 case "SumPoSchetu_prPol_dst_ot":
                 case "SumPoSchetu_naDom_dst_ot":
@@ -166,6 +167,7 @@ namespace FinancialMonitoring
                 // Every Avans node except Avans_amp_ot, including _smp and the Vsego totals,
                 // shares zamok5_2.
                 case "Avans_stmp_ot":
+                case "Avans_vstmp_ot":
                 case "Avans_prSt_dst_ot":
                 case "Avans_prPol_dst_ot":
                 case "Avans_naDom_dst_ot":
@@ -217,6 +219,7 @@ namespace FinancialMonitoring
 
                 // Every PereplProshPer node except _amp_ot shares zamok6_2.
                 case "PereplProshPer_stmp_ot":
+                case "PereplProshPer_vstmp_ot":
                 case "PereplProshPer_prSt_dst_ot":
                 case "PereplProshPer_prPol_dst_ot":
                 case "PereplProshPer_naDom_dst_ot":
@@ -266,9 +269,10 @@ namespace FinancialMonitoring
                     zamok6_2();
                     break;
 
-                // These ten Uderj _ot nodes run the same five routines, in the same order, as the
+                // These eleven Uderj _ot nodes run the same five routines, in the same order, as the
                 // next group. This group neither resets saveCount nor shows the confirmation.
                 case "Uderj_stmp_ot":
+                case "Uderj_vstmp_ot":
                 case "Uderj_prSt_dst_ot":
                 case "Uderj_prPol_dst_ot":
                 case "Uderj_naDom_dst_ot":
@@ -345,6 +349,7 @@ namespace FinancialMonitoring
 
                 // Every DebitZadolj node except _amp_ot shares zamok12_2.
                 case "DebitZadolj_stmp_ot":
+                case "DebitZadolj_vstmp_ot":
                 case "DebitZadolj_prSt_dst_ot":
                 case "DebitZadolj_prPol_dst_ot":
                 case "DebitZadolj_naDom_dst_ot":
@@ -396,6 +401,7 @@ namespace FinancialMonitoring
 
                 // Every OkonchRasch node except _amp_ot shares zamok13_2.
                 case "OkonchRasch_stmp_ot":
+                case "OkonchRasch_vstmp_ot":
                 case "OkonchRasch_prSt_dst_ot":
                 case "OkonchRasch_prPol_dst_ot":
                 case "OkonchRasch_naDom_dst_ot":
