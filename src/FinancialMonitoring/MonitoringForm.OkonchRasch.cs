@@ -79,8 +79,7 @@ namespace FinancialMonitoring
                     }
                 }
                 drow.Close();
-                // This total always filters VidPom=1 and PodVidPom=1, whatever node is selected.
-                // It also leaves out pos 24, 37, 51, 57, 63 and 64, so it need not equal the sum
+                // This total leaves out pos 24, 37, 51, 57, 63 and 64, so it need not equal the sum
                 // of column 1 as shown.
                 SqlCommand command_sum = new SqlCommand("\r\n" +
                                             "select sum(pol)\r\n" +
@@ -95,34 +94,34 @@ namespace FinancialMonitoring
                                             "                join \r\n" +
                                             "                (select pos,SumPoSchetuNP\r\n" +
                                             "                from SumPoSchetuNP_FinD join SumPoSchetuNP_Form on SumPoSchetuNP_FinD.FormID=SumPoSchetuNP_Form.ID\r\n" +
-                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=1 and PodVidPom=1\r\n" +
+                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=" + vidPom + " and PodVidPom=" + podvidPom + "\r\n" +
                                             "                and pos!=24 and pos!=37 and pos!=51 and pos!=57 and pos!=63 and pos!=64)as SumNP on SumNP.pos=SumPoSchetuP_FinD.pos\r\n" +
                                             "                join \r\n" +
                                             "                (select pos,AvansP\r\n" +
                                             "                from AvansP_FinD join AvansP_Form on AvansP_FinD.FormID=AvansP_Form.ID\r\n" +
-                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=1 and PodVidPom=1\r\n" +
+                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=" + vidPom + " and PodVidPom=" + podvidPom + "\r\n" +
                                             "                and pos!=24 and pos!=37 and pos!=51 and pos!=57 and pos!=63 and pos!=64)as avp on avp.pos=SumPoSchetuP_FinD.pos\r\n" +
                                             "                join \r\n" +
                                             "                (select pos,UderjP\r\n" +
                                             "                from UderjP_FinD join UderjP_Form on UderjP_Form.ID=UderjP_FinD.FormID\r\n" +
-                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=1 and PodVidPom=1\r\n" +
+                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=" + vidPom + " and PodVidPom=" + podvidPom + "\r\n" +
                                             "                and pos!=24 and pos!=37 and pos!=51 and pos!=57 and pos!=63 and pos!=64)as uderjp on uderjp.pos=SumPoSchetuP_FinD.pos\r\n" +
                                             "                join \r\n" +
                                             "                (select pos,AvansNP\r\n" +
                                             "                from AvansNP_FinD join AvansNP_Form on AvansNP_FinD.FormID=AvansNP_Form.ID\r\n" +
-                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=1 and PodVidPom=1\r\n" +
+                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=" + vidPom + " and PodVidPom=" + podvidPom + "\r\n" +
                                             "                and pos!=24 and pos!=37 and pos!=51 and pos!=57 and pos!=63 and pos!=64)as avnp on avnp.pos=SumPoSchetuP_FinD.pos\r\n" +
                                             "                join \r\n" +
                                             "                (select pos,UderjNP\r\n" +
                                             "                from UderjNP_FinD join UderjNP_Form on UderjNP_Form.ID=UderjNP_FinD.FormID\r\n" +
-                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=1 and PodVidPom=1\r\n" +
+                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=" + vidPom + " and PodVidPom=" + podvidPom + "\r\n" +
                                             "                and pos!=24 and pos!=37 and pos!=51 and pos!=57 and pos!=63 and pos!=64)as uderjnp on uderjnp.pos=SumPoSchetuP_FinD.pos\r\n" +
                                             "\t            join \r\n" +
                                             "                (select pos,PereplProshPerP,PereplProshPerNP\r\n" +
                                             "                from PereplProshPer_FinD join PereplProshPer_Form on PereplProshPer_Form.ID=PereplProshPer_FinD.FormID\r\n" +
-                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=1 and PodVidPom=1\r\n" +
+                                            "                where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=" + vidPom + " and PodVidPom=" + podvidPom + "\r\n" +
                                             "                and pos!=24 and pos!=37 and pos!=51 and pos!=57 and pos!=63 and pos!=64)as perepl on perepl.pos=SumPoSchetuP_FinD.pos\r\n" +
-                                            "       where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=1 and PodVidPom=1) as qqq) as www", conn);
+                                            "       where dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and smo=@smo and VidPom=" + vidPom + " and PodVidPom=" + podvidPom + ") as qqq) as www", conn);
                 command_sum.Parameters.AddWithValue("@smo", comboBox1.Text);
             
                 decimal summa=0M;
@@ -151,6 +150,7 @@ namespace FinancialMonitoring
             if (treeView1.SelectedNode.Name == "OkonchRasch_amp_ot") { vidPom = 1; podvidPom = 1; }
             #region payment_registry_1
 
+            settlementSummaryTable.Clear();
             dataGridView33.Columns[1].ReadOnly = false;
             SqlConnection conn = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
             

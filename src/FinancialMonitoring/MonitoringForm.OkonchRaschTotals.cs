@@ -71,6 +71,30 @@ namespace FinancialMonitoring
             {
                 c = 2; e = 24;
             }
+            if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ds_disp_ot")
+            {
+                c = 1; e = 12;
+            }
+            if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ds_disp_dt")
+            {
+                c = 2; e = 12;
+            }
+            if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_dpo_disp_ot")
+            {
+                c = 1; e = 15;
+            }
+            if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_dpo_disp_dt")
+            {
+                c = 2; e = 15;
+            }
+            if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_ot")
+            {
+                c = 1; e = 19;
+            }
+            if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_dt")
+            {
+                c = 2; e = 19;
+            }
             label7.Text = "";
             // Cleared before loading, so positions the new query does not return show no figures
             // from the previous selection.
@@ -232,7 +256,7 @@ namespace FinancialMonitoring
 
             // ovn_profp adds form 17 to main form 18.
             if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_ot" ||
-               treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_ot")
+               treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_dt")
             {
                 com = new SqlCommand(@"select pvp4.pos,pvp4.OkonchRasch+OkonchRasch_FinD.OkonchRasch as prPR
                                         from OkonchRasch_Form join OkonchRasch_FinD on OkonchRasch_Form.Id=OkonchRasch_FinD.FormId  
@@ -468,7 +492,7 @@ namespace FinancialMonitoring
             }
 
             if (treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_ot" ||
-                treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_ot")
+                treeView1.SelectedNode.Name == "OkonchRasch_Vsego_ovn_profp_dt")
             {
                 com = new SqlCommand(@"select SUM(Poloj)
                                         from(

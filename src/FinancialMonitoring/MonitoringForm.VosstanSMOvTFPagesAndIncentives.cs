@@ -621,6 +621,9 @@ namespace FinancialMonitoring
             }
 
             deductionVshTable.Clear();
+            textBox1.Text = "";
+            textBox2.Text = "";
+            textBox3.Text = "";
             SqlConnection myConnection = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
 
             // Form 7.4 headers are looked up by month, year, insurer, VidPom and PodVidPom, with
