@@ -450,20 +450,24 @@ namespace FinancialMonitoring
         }
 
         /// <summary>
-        /// Sets zamok on every form of the insurer for both periods, whatever its VidPom and
-        /// PodVidPom. Locking from one node therefore locks all types of care for that period. A
+        /// Sets zamok on the insurer's form of both periods with the VidPom and PodVidPom that
+        /// save12_2 writes for the selected node (CareCode). A
         /// bool concatenated into the text becomes 'True' or 'False', which SQL Server converts to
         /// bit 1 or 0. If no form exists yet, no row changes, but the label and the button still
         /// switch.
         /// </summary>
         private void zamok12_2()
         {
+            int v, p;
+            CareCode("DebitZadolj", out v, out p);
             try
             {
                 SqlConnection r = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
                 r.Open();
-                SqlCommand sql = new SqlCommand("update DebitZadolj_Form set zamok='" + checkBox1.Checked + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + "", r);
+                SqlCommand sql = new SqlCommand("update DebitZadolj_Form set zamok='" + checkBox1.Checked + "' where SMO=@smo and dataV=" + (comboBox2.SelectedIndex + 1) + " and godV=" + Convert.ToInt32(comboBox4.Text) + " and dataZa=" + (comboBox3.SelectedIndex + 1) + " and godZa=" + Convert.ToInt32(comboBox5.Text) + " and VidPom=@vidpom and PodVidPom=@podvidpom", r);
                 sql.Parameters.AddWithValue("@smo", comboBox1.Text);
+                sql.Parameters.AddWithValue("@vidpom", v);
+                sql.Parameters.AddWithValue("@podvidpom", p);
                 sql.ExecuteNonQuery();
                 if (checkBox1.Checked == true)
                 {

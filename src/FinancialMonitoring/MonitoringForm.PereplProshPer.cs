@@ -208,48 +208,6 @@ namespace FinancialMonitoring
                     dataGridView12.ForeColor = System.Drawing.Color.Black;
                     label7.Text = " ";
                 }
-
-                // Receivables from the previous month's DebitZadolj form with the same insurer,
-                // VidPom and PodVidPom are carried into this grid. They are loaded only when this
-                // month's form already exists.
-                SqlCommand com2 = new SqlCommand("select pos, DebitZadolj,DebitZadoljP, DebitZadoljNP  \r\n                                from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + varVidPom + " and PodVidPom=" + varPodVidPom, con);
-                int PD = 0;
-                int PDm = 0;
-                int SD = 0;
-                int SDm = 0;
-                // SelectedIndex is the zero-based month, so without the +1 it already names the
-                // previous month. January (index 0) instead becomes month 12 of the previous year.
-                // Example: index 4 with year Y gives month 4 of Y, and index 0 with year Y gives
-                // month 12 of Y-1.
-                if (comboBox2.SelectedIndex == 0)
-                {
-                    PD = 12;
-                    PDm = -1;
-                }
-                // The same previous-month shift is applied separately to the period the report is
-                // for.
-                if (comboBox3.SelectedIndex == 0)
-                {
-                    SD = 12;
-                    SDm = -1;
-                }
-                com2.Parameters.AddWithValue("@p1", comboBox2.SelectedIndex + PD);
-                com2.Parameters.AddWithValue("@p2", Convert.ToInt32(comboBox4.Text) + PDm);
-                com2.Parameters.AddWithValue("@p3", comboBox3.SelectedIndex + SD);
-                com2.Parameters.AddWithValue("@p4", Convert.ToInt32(comboBox5.Text) + SDm);
-                com2.Parameters.AddWithValue("@p5", comboBox1.Text);
-                SqlDataReader sqlread = com2.ExecuteReader();
-                while (sqlread.Read()) // построчно считываем данные
-                {
-                    // pos is zero-based, so the grid row is pos + nHeaderRows. The first value
-                    // read lands in the first column after the header columns.
-                    int i = sqlread.GetInt32(0) + primaryTable.nHeaderRows;
-                    for (int k = 1; k < sqlread.FieldCount; k++)
-                    {
-                        primaryTable.mycells[i, k + primaryTable.nHeaderColumns - 1].Value = sqlread[k];
-                    }
-                }
-                sqlread.Close();
             }
             else
             {
@@ -260,6 +218,47 @@ namespace FinancialMonitoring
                 dataGridView12.ForeColor = System.Drawing.Color.Black;
                 primaryTable.Clear();
             }
+            // Receivables from the previous month's DebitZadolj form with the same insurer,
+            // VidPom and PodVidPom are carried into this grid, whether or not this month's form
+            // exists.
+            SqlCommand com2 = new SqlCommand("select pos, DebitZadolj,DebitZadoljP, DebitZadoljNP  \r\n                                from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + varVidPom + " and PodVidPom=" + varPodVidPom, con);
+            int PD = 0;
+            int PDm = 0;
+            int SD = 0;
+            int SDm = 0;
+            // SelectedIndex is the zero-based month, so without the +1 it already names the
+            // previous month. January (index 0) instead becomes month 12 of the previous year.
+            // Example: index 4 with year Y gives month 4 of Y, and index 0 with year Y gives
+            // month 12 of Y-1.
+            if (comboBox2.SelectedIndex == 0)
+            {
+                PD = 12;
+                PDm = -1;
+            }
+            // The same previous-month shift is applied separately to the period the report is
+            // for.
+            if (comboBox3.SelectedIndex == 0)
+            {
+                SD = 12;
+                SDm = -1;
+            }
+            com2.Parameters.AddWithValue("@p1", comboBox2.SelectedIndex + PD);
+            com2.Parameters.AddWithValue("@p2", Convert.ToInt32(comboBox4.Text) + PDm);
+            com2.Parameters.AddWithValue("@p3", comboBox3.SelectedIndex + SD);
+            com2.Parameters.AddWithValue("@p4", Convert.ToInt32(comboBox5.Text) + SDm);
+            com2.Parameters.AddWithValue("@p5", comboBox1.Text);
+            SqlDataReader sqlread = com2.ExecuteReader();
+            while (sqlread.Read()) // построчно считываем данные
+            {
+                // pos is zero-based, so the grid row is pos + nHeaderRows. The first value
+                // read lands in the first column after the header columns.
+                int i = sqlread.GetInt32(0) + primaryTable.nHeaderRows;
+                for (int k = 1; k < sqlread.FieldCount; k++)
+                {
+                    primaryTable.mycells[i, k + primaryTable.nHeaderColumns - 1].Value = sqlread[k];
+                }
+            }
+            sqlread.Close();
             // Re-attached only after all programmatic changes to checkBox1 are done.
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;
             dataGridView12.Invalidate();
@@ -700,8 +699,8 @@ namespace FinancialMonitoring
                 dataGridView6.ForeColor = System.Drawing.Color.Black;
                 inputGrid.Clear();
             }
-            // Unlike myselect6, carry-over is loaded even when this month's form was never filled,
-            // and only the DebitZadolj column is read. inputGrid.Clear() above runs before this,
+            // As in myselect6, carry-over is loaded even when this month's form was never filled;
+            // unlike it, only the DebitZadolj column is read. inputGrid.Clear() above runs before this,
             // so these values stay in the grid.
             SqlCommand com2 = new SqlCommand("select pos, DebitZadolj \r\n                                from DebitZadolj_Form join DebitZadolj_FinD on DebitZadolj_Form.Id=DebitZadolj_FinD.FormId  \r\n                                where dataV=@p1 and godV=@p2 and dataZa=@p3 and godZa=@p4 and smo=@p5 and VidPom=" + varVidPom + " and PodVidPom=" + varPodVidPom, con);
             int PD = 0;

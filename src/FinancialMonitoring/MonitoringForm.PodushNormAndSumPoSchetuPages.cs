@@ -249,6 +249,23 @@ namespace FinancialMonitoring
         }
         private void myselect3()
         {
+            int f1 = 0;
+            int f2 = 0;
+            if (treeView1.SelectedNode.Name == "SumPoSchetu_amp_ot")  //аМП и ОТ
+            {
+                f1 = 1;
+                f2 = 1;
+            }
+            // The table is cleared first, then gets the SumPoSchetu and Itogo that save3 wrote.
+            sumPoSchetuTable.Clear();
+            SqlConnection myConnection2 = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;" + "User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
+            SqlCommand cmd = new SqlCommand("select pos, SumPoSchetu from SumPoSchetu_Form join SumPoSchetu_FinD on SumPoSchetu_Form.Id=SumPoSchetu_FinD.FormId where " + FormKey + "=@podvidpom", myConnection2);
+            AddFormFilter(cmd, f1, f2);
+            myConnection2.Open();
+            ReadRows(cmd, sumPoSchetuTable, 1);
+            cmd.CommandText = "select pos, Itogo from SumPoSchetu_Form join SumPoSchetu_FinD on SumPoSchetu_Form.Id=SumPoSchetu_FinD.FormId where " + FormKey + "=@podvidpom";
+            ReadRows(cmd, sumPoSchetuTable, 5);
+            myConnection2.Close();
             // Row j of grid 3 reads row j - 1 of grids 17 and 18, so the grids are offset by one
             // row, and the last row of grid 3 is not filled here. Convert.ToDecimal turns a null
             // cell into 0.

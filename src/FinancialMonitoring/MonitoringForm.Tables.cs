@@ -122,12 +122,14 @@ namespace FinancialMonitoring
 
         /// <summary>
         /// A number is read with culture and style, as the grids' own handlers read it; other text
-        /// is kept as typed.
+        /// is kept as typed. Grid 19's P page then recomputes the Avans total, as grid 20's
+        /// handler does.
         /// </summary>
         void GridCellValuePushed(object sender, DataGridViewCellValueEventArgs e)
         {
             gridTables[(DataGridView)sender].mycells[e.RowIndex, e.ColumnIndex].Value =
                 decimal.TryParse(Convert.ToString(e.Value), style, culture, out decimal n) ? n : e.Value;
+            if (gridTables[(DataGridView)sender] == table19) myselect5();
         }
     }
 }
