@@ -734,12 +734,12 @@ namespace FinancialMonitoring
                     dataGridView8.ForeColor = Color.Black;
                     label7.Text = " ";
                 }
-                sqlConnection.Close();
             }
             else
             {
                 ShowLock(result, dataGridView8);
             }
+            sqlConnection.Close();
             checkBox1.CheckedChanged += checkBox1_CheckedChanged;
             deductionSecondTable.Clear();
 

@@ -540,8 +540,6 @@ namespace FinancialMonitoring
             object z = mysqlc1.ExecuteScalar();
             t = Convert.ToBoolean(z);
             checkBox1.CheckedChanged -= new System.EventHandler(checkBox1_CheckedChanged);
-            // There is no branch for a missing header, so the lock controls keep whatever state
-            // the previous load left.
             if ((z is bool))
             {
                 button1.Enabled = !t;
@@ -559,6 +557,10 @@ namespace FinancialMonitoring
                     dataGridView11.ForeColor = System.Drawing.Color.Black;
                     label7.Text = " ";
                 }
+            }
+            else
+            {
+                ShowLock(z, dataGridView11);
             }
             maincon1.Close();
             if (treeView1.SelectedNode.Name == "Uderj_amp_ot")

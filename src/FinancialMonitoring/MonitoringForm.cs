@@ -204,7 +204,7 @@ namespace FinancialMonitoring
             // When the node is Uderj_Vsego_dst_ot, this test fails and the else branches below
             // also run. The value is then written both to the sub or vsh table and to
             // deductionDstTable further down.
-            if (treeView1.SelectedNode.Name == "Uderj_amp_ot")
+            if (comboBox1.SelectedIndex != 0 && treeView1.SelectedNode.Name == "Uderj_amp_ot")
             {
                 //округляем
                 if (double.TryParse(e.Value.ToString(), style, culture, out double z))
@@ -224,7 +224,7 @@ namespace FinancialMonitoring
 
             }
 
-            else if (treeView2.SelectedNode != null)
+            else if (comboBox1.SelectedIndex == 0 && treeView2.SelectedNode != null)
             {
                 //таблица для вышестоящей орагнизации
                 if (treeView2.SelectedNode.Name == "vsh")
