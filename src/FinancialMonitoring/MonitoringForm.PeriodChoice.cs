@@ -209,15 +209,16 @@ namespace FinancialMonitoring
                     // treeView2 and panel2 visibility step after the switch still applies.
                     switch (treeView1.SelectedNode.Name)
                     {
-                        // amp nodes call the unsuffixed loaders (myselect1 to myselect32). All
-                        // other care types call the _2 or _3 variants.
+                        // The amp_ot nodes, SrChislPrNas_amp_dt and PodushNorm_amp_dt call the
+                        // unsuffixed loaders (myselect1 to myselect32). All other nodes call the
+                        // _2 or _3 variants.
                         case "SrChislPrNas_amp_ot":
                                 myselect1();
                            break;
                         case "PodushNorm_amp_ot":
                                 myselect2();
                             break;
-                        // In the amp cases each base loader runs with two companions: 17 and 18
+                        // In the amp_ot cases each base loader runs with two companions: 17 and 18
                         // with 3, 19 and 20 with 5, and 31 and 32 with 13.
                         case "SumPoSchetu_amp_ot":
                                 myselect17();
@@ -398,8 +399,8 @@ namespace FinancialMonitoring
                             textBox1.Visible = true;
                             myselect13_2();
                             break;
-                        // Vsego nodes use the other family. SumPoSchetu uses myselect4_2 and Avans
-                        // uses 5_3. PereplProshPer uses 6_3 and Uderj runs 7_3 to 11_3.
+                        // Most Vsego nodes use the other family. SumPoSchetu uses myselect4_2 and
+                        // Avans uses 5_3. PereplProshPer uses 6_3 and Uderj runs 7_3 to 11_3.
                         // DebitZadolj uses 12_3 and OkonchRasch uses 13_3.
                         case "SumPoSchetu_Vsego_dst_ot":
                             myselect4_2();
@@ -767,28 +768,28 @@ namespace FinancialMonitoring
                             myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_ovn_profp_ot":
-                            myselect4_2();
+                            myselect4();
                             break;
                         case "Avans_Vsego_ovn_profp_ot":
-                            myselect5_3();
+                            myselect5_2();
                             break;
                         case "PereplProshPer_Vsego_ovn_profp_ot":
-                            myselect6_3();
+                            myselect6_2();
                             break;
                         case "Uderj_Vsego_ovn_profp_ot":
-                            myselect7_3();
-                            myselect8_3();
-                            myselect9_3();
-                            myselect10_3();
-                            myselect11_3();
+                            myselect7_2();
+                            myselect8_2();
+                            myselect9_2();
+                            myselect10_2();
+                            myselect11_2();
                             break;
                         case "DebitZadolj_Vsego_ovn_profp_ot":
-                            myselect12_3();
+                            myselect12_2();
                             break;
                         case "OkonchRasch_Vsego_ovn_profp_ot":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13_3();
+                            myselect13_2();
                             break;
                         case "SumPoSchetu_profilak_onsov_profp_ot":
                             myselect4();
@@ -863,28 +864,74 @@ namespace FinancialMonitoring
                             myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_onsov_profp_ot":
-                            myselect4_2();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect4();
+                            }
+                            else
+                            {
+                                myselect4_2();
+                            }
                             break;
                         case "Avans_Vsego_onsov_profp_ot":
-                            myselect5_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect5_2();
+                            }
+                            else
+                            {
+                                myselect5_3();
+                            }
                             break;
                         case "PereplProshPer_Vsego_onsov_profp_ot":
-                            myselect6_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect6_2();
+                            }
+                            else
+                            {
+                                myselect6_3();
+                            }
                             break;
                         case "Uderj_Vsego_onsov_profp_ot":
-                            myselect7_3();
-                            myselect8_3();
-                            myselect9_3();
-                            myselect10_3();
-                            myselect11_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect7_2();
+                                myselect8_2();
+                                myselect9_2();
+                                myselect10_2();
+                                myselect11_2();
+                            }
+                            else
+                            {
+                                myselect7_3();
+                                myselect8_3();
+                                myselect9_3();
+                                myselect10_3();
+                                myselect11_3();
+                            }
                             break;
                         case "DebitZadolj_Vsego_onsov_profp_ot":
-                            myselect12_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect12_2();
+                            }
+                            else
+                            {
+                                myselect12_3();
+                            }
                             break;
                         case "OkonchRasch_Vsego_onsov_profp_ot":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect13_2();
+                            }
+                            else
+                            {
+                                myselect13_3();
+                            }
                             break;
                         case "SumPoSchetu_Vsego_profp_ot":
                             myselect4_2();
@@ -943,54 +990,32 @@ namespace FinancialMonitoring
                         case "PodushNorm_amp_dt":
                                 myselect2();
                             break;
-                        // These are the same loaders as SumPoSchetu_amp_ot, with myselect3 called
-                        // first instead of last.
                         case "SumPoSchetu_amp_dt":
-                                myselect3();
-                            myselect17();
-                            myselect18();
+                            myselect4();
                             break;
                         case "Avans_amp_dt":
-                            myselect5();
-                            myselect19();
-                            myselect20();
+                            myselect5_2();
                             break;
                         case "PereplProshPer_amp_dt":
-                            myselect6();
+                            myselect6_2();
                             break;
                         case "Uderj_amp_dt":
-                            myselect21();
-                            myselect22();
-                            myselect7();
-                            myselect23();
-                            myselect24();
-                            myselect8();
-                            myselect25();
-                            myselect26();
-                            myselect9();
-                            myselect27();
-                            myselect28();
-                            myselect10();
-                            myselect29();
-                            myselect30();
-                            myselect11();
+                            myselect7_2();
+                            myselect8_2();
+                            myselect9_2();
+                            myselect10_2();
+                            myselect11_2();
                             break;
                         case "DebitZadolj_amp_dt":
-                            myselect12();
+                            myselect12_2();
                             break;
-                        // Only label9 and textBox1 are shown here, unlike the _ot case, and
-                        // myselect13 runs before its two companions.
+                        // Only label9 and textBox1 are shown here, unlike the _ot case.
                         case "OkonchRasch_amp_dt":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13();
-                            myselect31();
-                            myselect32();
+                            myselect13_2();
                             break;
                         case "VosstanSMOvTF_amp_dt":
-                            myselect14();
-                            myselect15();
-                            myselect16();
                             break;
                         case "SumPoSchetu_stmp_dt":
                             myselect4();
@@ -1163,28 +1188,74 @@ namespace FinancialMonitoring
                             myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_vn_disp_dt":
-                            myselect4_2();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect4();
+                            }
+                            else
+                            {
+                                myselect4_2();
+                            }
                             break;
                         case "Avans_Vsego_vn_disp_dt":
-                            myselect5_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect5_2();
+                            }
+                            else
+                            {
+                                myselect5_3();
+                            }
                             break;
                         case "PereplProshPer_Vsego_vn_disp_dt":
-                            myselect6_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect6_2();
+                            }
+                            else
+                            {
+                                myselect6_3();
+                            }
                             break;
                         case "Uderj_Vsego_vn_disp_dt":
-                            myselect7_3();
-                            myselect8_3();
-                            myselect9_3();
-                            myselect10_3();
-                            myselect11_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect7_2();
+                                myselect8_2();
+                                myselect9_2();
+                                myselect10_2();
+                                myselect11_2();
+                            }
+                            else
+                            {
+                                myselect7_3();
+                                myselect8_3();
+                                myselect9_3();
+                                myselect10_3();
+                                myselect11_3();
+                            }
                             break;
                         case "DebitZadolj_Vsego_vn_disp_dt":
-                            myselect12_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect12_2();
+                            }
+                            else
+                            {
+                                myselect12_3();
+                            }
                             break;
                         case "OkonchRasch_Vsego_vn_disp_dt":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect13_2();
+                            }
+                            else
+                            {
+                                myselect13_3();
+                            }
                             break;
                         case "SumPoSchetu_d04_ds_disp_dt":
                             myselect4();
@@ -1235,28 +1306,28 @@ namespace FinancialMonitoring
                             myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_ds_disp_dt":
-                            myselect4_2();
+                            myselect4();
                             break;
                         case "Avans_Vsego_ds_disp_dt":
-                            myselect5_3();
+                            myselect5_2();
                             break;
                         case "PereplProshPer_Vsego_ds_disp_dt":
-                            myselect6_3();
+                            myselect6_2();
                             break;
                         case "Uderj_Vsego_ds_disp_dt":
-                            myselect7_3();
-                            myselect8_3();
-                            myselect9_3();
-                            myselect10_3();
-                            myselect11_3();
+                            myselect7_2();
+                            myselect8_2();
+                            myselect9_2();
+                            myselect10_2();
+                            myselect11_2();
                             break;
                         case "DebitZadolj_Vsego_ds_disp_dt":
-                            myselect12_3();
+                            myselect12_2();
                             break;
                         case "OkonchRasch_Vsego_ds_disp_dt":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13_3();
+                            myselect13_2();
                             break;
                         case "SumPoSchetu_d04_dpo_disp_dt":
                             myselect4();
@@ -1307,28 +1378,28 @@ namespace FinancialMonitoring
                             myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_dpo_disp_dt":
-                            myselect4_2();
+                            myselect4();
                             break;
                         case "Avans_Vsego_dpo_disp_dt":
-                            myselect5_3();
+                            myselect5_2();
                             break;
                         case "PereplProshPer_Vsego_dpo_disp_dt":
-                            myselect6_3();
+                            myselect6_2();
                             break;
                         case "Uderj_Vsego_dpo_disp_dt":
-                            myselect7_3();
-                            myselect8_3();
-                            myselect9_3();
-                            myselect10_3();
-                            myselect11_3();
+                            myselect7_2();
+                            myselect8_2();
+                            myselect9_2();
+                            myselect10_2();
+                            myselect11_2();
                             break;
                         case "DebitZadolj_Vsego_dpo_disp_dt":
-                            myselect12_3();
+                            myselect12_2();
                             break;
                         case "OkonchRasch_Vsego_dpo_disp_dt":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13_3();
+                            myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_disp_dt":
                             myselect4_2();
@@ -1403,28 +1474,28 @@ namespace FinancialMonitoring
                             myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_ovn_profp_dt":
-                            myselect4_2();
+                            myselect4();
                             break;
                         case "Avans_Vsego_ovn_profp_dt":
-                            myselect5_3();
+                            myselect5_2();
                             break;
                         case "PereplProshPer_Vsego_ovn_profp_dt":
-                            myselect6_3();
+                            myselect6_2();
                             break;
                         case "Uderj_Vsego_ovn_profp_dt":
-                            myselect7_3();
-                            myselect8_3();
-                            myselect9_3();
-                            myselect10_3();
-                            myselect11_3();
+                            myselect7_2();
+                            myselect8_2();
+                            myselect9_2();
+                            myselect10_2();
+                            myselect11_2();
                             break;
                         case "DebitZadolj_Vsego_ovn_profp_dt":
-                            myselect12_3();
+                            myselect12_2();
                             break;
                         case "OkonchRasch_Vsego_ovn_profp_dt":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13_3();
+                            myselect13_2();
                             break;
                         case "SumPoSchetu_profilak_onsov_profp_dt":
                             myselect4();
@@ -1518,28 +1589,74 @@ namespace FinancialMonitoring
                             myselect13_2();
                             break;
                         case "SumPoSchetu_Vsego_onsov_profp_dt":
-                            myselect4_2();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect4();
+                            }
+                            else
+                            {
+                                myselect4_2();
+                            }
                             break;
                         case "Avans_Vsego_onsov_profp_dt":
-                            myselect5_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect5_2();
+                            }
+                            else
+                            {
+                                myselect5_3();
+                            }
                             break;
                         case "PereplProshPer_Vsego_onsov_profp_dt":
-                            myselect6_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect6_2();
+                            }
+                            else
+                            {
+                                myselect6_3();
+                            }
                             break;
                         case "Uderj_Vsego_onsov_profp_dt":
-                            myselect7_3();
-                            myselect8_3();
-                            myselect9_3();
-                            myselect10_3();
-                            myselect11_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect7_2();
+                                myselect8_2();
+                                myselect9_2();
+                                myselect10_2();
+                                myselect11_2();
+                            }
+                            else
+                            {
+                                myselect7_3();
+                                myselect8_3();
+                                myselect9_3();
+                                myselect10_3();
+                                myselect11_3();
+                            }
                             break;
                         case "DebitZadolj_Vsego_onsov_profp_dt":
-                            myselect12_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect12_2();
+                            }
+                            else
+                            {
+                                myselect12_3();
+                            }
                             break;
                         case "OkonchRasch_Vsego_onsov_profp_dt":
                             label9.Visible = true;
                             textBox1.Visible = true;
-                            myselect13_3();
+                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
+                            {
+                                myselect13_2();
+                            }
+                            else
+                            {
+                                myselect13_3();
+                            }
                             break;
                         case "SumPoSchetu_Vsego_profp_dt":
                             myselect4_2();
@@ -1640,18 +1757,14 @@ namespace FinancialMonitoring
                 // can run loaders for both trees. treeView2's selection still counts after
                 // treeView2 has just been hidden for a non-fund name, because hiding does not
                 // clear SelectedNode. The comboBox1 index gates below limit what then runs.
-                if (treeView2.SelectedNode == null)
-                {
-                    button1.Enabled = true;
-                }
-                else
+                if (treeView2.SelectedNode != null)
                 {
                     // These names are the care-type part of the treeView1 node names, without the
                     // item prefix. As in treeView1, a name with no case loads nothing.
                     switch (treeView2.SelectedNode.Name)
                     {
                         case "ot":
-                            // Most treeView2 nodes load only while comboBox1's first entry is
+                            // The treeView2 nodes load only while comboBox1's first entry is
                             // selected. This tests the index, not the fund text compared elsewhere
                             // in this method, so the two tests agree only while the fund's name is
                             // comboBox1's first entry. For any other entry these cases load
@@ -1843,17 +1956,19 @@ namespace FinancialMonitoring
                                 myselect12_4();
                             }
                             break;
-                        // vsh is the only treeView2 case without the comboBox1 index gate. It is
-                        // also the only one that shows all three pairs (label8, label12 and
-                        // label13 with textBox1 to textBox3).
+                        // vsh is the only treeView2 case that shows all three pairs (label8,
+                        // label12 and label13 with textBox1 to textBox3).
                         case "vsh":
-                            label8.Visible = true;
-                            label12.Visible = true;
-                            label13.Visible = true;
-                            textBox1.Visible = true;
-                            textBox2.Visible = true;
-                            textBox3.Visible = true;
-                            myselect7_4();
+                            if (comboBox1.SelectedIndex == 0)
+                            {
+                                label8.Visible = true;
+                                label12.Visible = true;
+                                label13.Visible = true;
+                                textBox1.Visible = true;
+                                textBox2.Visible = true;
+                                textBox3.Visible = true;
+                                myselect7_4();
+                            }
                             break;
                         // stmp nodes show the first and third pairs but not textBox2, and load
                         // through myselect14_4 instead of myselect12_4.
