@@ -474,10 +474,14 @@ namespace FinancialMonitoring
                             textBox1.Visible = true;
                             myselect13_2();
                             break;
-                        // For the insurer whose name is compared here, this Vsego node loads
-                        // through the per-item family (myselect4, 5_2 and so on). Every other
-                        // comboBox1 name uses the Vsego family. The remaining Vsego_vn_disp_ot
-                        // cases below repeat the same split.
+                        // For the insurer whose name is compared here, the vn_disp and
+                        // onsov_profp Vsego nodes load through the per-item family (myselect4,
+                        // 5_2 and so on), as their double-click does. Every other comboBox1 name
+                        // uses the Vsego family. The remaining Vsego_vn_disp_ot cases below
+                        // repeat the same split.
+                        case "SumPoSchetu_Vsego_vn_disp_dt":
+                        case "SumPoSchetu_Vsego_onsov_profp_ot":
+                        case "SumPoSchetu_Vsego_onsov_profp_dt":
                         case "SumPoSchetu_Vsego_vn_disp_ot":
                             if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                             {
@@ -488,6 +492,9 @@ namespace FinancialMonitoring
                                 myselect4_2();
                             }
                             break;
+                        case "Avans_Vsego_vn_disp_dt":
+                        case "Avans_Vsego_onsov_profp_ot":
+                        case "Avans_Vsego_onsov_profp_dt":
                         case "Avans_Vsego_vn_disp_ot":
                             if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                             {
@@ -498,6 +505,9 @@ namespace FinancialMonitoring
                                 myselect5_3();
                             }
                             break;
+                        case "PereplProshPer_Vsego_vn_disp_dt":
+                        case "PereplProshPer_Vsego_onsov_profp_ot":
+                        case "PereplProshPer_Vsego_onsov_profp_dt":
                         case "PereplProshPer_Vsego_vn_disp_ot":
                             if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                             {
@@ -508,6 +518,9 @@ namespace FinancialMonitoring
                                 myselect6_3();
                             }
                             break;
+                        case "Uderj_Vsego_vn_disp_dt":
+                        case "Uderj_Vsego_onsov_profp_ot":
+                        case "Uderj_Vsego_onsov_profp_dt":
                         case "Uderj_Vsego_vn_disp_ot":
                             if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                             {
@@ -526,6 +539,9 @@ namespace FinancialMonitoring
                                 myselect11_3();
                             }
                             break;
+                        case "DebitZadolj_Vsego_vn_disp_dt":
+                        case "DebitZadolj_Vsego_onsov_profp_ot":
+                        case "DebitZadolj_Vsego_onsov_profp_dt":
                         case "DebitZadolj_Vsego_vn_disp_ot":
                             if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                             {
@@ -537,6 +553,9 @@ namespace FinancialMonitoring
                             }
                             break;
                         // Both arms show label9 and textBox1; only the loader differs.
+                        case "OkonchRasch_Vsego_vn_disp_dt":
+                        case "OkonchRasch_Vsego_onsov_profp_ot":
+                        case "OkonchRasch_Vsego_onsov_profp_dt":
                         case "OkonchRasch_Vsego_vn_disp_ot":
                             if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
                             {
@@ -863,76 +882,6 @@ namespace FinancialMonitoring
                             textBox1.Visible = true;
                             myselect13_2();
                             break;
-                        case "SumPoSchetu_Vsego_onsov_profp_ot":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect4();
-                            }
-                            else
-                            {
-                                myselect4_2();
-                            }
-                            break;
-                        case "Avans_Vsego_onsov_profp_ot":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect5_2();
-                            }
-                            else
-                            {
-                                myselect5_3();
-                            }
-                            break;
-                        case "PereplProshPer_Vsego_onsov_profp_ot":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect6_2();
-                            }
-                            else
-                            {
-                                myselect6_3();
-                            }
-                            break;
-                        case "Uderj_Vsego_onsov_profp_ot":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect7_2();
-                                myselect8_2();
-                                myselect9_2();
-                                myselect10_2();
-                                myselect11_2();
-                            }
-                            else
-                            {
-                                myselect7_3();
-                                myselect8_3();
-                                myselect9_3();
-                                myselect10_3();
-                                myselect11_3();
-                            }
-                            break;
-                        case "DebitZadolj_Vsego_onsov_profp_ot":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect12_2();
-                            }
-                            else
-                            {
-                                myselect12_3();
-                            }
-                            break;
-                        case "OkonchRasch_Vsego_onsov_profp_ot":
-                            label9.Visible = true;
-                            textBox1.Visible = true;
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect13_2();
-                            }
-                            else
-                            {
-                                myselect13_3();
-                            }
-                            break;
                         case "SumPoSchetu_Vsego_profp_ot":
                             myselect4_2();
                             break;
@@ -1186,76 +1135,6 @@ namespace FinancialMonitoring
                             label9.Visible = true;
                             textBox1.Visible = true;
                             myselect13_2();
-                            break;
-                        case "SumPoSchetu_Vsego_vn_disp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect4();
-                            }
-                            else
-                            {
-                                myselect4_2();
-                            }
-                            break;
-                        case "Avans_Vsego_vn_disp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect5_2();
-                            }
-                            else
-                            {
-                                myselect5_3();
-                            }
-                            break;
-                        case "PereplProshPer_Vsego_vn_disp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect6_2();
-                            }
-                            else
-                            {
-                                myselect6_3();
-                            }
-                            break;
-                        case "Uderj_Vsego_vn_disp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect7_2();
-                                myselect8_2();
-                                myselect9_2();
-                                myselect10_2();
-                                myselect11_2();
-                            }
-                            else
-                            {
-                                myselect7_3();
-                                myselect8_3();
-                                myselect9_3();
-                                myselect10_3();
-                                myselect11_3();
-                            }
-                            break;
-                        case "DebitZadolj_Vsego_vn_disp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect12_2();
-                            }
-                            else
-                            {
-                                myselect12_3();
-                            }
-                            break;
-                        case "OkonchRasch_Vsego_vn_disp_dt":
-                            label9.Visible = true;
-                            textBox1.Visible = true;
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect13_2();
-                            }
-                            else
-                            {
-                                myselect13_3();
-                            }
                             break;
                         case "SumPoSchetu_d04_ds_disp_dt":
                             myselect4();
@@ -1587,76 +1466,6 @@ namespace FinancialMonitoring
                             label9.Visible = true;
                             textBox1.Visible = true;
                             myselect13_2();
-                            break;
-                        case "SumPoSchetu_Vsego_onsov_profp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect4();
-                            }
-                            else
-                            {
-                                myselect4_2();
-                            }
-                            break;
-                        case "Avans_Vsego_onsov_profp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect5_2();
-                            }
-                            else
-                            {
-                                myselect5_3();
-                            }
-                            break;
-                        case "PereplProshPer_Vsego_onsov_profp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect6_2();
-                            }
-                            else
-                            {
-                                myselect6_3();
-                            }
-                            break;
-                        case "Uderj_Vsego_onsov_profp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect7_2();
-                                myselect8_2();
-                                myselect9_2();
-                                myselect10_2();
-                                myselect11_2();
-                            }
-                            else
-                            {
-                                myselect7_3();
-                                myselect8_3();
-                                myselect9_3();
-                                myselect10_3();
-                                myselect11_3();
-                            }
-                            break;
-                        case "DebitZadolj_Vsego_onsov_profp_dt":
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect12_2();
-                            }
-                            else
-                            {
-                                myselect12_3();
-                            }
-                            break;
-                        case "OkonchRasch_Vsego_onsov_profp_dt":
-                            label9.Visible = true;
-                            textBox1.Visible = true;
-                            if (comboBox1.Text == "Филиал ООО \"РГС-Медицина\"-\"Росгосстрах-Курган-Медицина\"")
-                            {
-                                myselect13_2();
-                            }
-                            else
-                            {
-                                myselect13_3();
-                            }
                             break;
                         case "SumPoSchetu_Vsego_profp_dt":
                             myselect4_2();
