@@ -249,13 +249,8 @@ namespace FinancialMonitoring
         }
         private void myselect3()
         {
-            int f1 = 0;
-            int f2 = 0;
-            if (treeView1.SelectedNode.Name == "SumPoSchetu_amp_ot")  //аМП и ОТ
-            {
-                f1 = 1;
-                f2 = 1;
-            }
+            int f1, f2;
+            CareCode("SumPoSchetu", out f1, out f2);
             // The table is cleared first, then gets the SumPoSchetu and Itogo that save3 wrote.
             sumPoSchetuTable.Clear();
             SqlConnection myConnection2 = new SqlConnection(Form2.Server + ";Initial Catalog=FinMon_;" + "User ID=" + Form1.login + ";Password=" + Form1.password + ";Connect Timeout=5;");
